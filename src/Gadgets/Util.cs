@@ -74,6 +74,49 @@ namespace PrinoVex.Gadgets
         }
         #endregion
 
+        #region method "CreateCSVFile" of Util class
+        //-----------------------------------------------------------------
+        // Method Name : CreateCSVFile()
+        // Argument    : table to write, path of the CSV file, append to an existing file
+        // Description : writes the table as a CSV file, its column names in the first row
+        //-----------------------------------------------------------------
+        public static void CreateCSVFile(DataTable p_objDataTable, string p_strFilePath, bool p_bAppend)
+        {
+            try
+            {
+                bool bWriteHeader = !(p_bAppend && File.Exists(p_strFilePath));
+                using (StreamWriter objWriter = new StreamWriter(p_strFilePath, p_bAppend, Encoding.UTF8))
+                {
+                    if (bWriteHeader)
+                    {
+                        string[] arrColumnNames = new string[p_objDataTable.Columns.Count];
+                        for (int i = 0; i < arrColumnNames.Length; i++)
+                            arrColumnNames[i] = toCSVField(p_objDataTable.Columns[i].ColumnName);
+                        objWriter.WriteLine(string.Join(",", arrColumnNames));
+                    }
+                    foreach (DataRow objRow in p_objDataTable.Rows)
+                    {
+                        string[] arrFields = new string[p_objDataTable.Columns.Count];
+                        for (int i = 0; i < arrFields.Length; i++)
+                            arrFields[i] = toCSVField(Convert.ToString(objRow[i]));
+                        objWriter.WriteLine(string.Join(",", arrFields));
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                m_objLogFile.Error("Util -> CreateCSVFile() : " + ex.Message);
+            }
+        }
+
+        private static string toCSVField(string p_strValue)
+        {
+            if (p_strValue.IndexOfAny(new char[] { ',', '"', '\r', '\n' }) < 0)
+                return p_strValue;
+            return "\"" + p_strValue.Replace("\"", "\"\"") + "\"";
+        }
+        #endregion
+
         #region method "ShowAlert" of Util class
         public static DialogResult ShowAlert(string p_strTitle, string p_strText, Choice p_objChoice)
         {
