@@ -63,11 +63,11 @@ namespace PrinoVex.MailMigration
             }
             catch (Exception excep)
             {
-                if (excep.Message.Contains("The server is not operational."))
+                if (excep.Message.Contains("The server is not operational.") || excep.Message.Contains("Connect Error"))
                 {
                     strRetValue = "SERVER_NAME_NOT_FOUND";
                 }
-                else if (excep.Message.Contains("Logon failure: unknown user name or bad password."))
+                else if (excep.Message.Contains("Logon failure: unknown user name or bad password.") || excep.Message.Contains("Invalid Credentials") || excep.Message.Contains("Invalid DN Syntax"))
                 {
                     strRetValue = "LOG_ON_FAILURE";
                 }
