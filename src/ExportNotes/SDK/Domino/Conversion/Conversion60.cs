@@ -795,7 +795,7 @@ namespace PrinoVex.MailMigration
             }
             catch (Exception ex)
             {
-                this.m_objLogFile.Error("NSFClass class : addCalendarTableData :  On " + ex.StackTrace + ex.Message);
+                m_objLogFile.Error("NSFClass class : addCalendarTableData :  On " + ex.StackTrace + ex.Message);
             }
         }
     }
