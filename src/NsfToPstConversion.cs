@@ -47,7 +47,7 @@ namespace PrinoVex.MailMigration
         public ExportFilterOptions m_ExportFilter = null;
 
         //To log
-        public static ILog m_objLogFile;
+        public static ILog m_objLogFile = LogManager.GetLogger(typeof(NsfToPstConversion));
         public static int m_siAttachCnt = 0;
 
         //streawriter

@@ -29,6 +29,8 @@ namespace PrinoVex.MailMigration
         private void InitializeComponent()
         {
             this.components = new System.ComponentModel.Container();
+            this.NsfContextMenu = new System.Windows.Forms.ContextMenuStrip(this.components);
+            this.View_NsfContextMenu = new System.Windows.Forms.ToolStripMenuItem();
             System.Windows.Forms.DataGridViewCellStyle dataGridViewCellStyle1 = new System.Windows.Forms.DataGridViewCellStyle();
             System.Windows.Forms.DataGridViewCellStyle dataGridViewCellStyle2 = new System.Windows.Forms.DataGridViewCellStyle();
             System.Windows.Forms.DataGridViewCellStyle dataGridViewCellStyle3 = new System.Windows.Forms.DataGridViewCellStyle();
@@ -210,6 +212,19 @@ namespace PrinoVex.MailMigration
             this.NSfGridView.ShowEditingIcon = false;
             this.NSfGridView.Size = new System.Drawing.Size(655, 375);
             this.NSfGridView.TabIndex = 2;
+            this.NSfGridView.ContextMenuStrip = this.NsfContextMenu;
+            // 
+            // NsfContextMenu
+            // 
+            this.NsfContextMenu.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this.View_NsfContextMenu});
+            this.NsfContextMenu.Name = "NsfContextMenu";
+            // 
+            // View_NsfContextMenu
+            // 
+            this.View_NsfContextMenu.Name = "View_NsfContextMenu";
+            this.View_NsfContextMenu.Text = "View";
+            this.View_NsfContextMenu.Click += new System.EventHandler(this.View_NsfContextMenu_Click);
             this.NSfGridView.CellEndEdit += new System.Windows.Forms.DataGridViewCellEventHandler(this.NSfGridView_CellEndEdit);
             // 
             // colNsfName
@@ -429,6 +444,8 @@ namespace PrinoVex.MailMigration
         public System.Windows.Forms.FolderBrowserDialog selectDestinationFolder;
         private System.ComponentModel.BackgroundWorker loadNSFThread;
         private System.Windows.Forms.OpenFileDialog openNsfFileDialog;
+        private System.Windows.Forms.ContextMenuStrip NsfContextMenu;
+        private System.Windows.Forms.ToolStripMenuItem View_NsfContextMenu;
         private System.Windows.Forms.FolderBrowserDialog NSFFolderBrowserDialog;
         public System.Windows.Forms.ImageList imageList;
         public System.Windows.Forms.Panel pnlAction;

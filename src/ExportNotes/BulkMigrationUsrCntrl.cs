@@ -352,6 +352,8 @@ namespace PrinoVex.MailMigration
             try
             {
                 string nsfPath = NSfGridView.SelectedRows[0].Cells[0].Value as string;
+                loadNSFThread.DoWork -= new DoWorkEventHandler(loadNSFThread_DoWork);
+                loadNSFThread.ProgressChanged -= new ProgressChangedEventHandler(loadNSFThread_ProgressChanged);
                 loadNSFThread.DoWork += new DoWorkEventHandler(loadNSFThread_DoWork);
                 loadNSFThread.ProgressChanged += new ProgressChangedEventHandler(loadNSFThread_ProgressChanged);
                 loadNSFThread.RunWorkerAsync(nsfPath);

@@ -273,7 +273,7 @@ namespace PrinoVex.MailMigration
                                                 {
                                                     Count1 = _FolderView.AllEntries.Count;
                                                     ID = new String[Count1];
-                                                    while (Top < ID.Length)
+                                                    while (Top < ID.Length && _FolderDoc != null)
                                                     {
                                                         if (_FolderDoc != null)
                                                         {

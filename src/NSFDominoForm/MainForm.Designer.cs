@@ -28,6 +28,7 @@ namespace PrinoVex.MailMigration
             this.fileToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.homeToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.exportToPstToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.importMsgToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.checkLogFileToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.exitToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.helpToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
@@ -58,6 +59,7 @@ namespace PrinoVex.MailMigration
             this.fileToolStripMenuItem.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
             this.homeToolStripMenuItem,
             this.exportToPstToolStripMenuItem,
+            this.importMsgToolStripMenuItem,
             this.checkLogFileToolStripMenuItem,
             this.exitToolStripMenuItem});
             this.fileToolStripMenuItem.Name = "fileToolStripMenuItem";
@@ -76,6 +78,12 @@ namespace PrinoVex.MailMigration
             this.exportToPstToolStripMenuItem.Name = "exportToPstToolStripMenuItem";
             this.exportToPstToolStripMenuItem.Text = "&Export NSF to PST";
             this.exportToPstToolStripMenuItem.Click += new System.EventHandler(this.exportToPstToolStripMenuItem_Click);
+            // 
+            // importMsgToolStripMenuItem
+            // 
+            this.importMsgToolStripMenuItem.Name = "importMsgToolStripMenuItem";
+            this.importMsgToolStripMenuItem.Text = "&Import MSG files to PST";
+            this.importMsgToolStripMenuItem.Click += new System.EventHandler(this.importMsgToolStripMenuItem_Click);
             // 
             // checkLogFileToolStripMenuItem
             // 
@@ -191,6 +199,7 @@ namespace PrinoVex.MailMigration
         private System.Windows.Forms.ToolStripMenuItem fileToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem homeToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem exportToPstToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem importMsgToolStripMenuItem;
         internal System.Windows.Forms.ToolStripMenuItem checkLogFileToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem exitToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem helpToolStripMenuItem;

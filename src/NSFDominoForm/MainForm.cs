@@ -34,16 +34,33 @@ namespace PrinoVex.MailMigration
         private void MainForm_Load(object sender, EventArgs e)
         {
             m_objLogFile.Info("MainForm -> MainForm_Load() : " + MessageClass.strAppTitle + " started");
+            showStep(new OptionUsrControls(this, m_bIsDemoVersion, "NsfToPst"));
         }
 
         private void homeToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            pnlMainBody.Controls.Clear();
+            showStep(new OptionUsrControls(this, m_bIsDemoVersion, "NsfToPst"));
         }
 
         private void exportToPstToolStripMenuItem_Click(object sender, EventArgs e)
         {
+            showStep(new BulkMigrationUsrCntrl(this, m_bIsDemoVersion, "NsfToPst"));
+        }
+
+        private void importMsgToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            new MailImportForm().ShowDialog(this);
+        }
+
+        //-----------------------------------------------------------------
+        // Method Name : showStep()
+        // Description : shows one step of the migration in the body panel
+        //-----------------------------------------------------------------
+        private void showStep(UserControl p_objStep)
+        {
             pnlMainBody.Controls.Clear();
+            p_objStep.Dock = DockStyle.Fill;
+            pnlMainBody.Controls.Add(p_objStep);
         }
 
         //-----------------------------------------------------------------

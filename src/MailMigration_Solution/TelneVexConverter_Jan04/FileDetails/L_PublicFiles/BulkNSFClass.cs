@@ -23,7 +23,7 @@ namespace PrinoVex.MailMigration
         public DataTable objGroupTable = null;
         public string attachmentPath = null;
         public ExportFilterOptions m_ExportFilter;
-        public static log4net.ILog m_objLogFile = null;
+        public static log4net.ILog m_objLogFile = log4net.LogManager.GetLogger("BulkNSFClass class");
         public static int attachCnt = 0;
         public int CountSelection = 0;
         public string FileName = null;
