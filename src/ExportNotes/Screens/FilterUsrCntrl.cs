@@ -99,6 +99,7 @@ namespace PrinoVex.MailMigration
                 addLabel("Destination folder", 20, 262);
                 txtDestination = addTextBox(160, 260, 440, false);
                 btnBrowse = addButton("Browse...", 610, 258, new EventHandler(this.btnBrowse_Click));
+                btnBrowse.Anchor = AnchorStyles.Top | AnchorStyles.Left;
                 chkUnicode = addCheckBox("Unicode PST", 20, 292, true);
                 chkInlineImages = addCheckBox("Inline images", 160, 292, false);
                 chkAllDocuments = addCheckBox("All documents", 300, 292, false);
@@ -106,10 +107,11 @@ namespace PrinoVex.MailMigration
             }
 
             btnPrevious = addButton("< Previous", 515, 420, new EventHandler(this.btnPrevious_Click));
+            btnPrevious.Name = "btnPrevious";
             btnConvert = addButton("Convert", 610, 420, new EventHandler(this.btnConvert_Click));
             btnCancel = addButton("Cancel", 705, 420, new EventHandler(this.btnCancel_Click));
             if (m_bIsDemoVersion)
-                addLabel("Demo version: 15 items of each folder are converted.", 20, 390);
+                addLabel("Demo version: only the first items of each folder are converted.", 20, 390);
             this.ResumeLayout(false);
             this.PerformLayout();
         }
