@@ -165,6 +165,11 @@ namespace PrinoVex.MailMigration
         {
             try
             {
+                if (_lotesNotesSession == null)
+                {
+                    _lotesNotesSession = new NotesSessionClass();
+                    _lotesNotesSession.Initialize(nsfPassword);
+                }
                 m_objNsfToPstConversion = new NsfToPstConversion(p_objExportFilter, p_bIsDemoVer);
                 m_objNsfToPstConversion.convertNsfToPst(ref rdoSession,ref rdoMailStore,
                    _lotesNotesSession, p_strSourceNsfPath, p_strSavePstPath
@@ -235,6 +240,11 @@ namespace PrinoVex.MailMigration
         {
             try
             {
+                if (_lotesNotesSession == null)
+                {
+                    _lotesNotesSession = new NotesSessionClass();
+                    _lotesNotesSession.Initialize(nsfPassword);
+                }
                 NsfToExchangeConversion m_objNsfToExchangeConversionClass = new NsfToExchangeConversion(p_objExportFilter);
                 m_objNsfToExchangeConversionClass.convertNsfToExchange(
                      _lotesNotesSession,p_strSourceNsfPath, p_strExchServerName, p_strExchDomainName,

@@ -105,7 +105,7 @@ namespace PrinoVex.MailMigration
                     string strFolderPath = objFolder.FolderPath;
                     strFolderPath = strFolderPath.Replace(m_objExchMailBox.Name, "");
 
-                    if ((objFolder.Name.Equals(f_strFolderToSearch, StringComparison.OrdinalIgnoreCase)) && (Convert.ToInt32(objFolder.DefaultItemType) == 1))
+                    if ((objFolder.Name.Equals(f_strFolderToSearch, StringComparison.OrdinalIgnoreCase)) && strFolderPath.Equals(f_strFolderPath, StringComparison.OrdinalIgnoreCase))
                     {
                         m_objCurrFolder = (Redemption.RDOFolder)objFolder;
                         break;
@@ -366,6 +366,7 @@ namespace PrinoVex.MailMigration
                             strSubject = "The NSF File having Name : " + p_strSourceNsfPath + " is migrated successfully";
                             sendMail(m_strEmailID, "Migration Successfull", strSubject);
                         }
+                        break;
                     }
                 }
 

@@ -110,8 +110,6 @@ namespace PrinoVex.MailMigration
             btnPrevious.Name = "btnPrevious";
             btnConvert = addButton("Convert", 610, 420, new EventHandler(this.btnConvert_Click));
             btnCancel = addButton("Cancel", 705, 420, new EventHandler(this.btnCancel_Click));
-            if (m_bIsDemoVersion)
-                addLabel("Demo version: only the first items of each folder are converted.", 20, 390);
             this.ResumeLayout(false);
             this.PerformLayout();
         }
