@@ -6,9 +6,6 @@ using System.Net.Sockets;
 using Redemption;
 using Xunit;
 
-// The screens keep their state in files beside the test host (MaintainBulkData.lnf, Migration.xml): one test at a time.
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
-
 namespace PrinoVex.MailMigration.Tests
 {
     public class ExchangeTests

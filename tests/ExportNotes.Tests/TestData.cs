@@ -8,6 +8,9 @@ using System.Xml.Linq;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.Windows.Forms;
 
+// The program keeps its state files beside the test host (Application.StartupPath): one test at a time.
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
 namespace PrinoVex.MailMigration.Tests
 {
     /// <summary>Copies of the sample NSF in a folder of their own, and a PST read back.</summary>

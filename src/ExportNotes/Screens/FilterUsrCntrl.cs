@@ -59,103 +59,103 @@ namespace PrinoVex.MailMigration
             this.lblFilterHeader.Text = m_strOptionSelected == "NsfToExchange" ? "Step 3: Filters and Exchange Server." : "Step 3: Filters and destination of the PST files.";
             this.Controls.Add(this.lblFilterHeader);
 
-            chkMail = addCheckBox("Mails", 20, 40, true);
-            chkContacts = addCheckBox("Contacts", 110, 40, true);
-            chkCalendar = addCheckBox("Calendar", 220, 40, true);
-            chkToDo = addCheckBox("To Do", 330, 40, true);
-            chkJournal = addCheckBox("Journal", 420, 40, true);
+            chkMail = addCheckBox(this, "Mails", 20, 40, true);
+            chkContacts = addCheckBox(this, "Contacts", 110, 40, true);
+            chkCalendar = addCheckBox(this, "Calendar", 220, 40, true);
+            chkToDo = addCheckBox(this, "To Do", 330, 40, true);
+            chkJournal = addCheckBox(this, "Journal", 420, 40, true);
 
-            chkSkipSentItems = addCheckBox("Skip Sent Items", 20, 70, false);
-            chkSkipDeletedItems = addCheckBox("Skip Deleted Items", 200, 70, false);
-            chkMailDate = addCheckBox("Mails received from", 20, 100, false);
-            dtpMailFrom = addDatePicker(200, 98);
-            dtpMailTo = addDatePicker(340, 98);
-            chkCalendarDate = addCheckBox("Calendar created from", 20, 130, false);
-            dtpCalendarFrom = addDatePicker(200, 128);
-            dtpCalendarTo = addDatePicker(340, 128);
-            chkToDoDate = addCheckBox("To Do created from", 20, 160, false);
-            dtpToDoFrom = addDatePicker(200, 158);
-            dtpToDoTo = addDatePicker(340, 158);
-            chkExcludeFolders = addCheckBox("Exclude folders (comma-separated)", 20, 190, false);
-            txtExcludeFolders = addTextBox(300, 188, 300, false);
-            chkRemoveEncryption = addCheckBox("Remove encryption; Lotus Notes password", 20, 220, false);
-            txtNotesPassword = addTextBox(340, 218, 200, true);
+            chkSkipSentItems = addCheckBox(this, "Skip Sent Items", 20, 70, false);
+            chkSkipDeletedItems = addCheckBox(this, "Skip Deleted Items", 200, 70, false);
+            chkMailDate = addCheckBox(this, "Mails received from", 20, 100, false);
+            dtpMailFrom = addDatePicker(this, 200, 98);
+            dtpMailTo = addDatePicker(this, 340, 98);
+            chkCalendarDate = addCheckBox(this, "Calendar created from", 20, 130, false);
+            dtpCalendarFrom = addDatePicker(this, 200, 128);
+            dtpCalendarTo = addDatePicker(this, 340, 128);
+            chkToDoDate = addCheckBox(this, "To Do created from", 20, 160, false);
+            dtpToDoFrom = addDatePicker(this, 200, 158);
+            dtpToDoTo = addDatePicker(this, 340, 158);
+            chkExcludeFolders = addCheckBox(this, "Exclude folders (comma-separated)", 20, 190, false);
+            txtExcludeFolders = addTextBox(this, 300, 188, 300, false);
+            chkRemoveEncryption = addCheckBox(this, "Remove encryption; Lotus Notes password", 20, 220, false);
+            txtNotesPassword = addTextBox(this, 340, 218, 200, true);
 
             if (m_strOptionSelected == "NsfToExchange")
             {
-                addLabel("Exchange Server", 20, 262);
-                txtExchServer = addTextBox(160, 260, 200, false);
-                addLabel("Domain", 400, 262);
-                txtExchDomain = addTextBox(500, 260, 200, false);
-                addLabel("Mail Store", 20, 292);
-                txtExchStore = addTextBox(160, 290, 200, false);
-                addLabel("User Name", 20, 322);
-                txtExchUser = addTextBox(160, 320, 200, false);
-                addLabel("Password", 400, 322);
-                txtExchPassword = addTextBox(500, 320, 200, true);
+                addLabel(this, "Exchange Server", 20, 262);
+                txtExchServer = addTextBox(this, 160, 260, 200, false);
+                addLabel(this, "Domain", 400, 262);
+                txtExchDomain = addTextBox(this, 500, 260, 200, false);
+                addLabel(this, "Mail Store", 20, 292);
+                txtExchStore = addTextBox(this, 160, 290, 200, false);
+                addLabel(this, "User Name", 20, 322);
+                txtExchUser = addTextBox(this, 160, 320, 200, false);
+                addLabel(this, "Password", 400, 322);
+                txtExchPassword = addTextBox(this, 500, 320, 200, true);
             }
             else
             {
-                addLabel("Destination folder", 20, 262);
-                txtDestination = addTextBox(160, 260, 440, false);
-                btnBrowse = addButton("Browse...", 610, 258, new EventHandler(this.btnBrowse_Click));
+                addLabel(this, "Destination folder", 20, 262);
+                txtDestination = addTextBox(this, 160, 260, 440, false);
+                btnBrowse = addButton(this, "Browse...", 610, 258, new EventHandler(this.btnBrowse_Click));
                 btnBrowse.Anchor = AnchorStyles.Top | AnchorStyles.Left;
-                chkUnicode = addCheckBox("Unicode PST", 20, 292, true);
-                chkInlineImages = addCheckBox("Inline images", 160, 292, false);
-                chkAllDocuments = addCheckBox("All documents", 300, 292, false);
-                chkInternetHeaders = addCheckBox("Internet headers", 440, 292, false);
+                chkUnicode = addCheckBox(this, "Unicode PST", 20, 292, true);
+                chkInlineImages = addCheckBox(this, "Inline images", 160, 292, false);
+                chkAllDocuments = addCheckBox(this, "All documents", 300, 292, false);
+                chkInternetHeaders = addCheckBox(this, "Internet headers", 440, 292, false);
             }
 
-            btnPrevious = addButton("< Previous", 515, 420, new EventHandler(this.btnPrevious_Click));
+            btnPrevious = addButton(this, "< Previous", 515, 420, new EventHandler(this.btnPrevious_Click));
             btnPrevious.Name = "btnPrevious";
-            btnConvert = addButton("Convert", 610, 420, new EventHandler(this.btnConvert_Click));
-            btnCancel = addButton("Cancel", 705, 420, new EventHandler(this.btnCancel_Click));
+            btnConvert = addButton(this, "Convert", 610, 420, new EventHandler(this.btnConvert_Click));
+            btnCancel = addButton(this, "Cancel", 705, 420, new EventHandler(this.btnCancel_Click));
             this.ResumeLayout(false);
             this.PerformLayout();
         }
 
-        private CheckBox addCheckBox(string p_strText, int p_iX, int p_iY, bool p_bChecked)
+        internal static CheckBox addCheckBox(Control p_objParent, string p_strText, int p_iX, int p_iY, bool p_bChecked)
         {
             CheckBox objCheckBox = new CheckBox();
             objCheckBox.AutoSize = true;
             objCheckBox.Location = new Point(p_iX, p_iY);
             objCheckBox.Text = p_strText;
             objCheckBox.Checked = p_bChecked;
-            this.Controls.Add(objCheckBox);
+            p_objParent.Controls.Add(objCheckBox);
             return objCheckBox;
         }
 
-        private DateTimePicker addDatePicker(int p_iX, int p_iY)
+        internal static DateTimePicker addDatePicker(Control p_objParent, int p_iX, int p_iY)
         {
             DateTimePicker objPicker = new DateTimePicker();
             objPicker.Format = DateTimePickerFormat.Short;
             objPicker.Location = new Point(p_iX, p_iY);
             objPicker.Size = new Size(120, 20);
-            this.Controls.Add(objPicker);
+            p_objParent.Controls.Add(objPicker);
             return objPicker;
         }
 
-        private TextBox addTextBox(int p_iX, int p_iY, int p_iWidth, bool p_bPassword)
+        internal static TextBox addTextBox(Control p_objParent, int p_iX, int p_iY, int p_iWidth, bool p_bPassword)
         {
             TextBox objTextBox = new TextBox();
             objTextBox.Location = new Point(p_iX, p_iY);
             objTextBox.Size = new Size(p_iWidth, 20);
             if (p_bPassword)
                 objTextBox.PasswordChar = '*';
-            this.Controls.Add(objTextBox);
+            p_objParent.Controls.Add(objTextBox);
             return objTextBox;
         }
 
-        private void addLabel(string p_strText, int p_iX, int p_iY)
+        internal static void addLabel(Control p_objParent, string p_strText, int p_iX, int p_iY)
         {
             Label objLabel = new Label();
             objLabel.AutoSize = true;
             objLabel.Location = new Point(p_iX, p_iY);
             objLabel.Text = p_strText;
-            this.Controls.Add(objLabel);
+            p_objParent.Controls.Add(objLabel);
         }
 
-        private Button addButton(string p_strText, int p_iX, int p_iY, EventHandler p_objHandler)
+        internal static Button addButton(Control p_objParent, string p_strText, int p_iX, int p_iY, EventHandler p_objHandler)
         {
             Button objButton = new Button();
             objButton.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
@@ -163,7 +163,7 @@ namespace PrinoVex.MailMigration
             objButton.Size = new Size(85, 25);
             objButton.Text = p_strText;
             objButton.Click += p_objHandler;
-            this.Controls.Add(objButton);
+            p_objParent.Controls.Add(objButton);
             return objButton;
         }
         #endregion

@@ -18,6 +18,7 @@ namespace PrinoVex.MailMigration
         private Label lblOptionHeader;
         internal RadioButton rdbNsfToPst;
         internal RadioButton rdbNsfToExchange;
+        internal RadioButton rdbDominoServer;
         internal Button btnNext;
         private Button btnCancel;
         #endregion
@@ -31,6 +32,7 @@ namespace PrinoVex.MailMigration
             m_objMainForm.checkLogFileToolStripMenuItem.Enabled = true;
             rdbNsfToExchange.Checked = (p_strOptionSelected == "NsfToExchange");
             rdbNsfToPst.Checked = !rdbNsfToExchange.Checked;
+            rdbDominoServer.Checked = (p_strOptionSelected == "DominoServer");
         }
         #endregion
 
@@ -40,6 +42,7 @@ namespace PrinoVex.MailMigration
             this.lblOptionHeader = new Label();
             this.rdbNsfToPst = new RadioButton();
             this.rdbNsfToExchange = new RadioButton();
+            this.rdbDominoServer = new RadioButton();
             this.btnNext = new Button();
             this.btnCancel = new Button();
             this.SuspendLayout();
@@ -56,6 +59,10 @@ namespace PrinoVex.MailMigration
             this.rdbNsfToExchange.Location = new Point(40, 100);
             this.rdbNsfToExchange.Name = "rdbNsfToExchange";
             this.rdbNsfToExchange.Text = "Lotus Notes NSF files to Microsoft Exchange Server mailboxes";
+            this.rdbDominoServer.AutoSize = true;
+            this.rdbDominoServer.Location = new Point(40, 130);
+            this.rdbDominoServer.Name = "rdbDominoServer";
+            this.rdbDominoServer.Text = "Lotus Domino server mailboxes to PST files or Exchange Server mailboxes";
             this.btnNext.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
             this.btnNext.Location = new Point(610, 420);
             this.btnNext.Name = "btnNext";
@@ -71,6 +78,7 @@ namespace PrinoVex.MailMigration
             this.Controls.Add(this.lblOptionHeader);
             this.Controls.Add(this.rdbNsfToPst);
             this.Controls.Add(this.rdbNsfToExchange);
+            this.Controls.Add(this.rdbDominoServer);
             this.Controls.Add(this.btnNext);
             this.Controls.Add(this.btnCancel);
             this.Font = new Font("Verdana", 8.25f);
@@ -92,6 +100,13 @@ namespace PrinoVex.MailMigration
             {
                 string strOptionSelected = rdbNsfToExchange.Checked ? "NsfToExchange" : "NsfToPst";
                 m_objMainForm.pnlMainBody.Controls.Clear();
+                if (rdbDominoServer.Checked)
+                {
+                    LogonUserControl objLogonCntrl = new LogonUserControl(m_objMainForm, m_bIsDemoVersion);
+                    objLogonCntrl.Dock = DockStyle.Fill;
+                    m_objMainForm.pnlMainBody.Controls.Add(objLogonCntrl);
+                    return;
+                }
                 BulkMigrationUsrCntrl objBulkCntrl = new BulkMigrationUsrCntrl(m_objMainForm, m_bIsDemoVersion, strOptionSelected);
                 objBulkCntrl.Dock = DockStyle.Fill;
                 m_objMainForm.pnlMainBody.Controls.Add(objBulkCntrl);

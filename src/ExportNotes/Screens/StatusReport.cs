@@ -188,5 +188,53 @@ namespace PrinoVex.MailMigration
             this.Close();
         }
         #endregion
+
+        #region Domino server mailboxes
+        private NSFManager m_objNSFManager;
+        private System.Collections.ArrayList m_arrMailbox;
+        private string m_strDominoServerName, m_strDominoPwd, m_strPstPath;
+
+        //-----------------------------------------------------------------
+        // Method Name : StatusReport()
+        // Description : one row of grdvwCurrent for each mailbox of the Domino server that
+        //               LogonUserControl migrates (in place of the NSF files of Migration.xml)
+        //-----------------------------------------------------------------
+        internal StatusReport(string p_strOptionSelected, NSFManager p_objNSFManager, System.Collections.ArrayList p_arrMailbox, string p_strDominoServerName,
+            string p_strDominoPwd, string p_strPstPath, ExchangeInfoClass p_objExchInfo, ExportFilterOptions p_objExportFilter)
+        {
+            m_strOptionSelected = p_strOptionSelected;
+            m_objNSFManager = p_objNSFManager;
+            m_arrMailbox = p_arrMailbox;
+            m_strDominoServerName = p_strDominoServerName;
+            m_strDominoPwd = p_strDominoPwd;
+            m_strPstPath = p_strPstPath;
+            m_objExchInfo = p_objExchInfo;
+            m_objExportFilter = p_objExportFilter;
+            InitializeComponent();
+            this.Shown -= new EventHandler(this.StatusReport_Shown);
+            this.Shown += delegate { m_objConversionThread = new Thread(new ThreadStart(this.runDominoMigration)); m_objConversionThread.IsBackground = true; m_objConversionThread.Start(); };
+            foreach (string strMailbox in m_arrMailbox)
+                grdvwCurrent.Rows.Add(strMailbox, "0", "0", "0", "0", "0");
+        }
+
+        //-----------------------------------------------------------------
+        // Method Name : runDominoMigration()
+        // Description : exports the mailboxes to PST files or imports them into Exchange, then enables OK
+        //-----------------------------------------------------------------
+        internal void runDominoMigration()
+        {
+            foreach (string strMailbox in m_arrMailbox)
+            {
+                if (m_strOptionSelected == "NsfToPst")
+                    m_objNSFManager.ConvertToPST(strMailbox + ".nsf", m_strDominoPwd, m_strDominoServerName, m_strPstPath, this, m_objExportFilter);
+                else
+                {
+                    m_objNSFManager.createMailboxUser(m_objExchInfo, strMailbox);
+                    m_objNSFManager.importNsfToExchange(this, m_strDominoServerName, m_objExchInfo.m_strDomainName, strMailbox + ".nsf", m_strDominoPwd, m_objExchInfo.m_strServerName, m_objExportFilter);
+                }
+            }
+            this.Invoke(new MethodInvoker(delegate { btnOk.Enabled = true; }));
+        }
+        #endregion
     }
 }

@@ -1,0 +1,84 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.IO;
+using System.Xml.Linq;
+using Xunit;
+
+namespace PrinoVex.MailMigration.Tests
+{
+    public class DominoServerTests
+    {
+        // Option screen -> Domino server way -> server and password -> Connect: the mailboxes of the Domino server.
+        private static LogonUserControl logOn(MainForm p_objMainForm)
+        {
+            File.Delete(Path.Combine(System.Windows.Forms.Application.StartupPath, LogonUserControl.m_strDominoDataFile));
+            OptionUsrControls objOptionCntrl = new OptionUsrControls(p_objMainForm, true, "DominoServer");
+            p_objMainForm.pnlMainBody.Controls.Clear();
+            p_objMainForm.pnlMainBody.Controls.Add(objOptionCntrl);
+            TestData.Click(objOptionCntrl, "btnNext");
+            LogonUserControl objLogonCntrl = (LogonUserControl)p_objMainForm.pnlMainBody.Controls[0];
+            objLogonCntrl.txtDominoServer.Text = "localhost";
+            objLogonCntrl.txtDominoPassword.Text = "Password1";
+            objLogonCntrl.btnConnect.PerformClick();
+            List<string> objMailboxes = new List<string>();
+            foreach (DataRow objRow in objLogonCntrl.m_objDominoDataTable.Rows)
+                objMailboxes.Add(objRow["Mailbox"].ToString());
+            Assert.Equal(new string[] { "aberg", "bholm" }, objMailboxes);
+            return objLogonCntrl;
+        }
+
+        // ... -> two mailboxes chosen -> the StatusReport that Convert opens, run to its end: one PST each.
+        [Fact]
+        public void MailboxesToPst()
+        {
+            string strFolder = TestData.NewFolder();
+            MainForm objMainForm = new MainForm();
+            objMainForm.Show();
+            LogonUserControl objLogonCntrl = logOn(objMainForm);
+            foreach (DataRow objRow in objLogonCntrl.m_objDominoDataTable.Rows)
+                objRow["Select"] = true;
+            objLogonCntrl.txtDestination.Text = strFolder;
+            StatusReport objStatusReport = objLogonCntrl.newStatusReport(objLogonCntrl.getSelectedMailboxes(), null);
+            IntPtr objHandle = objStatusReport.Handle;
+            objStatusReport.runDominoMigration();
+            objMainForm.Close();
+            Assert.Equal(0, objStatusReport.grdvwCurrent.Rows.Count);
+            Assert.Equal(2, objStatusReport.grdvwComplete.Rows.Count);
+            foreach (string strMailbox in new string[] { "aberg", "bholm" })
+            {
+                XDocument objPst = TestData.ReadStore(Path.Combine(strFolder, strMailbox + ".pst"));
+                foreach (string strFolderName in new string[] { "Inbox", "Contact", "Calendar", "Tasks" })
+                    Assert.NotEmpty(TestData.Items(objPst, strFolderName));
+            }
+        }
+
+        // ... -> one mailbox chosen -> Exchange values checked -> the StatusReport that Convert opens, run to its end.
+        [Fact]
+        public void MailboxToExchange()
+        {
+            MainForm objMainForm = new MainForm();
+            objMainForm.Show();
+            LogonUserControl objLogonCntrl = logOn(objMainForm);
+            objLogonCntrl.m_objDominoDataTable.Rows[0]["Select"] = true;
+            objLogonCntrl.txtExchServer.Text = "localhost";
+            objLogonCntrl.txtExchDomain.Text = "localhost";
+            objLogonCntrl.txtExchStore.Text = "Mailbox Store (LOCALHOST)";
+            objLogonCntrl.txtExchUser.Text = "CN=Administrator,CN=Users,DC=localhost,DC=com";
+            objLogonCntrl.txtExchPassword.Text = "Password1";
+            ExchangeInfoClass objExchInfo = objLogonCntrl.checkExchangeServer();
+            Assert.NotNull(objExchInfo);
+            string strStorePath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "ExchangeStores", "localhost", "aberg.pst");
+            File.Delete(strStorePath);
+            StatusReport objStatusReport = objLogonCntrl.newStatusReport(objLogonCntrl.getSelectedMailboxes(), objExchInfo);
+            IntPtr objHandle = objStatusReport.Handle;
+            objStatusReport.runDominoMigration();
+            objMainForm.Close();
+            Assert.Equal(0, objStatusReport.grdvwCurrent.Rows.Count);
+            Assert.Equal("aberg", objStatusReport.grdvwComplete.Rows[0].Cells[0].Value);
+            XDocument objMailbox = TestData.ReadStore(strStorePath);
+            foreach (string strFolderName in new string[] { "Inbox", "Contacts", "Tasks" })
+                Assert.NotEmpty(TestData.Items(objMailbox, strFolderName));
+        }
+    }
+}
