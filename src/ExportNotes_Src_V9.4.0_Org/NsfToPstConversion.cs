@@ -392,7 +392,7 @@ namespace PrinoVex.MailMigration
                 #region Inbox Selection
                 try
                 {
-                    _EInboxView = _serverDatabase.GetView("($Meetings)");
+                    _EInboxView = _EncryptionDatabase.GetView("($Inbox)");
 
                     if (_EInboxView == null)
                     {

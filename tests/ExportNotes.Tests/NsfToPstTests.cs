@@ -72,6 +72,15 @@ namespace PrinoVex.MailMigration.Tests
         }
 
         [Fact]
+        public void RemoveEncryptionSavesTheNsfWithoutItsSeals()
+        {
+            convert(delegate (FilterUsrCntrl p_objFilter) { p_objFilter.chkRemoveEncryption.Checked = true; });
+            string strNsf = File.ReadAllText(Path.Combine(m_strFolder, "Sample.nsf"));
+            Assert.DoesNotContain("SecretEncryptionKeys", strNsf);
+            Assert.DoesNotContain("$Seal", strNsf);
+        }
+
+        [Fact]
         public void PreviousFromTheFilterScreenShowsTheListAgain()
         {
             string strNsfPath = TestData.CopyOfSample(m_strFolder);
