@@ -136,7 +136,7 @@ namespace PrinoVex.MailMigration
 
         private void StatusReport_Shown(object sender, EventArgs e)
         {
-            m_objConversionThread = new Thread(new ThreadStart(this.runMigration));
+            m_objConversionThread = new Thread(m_arrMailbox == null ? new ThreadStart(this.runMigration) : new ThreadStart(this.runDominoMigration));
             m_objConversionThread.IsBackground = true;
             m_objConversionThread.Start();
         }
@@ -211,8 +211,6 @@ namespace PrinoVex.MailMigration
             m_objExchInfo = p_objExchInfo;
             m_objExportFilter = p_objExportFilter;
             InitializeComponent();
-            this.Shown -= new EventHandler(this.StatusReport_Shown);
-            this.Shown += delegate { m_objConversionThread = new Thread(new ThreadStart(this.runDominoMigration)); m_objConversionThread.IsBackground = true; m_objConversionThread.Start(); };
             foreach (string strMailbox in m_arrMailbox)
                 grdvwCurrent.Rows.Add(strMailbox, "0", "0", "0", "0", "0");
         }
