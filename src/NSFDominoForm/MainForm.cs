@@ -49,7 +49,8 @@ namespace PrinoVex.MailMigration
 
         private void importMsgToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            new MailImportForm().ShowDialog(this);
+            using (MailImportForm objImportForm = new MailImportForm())
+                objImportForm.ShowDialog(this);
         }
 
         //-----------------------------------------------------------------
@@ -94,7 +95,8 @@ namespace PrinoVex.MailMigration
                 txtLog.Text = objReader.ReadToEnd();
             }
             objLogForm.Controls.Add(txtLog);
-            objLogForm.ShowDialog(this);
+            using (objLogForm)
+                objLogForm.ShowDialog(this);
         }
 
         private void exitToolStripMenuItem_Click(object sender, EventArgs e)

@@ -328,7 +328,8 @@ namespace PrinoVex.MailMigration
                 StatusReport objStatusReport = new StatusReport(m_strOptionSelected, objFilter, getExportFilterOptions(objFilter), objExchInfo,
                     chkUnicode != null && chkUnicode.Checked, chkInlineImages != null && chkInlineImages.Checked,
                     chkAllDocuments != null && chkAllDocuments.Checked, chkInternetHeaders != null && chkInternetHeaders.Checked);
-                objStatusReport.ShowDialog(this);
+                using (objStatusReport)
+                    objStatusReport.ShowDialog(this);
             }
             catch (Exception ex)
             {

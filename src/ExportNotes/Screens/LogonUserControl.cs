@@ -242,7 +242,8 @@ namespace PrinoVex.MailMigration
                     return;
                 }
                 saveDominoState();
-                newStatusReport(arrMailbox, objExchInfo).ShowDialog(this);
+                using (StatusReport objStatusReport = newStatusReport(arrMailbox, objExchInfo))
+                    objStatusReport.ShowDialog(this);
             }
             catch (Exception ex)
             {
