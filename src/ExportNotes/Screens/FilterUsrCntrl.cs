@@ -344,13 +344,23 @@ namespace PrinoVex.MailMigration
         //-----------------------------------------------------------------
         internal ExchangeInfoClass checkExchangeServer()
         {
-            if (txtExchServer.Text.Trim() == "" || txtExchDomain.Text.Trim() == "" || txtExchStore.Text.Trim() == "" || txtExchUser.Text.Trim() == "")
+            return checkExchangeServer(txtExchServer.Text.Trim(), txtExchDomain.Text.Trim(), txtExchStore.Text.Trim(), txtExchUser.Text.Trim(), txtExchPassword.Text);
+        }
+
+        //-----------------------------------------------------------------
+        // Method Name : checkExchangeServer()
+        // Return Type : ExchangeInfoClass, null when the server does not answer as it should
+        // Description : the check on these values; the Domino screen calls it with its own entries
+        //-----------------------------------------------------------------
+        internal static ExchangeInfoClass checkExchangeServer(string p_strServer, string p_strDomain, string p_strStore, string p_strUser, string p_strPassword)
+        {
+            if (p_strServer == "" || p_strDomain == "" || p_strStore == "" || p_strUser == "")
             {
                 MessageBox.Show("Please enter the Exchange server, domain, mail store and user name.", MessageClass.strAppTitle, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                 return null;
             }
             CheckExchangeValidation objValidation = new CheckExchangeValidation();
-            string strResult = objValidation.connectToExchange(txtExchServer.Text.Trim(), txtExchDomain.Text.Trim(), txtExchStore.Text.Trim(), txtExchUser.Text.Trim(), txtExchPassword.Text);
+            string strResult = objValidation.connectToExchange(p_strServer, p_strDomain, p_strStore, p_strUser, p_strPassword);
             string strMessage = null;
             switch (strResult)
             {
@@ -378,11 +388,11 @@ namespace PrinoVex.MailMigration
                 return null;
             }
             ExchangeInfoClass objExchInfo = new ExchangeInfoClass();
-            objExchInfo.m_strServerName = txtExchServer.Text.Trim();
-            objExchInfo.m_strDomainName = txtExchDomain.Text.Trim();
-            objExchInfo.m_strMailStoreName = txtExchStore.Text.Trim();
-            objExchInfo.m_strUserName = txtExchUser.Text.Trim();
-            objExchInfo.m_strPassword = txtExchPassword.Text;
+            objExchInfo.m_strServerName = p_strServer;
+            objExchInfo.m_strDomainName = p_strDomain;
+            objExchInfo.m_strMailStoreName = p_strStore;
+            objExchInfo.m_strUserName = p_strUser;
+            objExchInfo.m_strPassword = p_strPassword;
             objExchInfo.m_strHomeMDBPath = objValidation.m_strHomeMDBPath;
             objExchInfo.m_strHomeMTAPath = objValidation.m_strHomeMTAPath;
             objExchInfo.m_strExchHomeServerName = objValidation.m_strExchHomeServerName;

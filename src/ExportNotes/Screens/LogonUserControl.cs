@@ -275,13 +275,7 @@ namespace PrinoVex.MailMigration
         //-----------------------------------------------------------------
         internal ExchangeInfoClass checkExchangeServer()
         {
-            FilterUsrCntrl objFilterCntrl = new FilterUsrCntrl(m_bIsDemoVersion, "NsfToExchange", m_objMainForm, false);
-            objFilterCntrl.txtExchServer.Text = txtExchServer.Text;
-            objFilterCntrl.txtExchDomain.Text = txtExchDomain.Text;
-            objFilterCntrl.txtExchStore.Text = txtExchStore.Text;
-            objFilterCntrl.txtExchUser.Text = txtExchUser.Text;
-            objFilterCntrl.txtExchPassword.Text = txtExchPassword.Text;
-            return objFilterCntrl.checkExchangeServer();
+            return FilterUsrCntrl.checkExchangeServer(txtExchServer.Text.Trim(), txtExchDomain.Text.Trim(), txtExchStore.Text.Trim(), txtExchUser.Text.Trim(), txtExchPassword.Text);
         }
 
         private void btnPrevious_Click(object sender, EventArgs e)
