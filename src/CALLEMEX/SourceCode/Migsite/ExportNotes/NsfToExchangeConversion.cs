@@ -165,7 +165,7 @@ namespace PrinoVex.MailMigration
 
                     if (m_ExportFilter.CalendarDateFilter == true)
                     {
-                        if ((objLocalStartDate.Date > m_ExportFilter.Calendar_CreatedOn_From.Date) && (objLocalStartDate.Date < m_ExportFilter.Calendar_CreatedOn_To.Date))
+                        if ((objLocalStartDate.Date >= m_ExportFilter.Calendar_CreatedOn_From.Date) && (objLocalStartDate.Date <= m_ExportFilter.Calendar_CreatedOn_To.Date))
                         {
                             if (docCalendarDoc.IsEncrypted == false)
                                 createScheduleItem(strCalendarBody, strCalendarSubject, strNotesCategoryList, objLocalStart_EndDate, objLocalEnd_EndDate, objGMTStartDate, objGMTEndDate, strLocalStartTime, strLocalEndTime, strCategory,strLocation);
