@@ -205,7 +205,7 @@ namespace PrinoVex.MailMigration
             Redemption.RDOFolder destFol = null;
             try
             {
-                foreach (DataRow drItems in m_objNSFClass.objMailTable.Rows)
+                foreach (DataRow drItems in m_objNSFClass.objMailTable.Select("", m_objNSFClass.objMailTable.DefaultView.Sort))
                 {
                     string strDestFolderName = drItems["Folder_Name"].ToString();
                     if (strDestFolderName == "Trash")
@@ -244,6 +244,10 @@ namespace PrinoVex.MailMigration
                         {
                             m_objFolderList.Add(strDestFolderName);
                         }
+                    }
+                    else
+                    {
+                        destFol = getExistingFolderInstance(m_objDestPstStore.IPMRootFolder, strDestFolderName, 0);
                     }
                     if (drItems["Empty"].ToString() == "False")
                     {
@@ -312,7 +316,7 @@ namespace PrinoVex.MailMigration
                     case "HTML":
                         objMailItem.DownloadPictures = true;
                         objMailItem.BodyFormat = 2;
-                        objMailItem.Body = p_objDataRow["Body"].ToString();
+                        objMailItem.HTMLBody = p_objDataRow["Body"].ToString();
                         break;
                     case "PLAINTEXT":
                         objMailItem.Body = p_objDataRow["Body"].ToString();
@@ -372,6 +376,10 @@ namespace PrinoVex.MailMigration
                             m_objFolderList.Add(strDestFolderName);
                         }
                     }
+                    else
+                    {
+                        destFol = getExistingFolderInstance(m_objDestPstStore.IPMRootFolder, strDestFolderName, 2);
+                    }
                     if (drItems["Empty"].ToString() == "False")
                     {
                         createContactItem(destFol, drItems);
@@ -406,7 +414,7 @@ namespace PrinoVex.MailMigration
                 rdoContact.FirstName = p_objDataRow["FirstName"].ToString();
                 rdoContact.MiddleName = p_objDataRow["MiddleInitial"].ToString();
                 rdoContact.LastName = p_objDataRow["LastName"].ToString();
-                rdoContact.InternetFreeBusyAddress = p_objDataRow["InternetAddress"].ToString();
+                rdoContact.Email1Address = p_objDataRow["InternetAddress"].ToString();
                 rdoContact.Anniversary = (DateTime)p_objDataRow["Anniversary"];
                 rdoContact.Birthday = (DateTime)p_objDataRow["Birthday"];
                 rdoContact.Spouse = p_objDataRow["Spouse"].ToString();
@@ -527,6 +535,10 @@ namespace PrinoVex.MailMigration
                         {
                             m_objFolderList.Add(strDestFolderName);
                         }
+                    }
+                    else
+                    {
+                        destFol = getExistingFolderInstance(m_objDestPstStore.IPMRootFolder, strDestFolderName, 1);
                     }
                     if (drItems["Empty"].ToString() == "False")
                     {
@@ -682,6 +694,10 @@ namespace PrinoVex.MailMigration
                             m_objFolderList.Add(strDestFolderName);
                         }
                     }
+                    else
+                    {
+                        destFol = getExistingFolderInstance(m_objDestPstStore.IPMRootFolder, strDestFolderName, 3);
+                    }
                     if (drItems["Empty"].ToString() == "False")
                     {
                         createTaskItem(destFol, drItems);
@@ -745,7 +761,11 @@ namespace PrinoVex.MailMigration
                     }
                     else if (objFolder.Folders.Count > 0)
                     {
-                        getExistingFolderInstance(objFolder, p_strFolderToAssign, p_iFolderType);
+                        p_objExistingFolder = getExistingFolderInstance(objFolder, p_strFolderToAssign, p_iFolderType);
+                        if (p_objExistingFolder != null)
+                        {
+                            break;
+                        }
                     }
                 }
             }
