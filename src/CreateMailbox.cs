@@ -103,7 +103,7 @@ namespace PrinoVex.MailMigration
                 {
                     System.Windows.Forms.Application.DoEvents();
                     deResult = searchResult.GetDirectoryEntry();
-                    if (deResult.Properties["mail"].Value != null)
+                    if (deResult.Properties["mail"].Value != null && deResult.Properties["mailNickname"].Value != null)
                     {
                         if (deResult.Properties["mailNickname"].Value.ToString() == p_strMailboxName)
                             returnFlag = true;
@@ -164,8 +164,8 @@ namespace PrinoVex.MailMigration
                 newUser.Properties["msExchHomeServerName"].Value = m_strExchHomeServerName;                
                 newUser.CommitChanges();
 
-                //without password
-                newUser.Properties["userAccountControl"].Value = 32;   
+                //normal account, without password
+                newUser.Properties["userAccountControl"].Value = 544;   
                  newUser.CommitChanges();
             }
 
