@@ -48,7 +48,7 @@ namespace PrinoVex.MailMigration
                     objChildEntry = result.GetDirectoryEntry();
                     if ((objChildEntry.Properties["mail"].Value != null) == true)
                     {
-                        if (objChildEntry.Properties["mailNickname"].Value.ToString() == p_strMailboxName)
+                        if (objChildEntry.Properties["mailNickname"].Value != null && objChildEntry.Properties["mailNickname"].Value.ToString() == p_strMailboxName)
                         {
                             blnFlag = true;
                         }
