@@ -101,6 +101,8 @@ namespace PrinoVex.MailMigration
                         calculateDayDuration(str_dispRepeatDateList, out iDayDuration, out arrWeekDays);
                     }
                 }
+                if (arrWeekDays == null)
+                    arrWeekDays = new String[0];
                 String strDaokey;
                 if (arrWeekDays.Length == 1)
                 {
@@ -441,6 +443,8 @@ namespace PrinoVex.MailMigration
                             if (strAdjustment.Length > 1)
                             {
                                 strAdjustment = strAdjustment.Replace("0", "");
+                                if (strAdjustment == "")
+                                    strAdjustment = "0";
                             }
 
                             switch (strAdjustment)
