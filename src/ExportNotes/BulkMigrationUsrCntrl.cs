@@ -466,6 +466,8 @@ namespace PrinoVex.MailMigration
             catch (Exception ex)
             {
                 m_objLogFile.Error("Main Form : startProgressBar :  On " + ex.StackTrace + ex.Message);
+                this.Enabled = true;
+                f_objProgressForm.Close();
             }
         }
 
