@@ -297,7 +297,10 @@ namespace PrinoVex.MailMigration
                 }
                 #endregion
                 //All the others
-                objContact.Anniversary = (DateTime)p_objDataRow["Anniversary"];
+                if (DateTime.MinValue != (DateTime)p_objDataRow["Anniversary"])
+                {
+                    objContact.Anniversary = (DateTime)p_objDataRow["Anniversary"];
+                }
                 if (DateTime.MinValue != (DateTime)p_objDataRow["Birthday"])
                 {
                     objContact.Birthday = (DateTime)p_objDataRow["Birthday"];
@@ -489,6 +492,7 @@ namespace PrinoVex.MailMigration
                             if (strEmail.Contains("<"))
                             {
                                 strArrEmail = strEmail.Split('<');
+                                strEmail = strArrEmail[1].Split('>')[0].Trim();
                             }
                             else
                             {

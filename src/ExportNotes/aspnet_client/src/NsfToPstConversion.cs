@@ -190,7 +190,7 @@ namespace PrinoVex.MailMigration
 
                 if (p_strSubject != null && p_strSubject != "")
                 {
-                    p_strSubject = p_strSubject.Replace("'", "");
+                    p_strSubject = p_strSubject.Replace("'", "''");
                 }
 
 
