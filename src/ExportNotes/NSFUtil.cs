@@ -101,7 +101,7 @@ namespace NSFPropertyReader
                         if (x500.Contains("/"))
                         {
                             int iEnd = x500.IndexOf("/");
-                            string cent = containerString.Substring(iStart + 3, iEnd - 3);
+                            string cent = containerString.Substring(iStart + 3, iEnd - iStart - 3);
                             if (cent != "")
                             {
                                 cent = str_LDAPreplace(cent);
