@@ -429,7 +429,7 @@ namespace PrinoVex.MailMigration
                     var f_objAttcahments = (object[])docAttachment.GetItemValue("$FILE");
                     var str =  ((object[])docAttachment.GetItemValue("$FILE"))[0] as string;
                     
-                    if (str != "" && str != null)
+                    if (str != "" && str != null && f_objAttcahments.Length > 1)
                     {
                     var str2 = ((object[])docAttachment.GetItemValue("$FILE"))[1] as string;
                     }
@@ -537,7 +537,7 @@ namespace PrinoVex.MailMigration
             {
                 int iParentId = 0;
                 string strFolderName = "Journal";
-                strFolderName = ConfigurationManager.AppSettings["Journal"].ToString();
+                strFolderName = ConfigurationManager.AppSettings.Get("Journal");
                 if (strFolderName == "" || strFolderName == null)
                     strFolderName = "Journal";
                 string strFolderPath = strFolderName;
@@ -609,6 +609,8 @@ namespace PrinoVex.MailMigration
                                         if (m > 15)
                                             break;
 
+                                    try
+                                    {
                                     _JournalDoc = _serverDatabase.GetDocumentByID(arlstJournalDoc[m].ToString());
                                     //Get Message Type.. only JournalEntry documents are exported 
                                     string strForm = ((object[])_JournalDoc.GetItemValue("Form"))[0] as string;
@@ -619,6 +621,14 @@ namespace PrinoVex.MailMigration
                                         checkMergePSTFileSize(iParentId, strFolderName, strFolderPath, Redemption.rdoDefaultFolders.olFolderJournal, false, 4);
                                         
                                         addJournalTableData(_JournalDoc, attachPath, strFolderPath);
+                                    }
+                                    }
+                                    catch (Exception ex)
+                                    {
+                                        m_objLogFile.Error("View Name : Journal Journal Index -> " + m.ToString());
+                                        m_objLogFile.Error("NsfToPST Conversion -> getJournalTable[Inside ForLoop-GetJournalId]"
+                                            + ex.Message);
+                                        m_objLogFile.Error("Stack Strace ::" + ex.StackTrace);
                                     }
                                     i = i + 1;
                                     
@@ -755,7 +765,7 @@ namespace PrinoVex.MailMigration
 
                                         _ContactsDoc = _serverDatabase.GetDocumentByID(arlstContactDoc[m].ToString());
 
-                                            checkMergePSTFileSize(iParentId, strFolderName, strFolderPath, Redemption.rdoDefaultFolders.olFolderJunk, false, 2);
+                                            checkMergePSTFileSize(iParentId, strFolderName, strFolderPath, Redemption.rdoDefaultFolders.olFolderContacts, false, 2);
                                             addContactTableData(_ContactsDoc);
 
 
