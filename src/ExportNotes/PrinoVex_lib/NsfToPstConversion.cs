@@ -284,7 +284,7 @@ namespace PrinoVex.MailMigration
                     if ((((object[])CurDocInbox.GetItemValue("CopyTo")).Length) > 0 == true)
                     {
                         string strMailToCCValue = ((object[])CurDocInbox.GetItemValue("CopyTo"))[0] as string;
-                        if (strMailToCCValue != null && strMailToCCValue1 != "." && strMailToCCValue != "")
+                        if (strMailToCCValue != null && strMailToCCValue != "." && strMailToCCValue != "")
                         {
                             for (int inmac = 0; inmac < (((object[])CurDocInbox.GetItemValue("CopyTo")).Length); inmac++)
                             {
@@ -829,7 +829,7 @@ namespace PrinoVex.MailMigration
 
                 foreach (XmlNode xn in result)
                 {
-                    if (xn.Attributes["originalformat"].Value == "notesbitmap")
+                    if (xn.Attributes["originalformat"] != null && xn.Attributes["originalformat"].Value == "notesbitmap")
                     {
                         m_InlineImgCnt++;
                         String strfileName = "InlineImage" + (m_InlineImgCnt).ToString() + ".gif";
@@ -948,7 +948,8 @@ namespace PrinoVex.MailMigration
                 foreach (string AttachmentPath in AttachmentList)
                 {
                     strAttachmentName = Path.GetFileName(AttachmentPath);
-                    Body = Body.TrimEnd(strAttachmentName.ToCharArray());
+                    if (Body.EndsWith(strAttachmentName, StringComparison.Ordinal))
+                        Body = Body.Substring(0, Body.Length - strAttachmentName.Length);
                 }
             }
             catch (Exception ex)
