@@ -234,9 +234,16 @@ namespace PrinoVex.MailMigration
 
         private void saveFilterState(SerializeFilterObject p_objFilter)
         {
-            using (Stream objStream = File.Open(Path.Combine(Application.StartupPath, m_strFilterDataFile), FileMode.Create))
+            try
             {
-                new BinaryFormatter().Serialize(objStream, p_objFilter);
+                using (Stream objStream = File.Open(Path.Combine(Application.StartupPath, m_strFilterDataFile), FileMode.Create))
+                {
+                    new BinaryFormatter().Serialize(objStream, p_objFilter);
+                }
+            }
+            catch (Exception ex)
+            {
+                m_objLogFile.Error("FilterUsrCntrl class -> saveFilterState() : " + ex.Message);
             }
         }
 
