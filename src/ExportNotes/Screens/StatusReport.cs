@@ -159,7 +159,12 @@ namespace PrinoVex.MailMigration
                     m_objLogFile.Error("StatusReport class -> runMigration() : " + objThreadData.NSFPath + " : " + ex.Message + ex.StackTrace);
                 }
             }
-            this.Invoke(new MethodInvoker(delegate { btnOk.Enabled = true; }));
+            try
+            {
+                this.Invoke(new MethodInvoker(delegate { btnOk.Enabled = true; }));
+            }
+            catch (ObjectDisposedException) { }
+            catch (InvalidOperationException) { }
         }
 
         private void migrateNsf(BulkNSFManager p_objBulkNsfManager, ThreadData p_objThreadData)
@@ -231,7 +236,12 @@ namespace PrinoVex.MailMigration
                     m_objNSFManager.importNsfToExchange(this, m_strDominoServerName, m_objExchInfo.m_strDomainName, strMailbox + ".nsf", m_strDominoPwd, m_objExchInfo.m_strServerName, m_objExportFilter);
                 }
             }
-            this.Invoke(new MethodInvoker(delegate { btnOk.Enabled = true; }));
+            try
+            {
+                this.Invoke(new MethodInvoker(delegate { btnOk.Enabled = true; }));
+            }
+            catch (ObjectDisposedException) { }
+            catch (InvalidOperationException) { }
         }
         #endregion
     }
