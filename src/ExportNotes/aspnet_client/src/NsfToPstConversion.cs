@@ -188,6 +188,7 @@ namespace PrinoVex.MailMigration
                     }
                 }
 
+                string strOriginalSubject = p_strSubject;
                 if (p_strSubject != null && p_strSubject != "")
                 {
                     p_strSubject = p_strSubject.Replace("'", "''");
@@ -218,7 +219,7 @@ namespace PrinoVex.MailMigration
                     item = (Redemption.RDOAppointmentItem)objItems.Add(m_objDestFolder.DefaultItemType);
 
                     item.Body = p_strBody;
-                    item.Subject = p_strSubject;
+                    item.Subject = strOriginalSubject;
                     item.Categories = p_strCategory;
 
                     if (p_StartTime == null || p_EndTime == null)
