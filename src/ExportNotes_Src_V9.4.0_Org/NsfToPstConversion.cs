@@ -560,7 +560,7 @@ namespace PrinoVex.MailMigration
                                             }
                                         }
                                     }
-                                    if (dt.Date > m_ExportFilter.Email_ReceivedOn_From.Date && dt.Date < m_ExportFilter.Email_ReceivedOn_To.Date)
+                                    if (dt.Date >= m_ExportFilter.Email_ReceivedOn_From.Date && dt.Date <= m_ExportFilter.Email_ReceivedOn_To.Date)
                                     {
                                         nDocIDs.Add(_DocSent.NoteID);
                                     }
