@@ -42,8 +42,8 @@ namespace PrinoVex.MailMigration
                         string folderName = "ToDo";
                         
                         NotesItem openedBodyItem = (NotesItem)docTodoDoc.GetFirstItem("Body");
-                        string Body_Type = openedBodyItem.type.ToString();
-                        string Body = openedBodyItem.Text;
+                        string Body_Type = openedBodyItem != null ? openedBodyItem.type.ToString() : null;
+                        string Body = openedBodyItem != null ? openedBodyItem.Text : null;
                         string AccessGroups = ((object[])docTodoDoc.GetItemValue("Alarms"))[0] as string;
                         string Actor = ((object[])docTodoDoc.GetItemValue("AltChair"))[0] as string;
                         string ApptUNID = ((object[])docTodoDoc.GetItemValue("ApptUNID"))[0] as string;
@@ -165,9 +165,9 @@ namespace PrinoVex.MailMigration
                         string TmpuRW = ((object[])docTodoDoc.GetItemValue("tmpRW"))[0] as string;
                         string WebDateTimeInit = ((object[])docTodoDoc.GetItemValue("WebDateTimeInit"))[0] as string;
                         string UpdateSeq = ((object[])docTodoDoc.GetItemValue("UpdateSeq"))[0] as string;
-                        double ViewIcon = (double)((object[])docTodoDoc.GetItemValue("_ViewIcon"))[0];
-                        double DueState = (double)((object[])docTodoDoc.GetItemValue("DueState"))[0];
-                        double SequenceNum = (double)((object[])docTodoDoc.GetItemValue("SequenceNum"))[0];
+                        double ViewIcon = ((object[])docTodoDoc.GetItemValue("_ViewIcon"))[0] as double? ?? 0;
+                        double DueState = ((object[])docTodoDoc.GetItemValue("DueState"))[0] as double? ?? 0;
+                        double SequenceNum = ((object[])docTodoDoc.GetItemValue("SequenceNum"))[0] as double? ?? 0;
                         
                         DateTime DueDateTime = DateTime.MinValue;
                         if (!((object[])docTodoDoc.GetItemValue("DueDateTime"))[0].Equals(DBNull.Value))
