@@ -73,9 +73,9 @@ namespace PrinoVex.MailMigration
                         Marshal.ReleaseComObject(_JournalDoc);
                     _JournalDoc = null;
 
-                    try
+                    for (int j = 0; j < Arr.Count; j++)
                     {
-                        for (int j = 0; j < Arr.Count; j++)
+                        try
                         {
                             _JournalDoc = _serverDatabase.GetDocumentByID(Arr[j].ToString());
 
@@ -91,11 +91,14 @@ namespace PrinoVex.MailMigration
                                 Marshal.ReleaseComObject(_JournalDoc);
                             _JournalDoc = null;
                         }
-                    }
-                    catch (Exception ex)
-                    {
-                        m_objLogFile.Error("[Journal For Loop] ::" + ex.Message);
-                        m_objLogFile.Error("Stack Strace ::" + ex.StackTrace);
+                        catch (Exception ex)
+                        {
+                            m_objLogFile.Error("[Journal For Loop] ::" + ex.Message);
+                            m_objLogFile.Error("Stack Strace ::" + ex.StackTrace);
+                            if (_JournalDoc != null)
+                                Marshal.ReleaseComObject(_JournalDoc);
+                            _JournalDoc = null;
+                        }
                     }
                 }
             }
@@ -172,10 +175,10 @@ namespace PrinoVex.MailMigration
                     if (_ContactsDoc != null)
                         Marshal.ReleaseComObject(_ContactsDoc);
                     _ContactsDoc = null;
-                    try
+                    for (int j = 0; j < Arr.Count; j++)
                     {
 
-                        for (int j = 0; j < Arr.Count; j++)
+                        try
                         {
                             _ContactsDoc = _serverDatabase.GetDocumentByID(Arr[j].ToString());
                             addContactTableData(_ContactsDoc);
@@ -184,11 +187,14 @@ namespace PrinoVex.MailMigration
                                 Marshal.ReleaseComObject(_ContactsDoc);
                             _ContactsDoc = null;
                         }
-                    }
-                    catch (Exception ex)
-                    {
-                        m_objLogFile.Error("[Contacts For Loop] ::" + ex.Message);
-                        m_objLogFile.Error("Stack Strace ::" + ex.StackTrace);
+                        catch (Exception ex)
+                        {
+                            m_objLogFile.Error("[Contacts For Loop] ::" + ex.Message);
+                            m_objLogFile.Error("Stack Strace ::" + ex.StackTrace);
+                            if (_ContactsDoc != null)
+                                Marshal.ReleaseComObject(_ContactsDoc);
+                            _ContactsDoc = null;
+                        }
                     }
                 }
             }
