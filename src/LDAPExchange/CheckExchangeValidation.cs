@@ -54,6 +54,7 @@ namespace PrinoVex.MailMigration
                 m_objLogFile.Error("   -> Connected to server successfully");
 
                 DirectorySearcher objSearcher = new DirectorySearcher(objEntry);
+                objSearcher.PageSize = 1000;
                 m_objLogFile.Error(" -> Get the Directory Searcher Instance");
                 objSearcher.Filter = "(&(objectClass=user)(objectcategory=person))";
                 m_objLogFile.Error(" -> Filter the Direcotry Searcher Obejct");
@@ -113,11 +114,11 @@ namespace PrinoVex.MailMigration
                         strUserName = null;
                         strMailName = null;
                         m_strExchangeDataBaseName = null;
-                        strUserName = userEntry.Properties["cn"].Value.ToString();
-                        strMailName = userEntry.Properties["mailNickname"].Value.ToString();
-                        m_strExchangeDataBaseName = userEntry.Properties["homeMDB"].Value.ToString();
+                        strUserName = Convert.ToString(userEntry.Properties["cn"].Value);
+                        strMailName = Convert.ToString(userEntry.Properties["mailNickname"].Value);
+                        m_strExchangeDataBaseName = Convert.ToString(userEntry.Properties["homeMDB"].Value);
 
-                        if (m_strExchangeDataBaseName.Contains(p_strMailStoreName))
+                        if (m_strExchangeDataBaseName.Split(',')[0].Equals("CN=" + p_strMailStoreName, StringComparison.OrdinalIgnoreCase))
                         {
                             if (!flag)
                             {
