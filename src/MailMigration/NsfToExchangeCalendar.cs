@@ -76,7 +76,7 @@ namespace PrinoVex.MailMigration
                     calRow["Attachments"] = docCalendarDoc.HasItem("$File") ? getAttachment(docCalendarDoc, "Calendar", attachmentPath) : "";
                     #endregion
 
-                    if (m_ExportFilter.CalendarDateFilter && !(((DateTime)calRow["StartDate"]).Date > m_ExportFilter.Calendar_CreatedOn_From.Date && ((DateTime)calRow["StartDate"]).Date < m_ExportFilter.Calendar_CreatedOn_To.Date))
+                    if (m_ExportFilter.CalendarDateFilter && !(((DateTime)calRow["StartDate"]).Date >= m_ExportFilter.Calendar_CreatedOn_From.Date && ((DateTime)calRow["StartDate"]).Date <= m_ExportFilter.Calendar_CreatedOn_To.Date))
                     {
                         return;
                     }
