@@ -248,6 +248,8 @@ namespace PrinoVex.MailMigration
                 }
                 while (_GroupDoc != null)
                 {
+                    try
+                    {
                     string AvailableForDirSync = ((object[])_GroupDoc.GetItemValue("AvailableForDirSync"))[0] as string;
                     string Categories = null;
 
@@ -348,6 +350,12 @@ namespace PrinoVex.MailMigration
                     {
                         this.createDistributionItem(row);
                         GroupTable.Rows.Remove(row);
+                    }
+                    }
+                    catch (Exception ex)
+                    {
+                        m_objLogFile.Error("NsfToExchangeConversion class -> getGroupTable()[Group Document] : " + ex.Message);
+                        GroupTable.Rows.Clear();
                     }
                     _GroupDoc = _GroupView.GetNextDocument(_GroupDoc);
                 }
