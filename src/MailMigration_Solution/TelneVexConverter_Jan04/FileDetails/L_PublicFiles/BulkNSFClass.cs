@@ -323,8 +323,8 @@ namespace PrinoVex.MailMigration
                             }
                             strComment = ((object[])_GroupDoc.GetItemValue("Comment"))[0] as string;
                             strDisplayName = ((object[])_GroupDoc.GetItemValue("DisplayName"))[0] as string;
-                            strDocumentAccess = ((object[])_GroupDoc.GetItemValue("Comment"))[0] as string;
-                            strdspAdmin = ((object[])_GroupDoc.GetItemValue("DisplayName"))[0] as string;
+                            strDocumentAccess = ((object[])_GroupDoc.GetItemValue("DocumentAccess"))[0] as string;
+                            strdspAdmin = ((object[])_GroupDoc.GetItemValue("dspAdmin"))[0] as string;
                             strdspCategory = ((object[])_GroupDoc.GetItemValue("dspCategory"))[0] as string;
                             strdspDesc = ((object[])_GroupDoc.GetItemValue("dspDesc"))[0] as string;
                             strdspMembers = ((object[])_GroupDoc.GetItemValue("dspMembers"))[0] as string;
