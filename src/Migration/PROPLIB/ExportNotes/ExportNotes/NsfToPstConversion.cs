@@ -510,7 +510,7 @@ namespace PrinoVex.MailMigration
                     }
                     DataRowCollection calSettingTablTemp = CalendarTable.Rows;
                     calSettingTablTemp.Add(0, attachmentFolderName, attachmentFolderName, appointmentType, apptUNID, body, bodyType, altChair, categorylist, chair, publicAccess, busyPriority, strSubject, conferenceCallInfo, dispAlarms, dispAlarmsRead, dispAppointmentType, dispDuration, dispDuration_1, dispRepeatAdjust, dispRepeatDateList, dispRepeateDates, dispRepeateText, dispRestrictAttendence, encrypt, dtEndDate, dtEndDateTime, endTimeZone, enterBlindCopyTo, enterCopyTo, enterSendTo, form, strFrom, strLocation, notes, onlineLocation, onlineMeeting, onlinePlace, resources, returnReceipt, dtStartDate, dtStartTime, dtStartTime1, startTimeZone, strAltFYINames, altOptionalAttendeesNames, strRequiredAttendees, strUpdateSequence, strBlindCopyTo, strCopyTo, strDeliveryReport, strdispRepeateDateList, strdispNum, dtEndTime, strINetBlindCopyTo, strINetCopyTo, strINetSendTo, strIsExternal, strMeetingPassword, strMeetingType, strOrgRepeat, strPresenters, strRepeatAdjust, calendarRepeatFor, strRepeatForUnit, strRepeatHow, strRepeatInterval, strRepeats, dtStart, strRepeatUnit, dtUntil, strRepeatWeekends, strSendTo, "False", guidTemp, dtLast, date1, date2, RepeatInstanceAllDates, RepeatInstanceDate2, alarmType, alarmOffsetvalue);
-                    DataRow calrow = CalendarTable.Rows[0];
+                    DataRow calrow = CalendarTable.Rows[CalendarTable.Rows.Count - 1];
                     if (calrow != null)
                     {
                         int days = 0;
