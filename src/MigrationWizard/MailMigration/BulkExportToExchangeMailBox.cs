@@ -138,8 +138,6 @@ namespace PrinoVex.MailMigration
                 m_strUserName = p_objExchInfo.m_strUserName;
                 m_strPassword = p_objExchInfo.m_strPassword;
 
-                m_strDomainName = m_strDomainName.Replace(".com", "");
-
                 //Find User on server
                 m_bUserExist = searchUser(p_strMailboxName);
 
@@ -226,17 +224,17 @@ namespace PrinoVex.MailMigration
                 strDisplayName = p_strMailBoxName;
 
 
-                DirectoryEntry dirEntry = new DirectoryEntry("LDAP://" + m_strDomainName + "/CN=Users,DC=" + m_strDomainName + ",DC=com", m_strUserName, m_strPassword, AuthenticationTypes.Secure);
+                DirectoryEntry dirEntry = new DirectoryEntry("LDAP://" + m_strDomainName + "/CN=Users,DC=" + m_strDomainName.Replace(".", ",DC="), m_strUserName, m_strPassword, AuthenticationTypes.Secure);
                 DirectoryEntry dirUser = dirEntry.Children.Add("cn=" + strUserName, "user");
                 dirUser.Properties["sAMAccountName"].Add(strMailBoxName);
                 dirUser.Properties["homeMTA"].Value = m_strHomeMTAPath;
                 dirUser.Properties["homeMDB"].Value = m_strHomeMDBPath;
                 dirUser.Properties["mailNickname"].Value = strMailBoxName;
-                dirUser.Properties["userPrincipalName"].Value = strMailBoxName + "@" + m_strDomainName + ".com";
+                dirUser.Properties["userPrincipalName"].Value = strMailBoxName + "@" + m_strDomainName;
                 dirUser.Properties["msExchHomeServerName"].Value = m_strExchHomeServerName;
                 dirUser.CommitChanges();
 
-                dirUser.Properties["userAccountControl"].Value = 32;
+                dirUser.Properties["userAccountControl"].Value = 544;
                 dirUser.CommitChanges();
             }
             catch (Exception ex)
@@ -464,6 +462,8 @@ namespace PrinoVex.MailMigration
 
                 if (m_objNSFClass.objCalenderTable != null)
                 {
+                    createCalenderTypeFolders();
+
                     m_iCalenderCnt = m_objNSFClass.objCalenderTable.Rows.Count - m_iEmptyCalenderCnt;
                     m_objNSFClass.objCalenderTable.Clear();
                 }
@@ -509,7 +509,7 @@ namespace PrinoVex.MailMigration
 
             try
             {
-                foreach (DataRow dtrow in m_objNSFClass.objMailTable.Rows)
+                foreach (DataRow dtrow in m_objNSFClass.objMailTable.Select("", m_objNSFClass.objMailTable.DefaultView.Sort))
                 {
                     strFolderName = dtrow["Folder_Name"].ToString();
  
@@ -563,6 +563,11 @@ namespace PrinoVex.MailMigration
                         {
                             m_objFolderList.Add(strFolderName);
                         }
+                    }
+                    else if (m_objDestFolder == null || m_objDestFolder.Name != strFolderName)
+                    {
+                        m_objDestFolder = null;
+                        getExistingFolderInstance(m_objExchMailBox.IPMRootFolder, strFolderName, (int)ItemTypes.olMailItem);
                     }
 
                     //If it is an empty then , don't create msg item.
@@ -662,7 +667,7 @@ namespace PrinoVex.MailMigration
                     case "HTML":
                         oMail.DownloadPictures = true;
                         oMail.BodyFormat = (Int32)BodyFormats.olFormatHTML;
-                        oMail.Body = p_objDataRow["Body"].ToString();
+                        oMail.HTMLBody = p_objDataRow["Body"].ToString();
                         break;
 
                     case "PLAINTEXT":
@@ -701,6 +706,7 @@ namespace PrinoVex.MailMigration
             catch (Exception ex)
             {
                 m_objLogFile.Error("BulkExportToExchangeMailBox class -> createMailItem() : " + ex.Message + "\n Stack Trace : " + ex.StackTrace);
+                m_iEmptyMailCnt++;
             }
 
         }//***************** End - createMailItem() *********************/
@@ -812,7 +818,7 @@ namespace PrinoVex.MailMigration
                 oItem.LastName = p_objDataRow["LastName"].ToString();
 
                 //Set Email address
-                oItem.InternetFreeBusyAddress = p_objDataRow["InternetAddress"].ToString();
+                oItem.Email1Address = p_objDataRow["InternetAddress"].ToString();
 
                 oItem.Anniversary = (DateTime)p_objDataRow["Anniversary"];
 
