@@ -40,6 +40,7 @@ namespace PrinoVex.MailMigration
         private string m_strBodyValue;
         private string m_strSubjectValue;
         private int m_iTotalMsgCount;
+        private int m_iFailedMsgCount;
         private Redemption.RDOSession m_objDstRdoSession;
         private Redemption.RDOPstStore m_objDstRdoPstStr;
         private Redemption.RDOFolder m_objDestFolder;
@@ -332,6 +333,7 @@ namespace PrinoVex.MailMigration
             {
                 string[] strFileName = System.IO.Directory.GetFiles(m_strMSGFolderPath, @"*.MSG");
                 m_iTotalMsgCount = strFileName.Length;
+                m_iFailedMsgCount = 0;
                 for (int i = 0; i < strFileName.Length; i++)
                 {
                     try
@@ -399,6 +401,7 @@ namespace PrinoVex.MailMigration
                     }
                     catch (Exception ex)
                     {
+                        m_iFailedMsgCount++;
                         m_objLogFile.Error("MailImportForm Class -> importMSGFiles() [ForLoop] :: " + ex.Message);
                         m_objLogFile.Error("Stack Strace :: " + ex.StackTrace);
                     }
@@ -468,8 +471,17 @@ namespace PrinoVex.MailMigration
                 btnImport.Enabled = false;
                 makeControlsVisible();
                 loadPstFile();
+                if (m_objDstRdoPstStr == null)
+                {
+                    System.Windows.Forms.MessageBox.Show("The selected MS Outlook (.pst) file could not be opened.", "PrinoVex Mail Migration 2010", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    btnImport.Enabled = true;
+                    return;
+                }
                 importMSGFiles();
-                System.Windows.Forms.MessageBox.Show("File(s) imported successfully.", "PrinoVex Mail Migration 2010", MessageBoxButtons.OK, MessageBoxIcon.Information);
+                if (m_iFailedMsgCount > 0)
+                    System.Windows.Forms.MessageBox.Show(m_iFailedMsgCount.ToString() + " of " + m_iTotalMsgCount.ToString() + " file(s) could not be imported.", "PrinoVex Mail Migration 2010", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                else
+                    System.Windows.Forms.MessageBox.Show("File(s) imported successfully.", "PrinoVex Mail Migration 2010", MessageBoxButtons.OK, MessageBoxIcon.Information);
                 btnImport.Visible = false;
                 btnOk.Visible = true;
                 btnCancel.Enabled = false;
@@ -503,6 +515,7 @@ namespace PrinoVex.MailMigration
                         System.Runtime.InteropServices.ComTypes.STATSTG[] OStatArray = new System.Runtime.InteropServices.ComTypes.STATSTG[] { objStreamProp };
                         uint iFetched = 0;
                         uint iReturn = objOStatEnum.Next(1, OStatArray, out iFetched);
+                        objStreamProp = OStatArray[0];
                         if (iReturn == 0)
                         {
                             while (iReturn != 1)
