@@ -393,7 +393,7 @@ namespace PrinoVex.MailMigration
             {
                 foreach (string _Objda in p_arrExcludedFolders)
                 {
-                    if (p_strFolderPath.ToUpper().Contains(_Objda))
+                    if (("\\" + p_strFolderPath.ToUpper() + "\\").Contains("\\" + _Objda + "\\"))
                     {
                         bIsExcludedFolder = true;
                         break;
