@@ -269,9 +269,9 @@ namespace PrinoVex.MailMigration
                 if (!((object[])CurDocInbox.GetItemValue(@"PostedDate"))[0].Equals(System.DBNull.Value))
                 {
                     if (!String.IsNullOrEmpty(((object[])CurDocInbox.GetItemValue(@"PostedDate"))[0].ToString()))
-                        DeliveredDate = (DateTime)((object[])CurDocInbox.GetItemValue(@"PostedDate"))[0];
+                        PostedDate = (DateTime)((object[])CurDocInbox.GetItemValue(@"PostedDate"))[0];
                     else
-                        DeliveredDate = DateTime.MinValue;
+                        PostedDate = DateTime.MinValue;
                 }
 
                 //Forward Date
@@ -363,7 +363,7 @@ namespace PrinoVex.MailMigration
                     else//If original-time contains '+' symbol
                     {
                         Received_semicolon = Received_OriginalTime.Split(new char[] { '+' });
-                        Received_string = Received_semicolon[Received_semicolon.Length - 1];
+                        Received_string = Received_semicolon[0];
                     }
 
                 }
@@ -438,7 +438,8 @@ namespace PrinoVex.MailMigration
 
                 if (m_ExportFilter.EmailDateFilter)
                 {
-                    if (DeliveredDate.Date > m_ExportFilter.Email_ReceivedOn_From.Date && DeliveredDate.Date < m_ExportFilter.Email_ReceivedOn_To.Date)
+                    DateTime FilterDate = (PostedDate != DateTime.MinValue) ? PostedDate : DeliveredDate;
+                    if (FilterDate.Date >= m_ExportFilter.Email_ReceivedOn_From.Date && FilterDate.Date <= m_ExportFilter.Email_ReceivedOn_To.Date)
                     {
                         createMailItem(Received_string, DeliveredDate, Form, From, final_To, final_CopyTo,
                             final_BlindCopyTo, SubjectString, Body, bodyFormat_New, isDeleted, attachmentList, Verifier, deliveryPriority, flagStatus,
@@ -616,7 +617,8 @@ namespace PrinoVex.MailMigration
                 foreach (string item in AttachmentList)
                 {
                     string attachmentName = Path.GetFileName(item);
-                    Body = Body.TrimEnd(attachmentName.ToCharArray());
+                    if (Body.EndsWith(attachmentName, StringComparison.Ordinal))
+                        Body = Body.Substring(0, Body.Length - attachmentName.Length);
                 }
             }
             catch (Exception ex)
