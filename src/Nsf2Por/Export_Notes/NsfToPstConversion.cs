@@ -377,7 +377,7 @@ namespace PrinoVex.MailMigration
                                     }
                                     calculateTimeDuration(dtRepeatStartDate, dtRepeatInstStartDate, out endTime);
                                     objRecurrence.Duration = endTime;
-                                    objRecurrence.PatternEndDate = dtRepeatInstEndDateTime;
+                                    objRecurrence.PatternEndDate = dtRepeatInstEndDate;
                                 }
                                 else if (DateTime.MinValue == (DateTime)p_objDataRow["LastDate"])
                                 {
@@ -418,7 +418,7 @@ namespace PrinoVex.MailMigration
                                     }
                                     calculateTimeDuration(dtRepeatStartDate, dtRepeatInstStartDate, out endTime);
                                     objRecurrence.Duration = endTime;
-                                    objRecurrence.PatternEndDate = dtRepeatInstEndDateTime;
+                                    objRecurrence.PatternEndDate = dtRepeatInstEndDate;
                                 }
                             }
                             catch (Exception ex)
@@ -563,6 +563,10 @@ namespace PrinoVex.MailMigration
                                     {
                                         objRecurrence.Occurrences = numOfOccur;
                                     }
+                                }
+                                else
+                                {
+                                    objRecurrence.Occurrences = numOfOccur;
                                 }
                             }
                             break;
