@@ -246,7 +246,7 @@ namespace PrinoVex.MailMigration
                                 RecurrenceEndDate = new DateTime(recurrenceDate.Year, recurrenceDate.Month, recurrenceDate.Day, dtrecurrend.Hour, dtrecurrend.Minute, dtrecurrend.Second);
 
                                 CalEntryStartDate = new DateTime(RecurrenceStartDate.Year, RecurrenceStartDate.Month, RecurrenceStartDate.Day, dtrecurrend.Hour, dtrecurrend.Minute, dtrecurrend.Second);
-                                calculateTimeDuration(RecurrenceStartDate, CalEntryStartDate, out Duration);
+                                calculateTimeDuration(new DateTime(CalEntryStartDate.Year, CalEntryStartDate.Month, CalEntryStartDate.Day, dtrecurrstart.Hour, dtrecurrstart.Minute, dtrecurrstart.Second), CalEntryStartDate, out Duration);
                                 objRecurr.Duration = Duration;
 
 
