@@ -472,7 +472,7 @@ namespace PrinoVex.MailMigration
                 if (notesReader.ErrorMsg != null && notesReader.ErrorMsg != "")
                     m_objLogFile.Error("NsfToPstConversion class -> ReadDocumentCPP()-> " + notesReader.ErrorMsg);
 
-                strFolderName = System.Configuration.ConfigurationManager.AppSettings["Inbox"].ToString();
+                strFolderName = System.Configuration.ConfigurationManager.AppSettings["Inbox"];
                 if (!string.IsNullOrEmpty(strFolderName))
                     strViewname = strFolderName;
                 else
