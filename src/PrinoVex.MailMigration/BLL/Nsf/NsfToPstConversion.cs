@@ -205,16 +205,16 @@ namespace PrinoVex.MailMigration
                 string strOtherZip = (((Array)contactsDoc.GetItemValue("OtherZip"))).GetValue(0) as string;
                 string strPersPager = (((Array)contactsDoc.GetItemValue("PersPager"))).GetValue(0) as string;
 
-                string strPhone_1 = (((Array)contactsDoc.GetItemValue("phone_1 "))).GetValue(0) as string;
-                string strPhone_2 = (((Array)contactsDoc.GetItemValue("phone_2 "))).GetValue(0) as string;
-                string strPhone_3 = (((Array)contactsDoc.GetItemValue("phone_3 "))).GetValue(0) as string;
-                string strPhone_4 = (((Array)contactsDoc.GetItemValue("phone_4 "))).GetValue(0) as string;
-                string strPhone_5 = (((Array)contactsDoc.GetItemValue("phone_5 "))).GetValue(0) as string;
-                string strPhone_6a = (((Array)contactsDoc.GetItemValue("phone_6a "))).GetValue(0) as string;
-                string strPhone_7 = (((Array)contactsDoc.GetItemValue("phone_7 "))).GetValue(0) as string;
-                string strPhone_8 = (((Array)contactsDoc.GetItemValue("phone_8 "))).GetValue(0) as string;
-                string strPhone_9 = (((Array)contactsDoc.GetItemValue("phone_9 "))).GetValue(0) as string;
-                string strPhone_10 = (((Array)contactsDoc.GetItemValue("phone_10 "))).GetValue(0) as string;
+                string strPhone_1 = (((Array)contactsDoc.GetItemValue("phone_1"))).GetValue(0) as string;
+                string strPhone_2 = (((Array)contactsDoc.GetItemValue("phone_2"))).GetValue(0) as string;
+                string strPhone_3 = (((Array)contactsDoc.GetItemValue("phone_3"))).GetValue(0) as string;
+                string strPhone_4 = (((Array)contactsDoc.GetItemValue("phone_4"))).GetValue(0) as string;
+                string strPhone_5 = (((Array)contactsDoc.GetItemValue("phone_5"))).GetValue(0) as string;
+                string strPhone_6a = (((Array)contactsDoc.GetItemValue("phone_6a"))).GetValue(0) as string;
+                string strPhone_7 = (((Array)contactsDoc.GetItemValue("phone_7"))).GetValue(0) as string;
+                string strPhone_8 = (((Array)contactsDoc.GetItemValue("phone_8"))).GetValue(0) as string;
+                string strPhone_9 = (((Array)contactsDoc.GetItemValue("phone_9"))).GetValue(0) as string;
+                string strPhone_10 = (((Array)contactsDoc.GetItemValue("phone_10"))).GetValue(0) as string;
                 string strPhoneNumber = (((Array)contactsDoc.GetItemValue("PhoneNumber"))).GetValue(0) as string;
                 string strPhoneNumberType = "";
                 if (((Array)contactsDoc.GetItemValue("PhoneNumber")).Length > 1)
@@ -259,7 +259,8 @@ namespace PrinoVex.MailMigration
                     string[] arrImgName = sImageFilename.Split(new char[] { ';' });
                     if (arrImgName.Length > 0)
                         strImgFileName = arrImgName[0];
-                    if (strImgFileName.Contains(".png") || strImgFileName.Contains(".ico") || strImgFileName.Contains(".bmp") || strImgFileName.Contains(".gif") || strImgFileName.Contains(".jpeg") || strImgFileName.Contains(".tif") || strImgFileName.Contains(".tiff"))
+                    string strImgLower = strImgFileName.ToLowerInvariant();
+                    if (strImgLower.Contains(".png") || strImgLower.Contains(".ico") || strImgLower.Contains(".bmp") || strImgLower.Contains(".gif") || strImgLower.Contains(".jpeg") || strImgLower.Contains(".jpg") || strImgLower.Contains(".tif") || strImgLower.Contains(".tiff"))
                     {
                         strImgFileName = arrImgName[0];
                     }
