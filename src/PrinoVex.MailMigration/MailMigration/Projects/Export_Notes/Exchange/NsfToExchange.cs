@@ -125,7 +125,7 @@ namespace PrinoVex.MailMigration
                     case "HTML":
                         objMail.DownloadPictures = true;
                         objMail.BodyFormat = Convert.ToInt32(Redemption.rdoBodyFormat.olFormatHTML);
-                        objMail.Body = Body;
+                        objMail.HTMLBody = Body;
                         break;
                     case "PLAINTEXT":
                         objMail.Body = Body;
