@@ -1309,6 +1309,8 @@ namespace PrinoVex.MailMigration
 
         private void addIntoBlankMailTable(int ParentId, string FolderName, string FolderPath)
         {
+            if (mailTable == null)
+                return;
             DataRowCollection drows = mailTable.Rows;
             drows.Add(new object[] { ParentId, FolderName, FolderPath, 
                      null,null,null,null,
@@ -1334,7 +1336,7 @@ namespace PrinoVex.MailMigration
                         string[] temp = received.Split(';');
                         string final = temp[temp.Length - 1];
                         string[] temp2 = final.Split('-');
-                        rec = temp2[temp2.Length - 2];
+                        rec = temp2.Length > 1 ? temp2[temp2.Length - 2] : final;
                     }
                     else
                     {
@@ -2998,7 +3000,7 @@ namespace PrinoVex.MailMigration
             {
                 foreach (string FolderName in p_arrExcludedFolders)
                 {
-                    if (p_strFolderPath.ToUpper().Contains(FolderName))
+                    if (("\\" + p_strFolderPath.ToUpper() + "\\").Contains("\\" + FolderName + "\\"))
                     {
                         bIsChildOf = true;
                         break;
