@@ -95,7 +95,7 @@ namespace PrinoVex.MailMigration
                                                     tempDate = DateTime.MinValue;
                                                 }
                                             }
-                                            if (tempDate.Date > m_ExportFilter.Email_ReceivedOn_From.Date && tempDate.Date < m_ExportFilter.Email_ReceivedOn_To.Date)
+                                            if (tempDate.Date >= m_ExportFilter.Email_ReceivedOn_From.Date && tempDate.Date <= m_ExportFilter.Email_ReceivedOn_To.Date)
                                             {
                                                 strArrayOfIds.Add(_DocInbox.NoteID);
                                             }
@@ -253,7 +253,7 @@ namespace PrinoVex.MailMigration
                                                         }
                                                     }
                                                 }
-                                                if (tempDate.Date > m_ExportFilter.Email_ReceivedOn_From.Date && tempDate.Date < m_ExportFilter.Email_ReceivedOn_To.Date)
+                                                if (tempDate.Date >= m_ExportFilter.Email_ReceivedOn_From.Date && tempDate.Date <= m_ExportFilter.Email_ReceivedOn_To.Date)
                                                 {
                                                     strArrayOfIds.Add(_DocSent.NoteID);
                                                 }
@@ -396,7 +396,7 @@ namespace PrinoVex.MailMigration
                                                     tempDate = DateTime.MinValue;
                                                 }
                                             }
-                                            if (tempDate.Date > m_ExportFilter.Email_ReceivedOn_From.Date && tempDate.Date < m_ExportFilter.Email_ReceivedOn_To.Date)
+                                            if (tempDate.Date >= m_ExportFilter.Email_ReceivedOn_From.Date && tempDate.Date <= m_ExportFilter.Email_ReceivedOn_To.Date)
                                             {
                                                 strArrayOfIds.Add(_DocDrafts.NoteID);
                                             }
@@ -537,7 +537,7 @@ namespace PrinoVex.MailMigration
                                                         tempDate = DateTime.MinValue;
                                                     }
                                                 }
-                                                if (tempDate.Date > m_ExportFilter.Email_ReceivedOn_From.Date && tempDate.Date < m_ExportFilter.Email_ReceivedOn_To.Date)
+                                                if (tempDate.Date >= m_ExportFilter.Email_ReceivedOn_From.Date && tempDate.Date <= m_ExportFilter.Email_ReceivedOn_To.Date)
                                                 {
                                                     strArrayOfIds.Add(_DocTrash.NoteID);
                                                 }
@@ -678,7 +678,7 @@ namespace PrinoVex.MailMigration
                                                     tempDate = DateTime.MinValue;
                                                 }
                                             }
-                                            if (tempDate.Date > m_ExportFilter.Email_ReceivedOn_From.Date && tempDate.Date < m_ExportFilter.Email_ReceivedOn_To.Date)
+                                            if (tempDate.Date >= m_ExportFilter.Email_ReceivedOn_From.Date && tempDate.Date <= m_ExportFilter.Email_ReceivedOn_To.Date)
                                             {
                                                 strArrayOfIds.Add(_DocJunk.NoteID);
                                             }
