@@ -248,20 +248,21 @@ namespace PrinoVex.MailMigration
                             m_objLogFile.Error("Stack Strace ::" + ex.StackTrace);
                         }
                         if (_DocToDo != null) Marshal.ReleaseComObject(_DocToDo); _DocToDo = null;
-                        try
+                        for (int ToDoIterator = 0; ToDoIterator < ToDoUNID.Count; ToDoIterator++)
                         {
-                            for (int ToDoIterator = 0; ToDoIterator < ToDoUNID.Count; ToDoIterator++)
+                            try
                             {
                                 _DocToDo = _serverDatabase.GetDocumentByID(ToDoUNID[ToDoIterator].ToString());
                                 addToDoTableData(_DocToDo, attachmentPath);
                                 intTotalToDoDoc += 1;
                                 if (_DocToDo != null) Marshal.ReleaseComObject(_DocToDo); _DocToDo = null;
                             }
-                        }
-                        catch (Exception ex)
-                        {
-                            m_objLogFile.Error("[ToDo For Loop] ::" + ex.Message);
-                            m_objLogFile.Error("Stack Strace ::" + ex.StackTrace);
+                            catch (Exception ex)
+                            {
+                                m_objLogFile.Error("[ToDo For Loop] ::" + ex.Message);
+                                m_objLogFile.Error("Stack Strace ::" + ex.StackTrace);
+                                if (_DocToDo != null) Marshal.ReleaseComObject(_DocToDo); _DocToDo = null;
+                            }
                         }
 
                     }
@@ -452,9 +453,9 @@ namespace PrinoVex.MailMigration
                                 m_objLogFile.Error("Stack Strace ::" + ex.StackTrace);
                             }
                             if (_DocCalendar != null) Marshal.ReleaseComObject(_DocCalendar); _DocCalendar = null;
-                            try
+                            for (int ScheduleCalenderIterator = 0; ScheduleCalenderIterator < ScheduleCalenderUNID.Count; ScheduleCalenderIterator++)
                             {
-                                for (int ScheduleCalenderIterator = 0; ScheduleCalenderIterator < ScheduleCalenderUNID.Count; ScheduleCalenderIterator++)
+                                try
                                 {
                                     _DocCalendar = _serverDatabase.GetDocumentByID(ScheduleCalenderUNID[ScheduleCalenderIterator].ToString());
                                     if (_DocCalendar == null) continue;
@@ -462,11 +463,12 @@ namespace PrinoVex.MailMigration
                                     intTotalCalendarDoc += 1;
                                     if (_DocCalendar != null) Marshal.ReleaseComObject(_DocCalendar); _DocCalendar = null;
                                 }
-                            }
-                            catch (Exception ex)
-                            {
-                                m_objLogFile.Error("[ScheduleCalender For Loop] ::" + ex.Message);
-                                m_objLogFile.Error("Stack Strace ::" + ex.StackTrace);
+                                catch (Exception ex)
+                                {
+                                    m_objLogFile.Error("[ScheduleCalender For Loop] ::" + ex.Message);
+                                    m_objLogFile.Error("Stack Strace ::" + ex.StackTrace);
+                                    if (_DocCalendar != null) Marshal.ReleaseComObject(_DocCalendar); _DocCalendar = null;
+                                }
                             }
                         }
                     }
@@ -526,9 +528,9 @@ namespace PrinoVex.MailMigration
                                 m_objLogFile.Error("Stack Strace ::" + ex.StackTrace);
                             }
                             if (_DocCalendar != null) Marshal.ReleaseComObject(_DocCalendar); _DocCalendar = null;
-                            try
+                            for (int CalendarIterator = 0; CalendarIterator < CalendarUNID.Count; CalendarIterator++)
                             {
-                                for (int CalendarIterator = 0; CalendarIterator < CalendarUNID.Count; CalendarIterator++)
+                                try
                                 {
                                     _DocCalendar = _serverDatabase.GetDocumentByID(CalendarUNID[CalendarIterator].ToString());
                                     if (_DocCalendar != null)
@@ -538,11 +540,12 @@ namespace PrinoVex.MailMigration
                                     }
                                     if (_DocCalendar != null) Marshal.ReleaseComObject(_DocCalendar); _DocCalendar = null;
                                 }
-                            }
-                            catch (Exception ex)
-                            {
-                                m_objLogFile.Error("[Calendar For Loop] ::" + ex.Message);
-                                m_objLogFile.Error("Stack Strace ::" + ex.StackTrace);
+                                catch (Exception ex)
+                                {
+                                    m_objLogFile.Error("[Calendar For Loop] ::" + ex.Message);
+                                    m_objLogFile.Error("Stack Strace ::" + ex.StackTrace);
+                                    if (_DocCalendar != null) Marshal.ReleaseComObject(_DocCalendar); _DocCalendar = null;
+                                }
                             }
                         }
                     }
