@@ -506,7 +506,7 @@ namespace PrinoVex.MailMigration
             {
                 foreach (string _strFolderName in p_arrExcludedFolders)
                 {
-                    if (p_strFolderPath.ToUpper().Contains(_strFolderName))
+                    if (("\\" + p_strFolderPath.ToUpper() + "\\").Contains("\\" + _strFolderName + "\\"))
                     {
                         _Return = true;
                         break;
