@@ -30,9 +30,9 @@ namespace PrinoVex.MailMigration
                     string bodyFieldType = null, bodyTextContent = null, Body_Content = null;
 
                     Domino.NotesItem objNotesItem = docTodoDoc.GetFirstItem("Body");
-                    bodyFieldType = (objNotesItem.type).ToString();
+                    bodyFieldType = objNotesItem != null ? (objNotesItem.type).ToString() : null;
 
-                    bodyTextContent = objNotesItem.Text;
+                    bodyTextContent = objNotesItem != null ? objNotesItem.Text : null;
 
                     string Subject_Body = ((object[])docTodoDoc.GetItemValue("Subject"))[0] as string;
 
@@ -435,7 +435,7 @@ namespace PrinoVex.MailMigration
                      if (m_ExportFilter.ToDoDateFilter)
                      {
                          // filter created on
-                         if (STARTDATE_Todo.Date > m_ExportFilter.ToDo_CreatedOn_From.Date && STARTDATE_Todo.Date < m_ExportFilter.ToDo_CreatedOn_To.Date)
+                         if (STARTDATE_Todo.Date >= m_ExportFilter.ToDo_CreatedOn_From.Date && STARTDATE_Todo.Date <= m_ExportFilter.ToDo_CreatedOn_To.Date)
                          {
                              ToDoTable.Rows.Add(0,
                                                  strCategory, strCategory, Alarms, AltChair, AppendEndTime_Todo, AppendStartTime_Todo,
@@ -466,8 +466,14 @@ namespace PrinoVex.MailMigration
 
                              if (todoDataRow != null)
                              {
-                                 createTaskItem(todoDataRow);
-                                 ToDoTable.Rows.Remove(todoDataRow);
+                                 try
+                                 {
+                                     createTaskItem(todoDataRow);
+                                 }
+                                 finally
+                                 {
+                                     ToDoTable.Rows.Remove(todoDataRow);
+                                 }
                              }
 
                          }
@@ -504,8 +510,14 @@ namespace PrinoVex.MailMigration
 
                          if (todoDataRow != null)
                          {
-                             createTaskItem(todoDataRow);
-                             ToDoTable.Rows.Remove(todoDataRow);
+                             try
+                             {
+                                 createTaskItem(todoDataRow);
+                             }
+                             finally
+                             {
+                                 ToDoTable.Rows.Remove(todoDataRow);
+                             }
                          }
                      }
                 }
