@@ -47,6 +47,8 @@ namespace PrinoVex.MailMigration
                                     {
                                         DateTime dtTemp = DateTime.MinValue;
 
+                                        try
+                                        {
                                         if (!((object[])_DocCalendar.GetItemValue("StartDate"))[0].Equals(System.DBNull.Value))
                                         {
                                             if (!string.IsNullOrEmpty(((object[])_DocCalendar.GetItemValue("StartDate"))[0].ToString()))
@@ -66,6 +68,12 @@ namespace PrinoVex.MailMigration
                                             {
                                                 dtTemp = DateTime.MinValue;
                                             }
+                                        }
+                                        }
+                                        catch (Exception ex)
+                                        {
+                                            dtTemp = DateTime.MinValue;
+                                            m_objLogFile.Error("[Calendar StartDate] :: " + ex.Message);
                                         }
                                         if (dtTemp.Date > m_ExportFilter.Calendar_CreatedOn_From.Date && dtTemp.Date < m_ExportFilter.Calendar_CreatedOn_To.Date)
                                         {
@@ -321,7 +329,7 @@ namespace PrinoVex.MailMigration
                             
                             bool bIsAdd = false;
                             m_objLogFile.Debug("View Name -> " + view.Name.ToString());
-                            string sOtherFolder = System.Configuration.ConfigurationManager.AppSettings["OtherFolder"].ToString();
+                            string sOtherFolder = System.Configuration.ConfigurationManager.AppSettings["OtherFolder"];
                             if (sOtherFolder != "" && sOtherFolder != null)
                             {
                                 string[] arrOtherFolders = sOtherFolder.Split(new Char[] { ',' });
