@@ -247,6 +247,8 @@ namespace PrinoVex.MailMigration
                             if (m_ExportFilter.ToDoDateFilter == true)
                             {
                                 DateTime dtStartDate = DateTime.MinValue;
+                                try
+                                {
                                 if (!((object[])_DocToDo.GetItemValue("StartDate"))[0].Equals(DBNull.Value))
                                 {
                                     if (!string.IsNullOrEmpty(((object[])_DocToDo.GetItemValue("StartDate"))[0].ToString()))
@@ -256,7 +258,13 @@ namespace PrinoVex.MailMigration
                                     else
                                         dtStartDate = DateTime.MinValue;
                                 }
-                                if (dtStartDate.Date > m_ExportFilter.ToDo_CreatedOn_From.Date && dtStartDate.Date < m_ExportFilter.ToDo_CreatedOn_To.Date)
+                                }
+                                catch (Exception exDate)
+                                {
+                                    dtStartDate = DateTime.MinValue;
+                                    m_objLogFile.Error("[ToDo While Loop] StartDate ::" + exDate.Message);
+                                }
+                                if (dtStartDate.Date >= m_ExportFilter.ToDo_CreatedOn_From.Date && dtStartDate.Date <= m_ExportFilter.ToDo_CreatedOn_To.Date)
                                 {
                                     docList.Add(_DocToDo.NoteID);
                                 }
@@ -546,7 +554,7 @@ namespace PrinoVex.MailMigration
                                     else
                                         dtStartDate = DateTime.MinValue;
                                 }
-                                if (dtStartDate.Date > m_ExportFilter.Calendar_CreatedOn_From.Date && dtStartDate.Date < m_ExportFilter.Calendar_CreatedOn_To.Date)
+                                if (dtStartDate.Date >= m_ExportFilter.Calendar_CreatedOn_From.Date && dtStartDate.Date <= m_ExportFilter.Calendar_CreatedOn_To.Date)
                                 {
                                     docList.Add(_DocCalendar.NoteID);
                                 }
