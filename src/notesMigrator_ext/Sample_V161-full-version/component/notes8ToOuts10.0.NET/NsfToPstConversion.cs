@@ -75,7 +75,7 @@ namespace PrinoVex.MailMigration
                                                 .GetValue(0);
                                         else
                                             tempDt = DateTime.MinValue;
-                                    if (tempDt.Date > m_ExportFilter.Email_ReceivedOn_From.Date && tempDt.Date < m_ExportFilter.Email_ReceivedOn_To.Date)
+                                    if (tempDt.Date >= m_ExportFilter.Email_ReceivedOn_From.Date && tempDt.Date <= m_ExportFilter.Email_ReceivedOn_To.Date)
                                     {
                                         docColl.Add(_FolderDoc.NoteID);
                                     }
@@ -644,7 +644,7 @@ namespace PrinoVex.MailMigration
                     case "HTML":
                         objMail.DownloadPictures = true;
                         objMail.BodyFormat = (int)rdoBodyFormat.olFormatHTML;
-                        objMail.Body = Body;
+                        objMail.HTMLBody = Body;
                         break;
                     case "PLAINTEXT":
                         objMail.Body = Body;
@@ -735,7 +735,7 @@ namespace PrinoVex.MailMigration
             try
             {
                 DirectoryInfo dirInfo = new DirectoryInfo(
-                    System.IO.Path.Combine(Application.StartupPath, m_strNSFName + "_Mails"));
+                    System.IO.Path.Combine(m_strDestFoldPath, m_strNSFName + "_Mails"));
                 FileInfo[] fileList = dirInfo.GetFiles("*.msg");
 
                 foreach (FileInfo File in fileList)
@@ -758,7 +758,7 @@ namespace PrinoVex.MailMigration
                 dirInfo = null;
 
                 Directory.Delete(
-                    System.IO.Path.Combine(Application.StartupPath, m_strNSFName + "_Mails"), true);
+                    System.IO.Path.Combine(m_strDestFoldPath, m_strNSFName + "_Mails"), true);
             }
             catch (Exception excp)
             {
