@@ -391,9 +391,10 @@ namespace PrinoVex.MailMigration
 
                 #region Item Creation
 
+                string strOriginalSubject = p_strSubject;
                 if (p_strSubject != null && p_strSubject != "")
                 {
-                    p_strSubject = p_strSubject.Replace("'", "");
+                    p_strSubject = p_strSubject.Replace("'", "''");
                 }
 
                 string ss = ANSIDateFormat(p_StartDateTime.Year, p_StartDateTime.Month, p_StartDateTime.Day, p_StartDateTime.Hour, p_StartDateTime.Minute, p_StartDateTime.Second, NoDate);
@@ -419,7 +420,7 @@ namespace PrinoVex.MailMigration
                 {
                     objAppItem = (Redemption.RDOAppointmentItem)objItems.Add(m_objDestFolder.DefaultItemType);
                     objAppItem.Body = p_strBody;
-                    objAppItem.Subject = p_strSubject;
+                    objAppItem.Subject = strOriginalSubject;
                     objAppItem.Categories = p_strCategory;
 
                     if (p_StartTime == null || p_EndTime == null)
