@@ -75,7 +75,7 @@ namespace PrinoVex.MailMigration
                                             dtTemp = DateTime.MinValue;
                                             m_objLogFile.Error("[Calendar StartDate] :: " + ex.Message);
                                         }
-                                        if (dtTemp.Date > m_ExportFilter.Calendar_CreatedOn_From.Date && dtTemp.Date < m_ExportFilter.Calendar_CreatedOn_To.Date)
+                                        if (dtTemp.Date >= m_ExportFilter.Calendar_CreatedOn_From.Date && dtTemp.Date <= m_ExportFilter.Calendar_CreatedOn_To.Date)
                                         {
                                             arrCalIDs.Add(_DocCalendar.NoteID);
                                         }
