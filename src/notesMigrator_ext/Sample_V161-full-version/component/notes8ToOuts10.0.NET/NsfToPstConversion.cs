@@ -388,7 +388,7 @@ namespace PrinoVex.MailMigration
             {
                 foreach (string currentNode in p_arrExcludedFolders)
                 {
-                    if (p_strFolderPath.ToUpper().Contains(currentNode))
+                    if (("\\" + p_strFolderPath.ToUpper() + "\\").Contains("\\" + currentNode + "\\"))
                     {
                         isChildNode = true;
                         break;
