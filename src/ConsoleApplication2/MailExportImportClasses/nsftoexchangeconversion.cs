@@ -206,16 +206,16 @@ namespace PrinoVex.MailMigration
                 string OU3 = ((object[])contactsDoc.GetItemValue("OU3"))[0] as string;
                 string OU4 = ((object[])contactsDoc.GetItemValue("OU4"))[0] as string;
                 string PersPager = ((object[])contactsDoc.GetItemValue("PersPager"))[0] as string;
-                string phone_1 = ((object[])contactsDoc.GetItemValue("phone_1 "))[0] as string;
-                string phone_2 = ((object[])contactsDoc.GetItemValue("phone_2 "))[0] as string;
-                string phone_3 = ((object[])contactsDoc.GetItemValue("phone_3 "))[0] as string;
-                string phone_4 = ((object[])contactsDoc.GetItemValue("phone_4 "))[0] as string;
-                string phone_5 = ((object[])contactsDoc.GetItemValue("phone_5 "))[0] as string;
-                string phone_6a = ((object[])contactsDoc.GetItemValue("phone_6a "))[0] as string;
-                string phone_7 = ((object[])contactsDoc.GetItemValue("phone_7 "))[0] as string;
-                string phone_8 = ((object[])contactsDoc.GetItemValue("phone_8 "))[0] as string;
-                string phone_9 = ((object[])contactsDoc.GetItemValue("phone_9 "))[0] as string;
-                string phone_10 = ((object[])contactsDoc.GetItemValue("phone_10 "))[0] as string;
+                string phone_1 = ((object[])contactsDoc.GetItemValue("phone_1"))[0] as string;
+                string phone_2 = ((object[])contactsDoc.GetItemValue("phone_2"))[0] as string;
+                string phone_3 = ((object[])contactsDoc.GetItemValue("phone_3"))[0] as string;
+                string phone_4 = ((object[])contactsDoc.GetItemValue("phone_4"))[0] as string;
+                string phone_5 = ((object[])contactsDoc.GetItemValue("phone_5"))[0] as string;
+                string phone_6a = ((object[])contactsDoc.GetItemValue("phone_6a"))[0] as string;
+                string phone_7 = ((object[])contactsDoc.GetItemValue("phone_7"))[0] as string;
+                string phone_8 = ((object[])contactsDoc.GetItemValue("phone_8"))[0] as string;
+                string phone_9 = ((object[])contactsDoc.GetItemValue("phone_9"))[0] as string;
+                string phone_10 = ((object[])contactsDoc.GetItemValue("phone_10"))[0] as string;
                 string PhoneNumber = ((object[])contactsDoc.GetItemValue("PhoneNumber"))[0] as string;
                 string Phone1 = "";
                 if (((object[])contactsDoc.GetItemValue("PhoneNumber")).Length > 1)
