@@ -823,8 +823,8 @@ namespace PrinoVex.MailMigration
 
                     string tablename = "ToDo";
                     NotesItem nsfbodyItem = docTodoDoc.GetFirstItem("Body");
-                    string bodyFormat  =  nsfbodyItem.type.ToString();
-                    string Body = nsfbodyItem.Text;
+                    string bodyFormat  =  nsfbodyItem != null ? nsfbodyItem.type.ToString() : null;
+                    string Body = nsfbodyItem != null ? nsfbodyItem.Text : null;
                     string Subject = (((object[])docTodoDoc.GetItemValue("Subject"))[0] as string);
                     string Alarms = (((object[])docTodoDoc.GetItemValue("Alarms"))[0] as string);
                     string AltChair = (((object[])docTodoDoc.GetItemValue("AltChair"))[0] as string);
@@ -949,9 +949,9 @@ namespace PrinoVex.MailMigration
                     string tmpRW_1 = (((object[])docTodoDoc.GetItemValue("tmpRW"))[0] as string);
                     string WebDateTimeInit = (((object[])docTodoDoc.GetItemValue("WebDateTimeInit"))[0] as string);
                     string UpdateSeq = (((object[])docTodoDoc.GetItemValue("UpdateSeq"))[0] as string); 
-                    double _ViewIcon = (double)((object[])docTodoDoc.GetItemValue("_ViewIcon"))[0];
-                    double DueState = (double)((object[])docTodoDoc.GetItemValue("DueState"))[0];
-                    double SequenceNum = (((double)((object[])docTodoDoc.GetItemValue("SequenceNum"))[0]));
+                    double _ViewIcon = ((object[])docTodoDoc.GetItemValue("_ViewIcon"))[0] as double? ?? 0;
+                    double DueState = ((object[])docTodoDoc.GetItemValue("DueState"))[0] as double? ?? 0;
+                    double SequenceNum = ((object[])docTodoDoc.GetItemValue("SequenceNum"))[0] as double? ?? 0;
                     string Empty = "False";
 
                 #endregion
