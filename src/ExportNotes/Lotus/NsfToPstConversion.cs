@@ -75,8 +75,8 @@ namespace PrinoVex.MailMigration
                                 }
                                 string Comment = _GroupDoc.GetItemValue("Comment")[0] as string;
                                 string DisplayName = _GroupDoc.GetItemValue("DisplayName")[0] as string;
-                                string dspComment = _GroupDoc.GetItemValue("Comment")[0] as string;
-                                string dspDispname = _GroupDoc.GetItemValue("DisplayName")[0] as string;
+                                string dspComment = _GroupDoc.GetItemValue("DocumentAccess")[0] as string;
+                                string dspDispname = _GroupDoc.GetItemValue("dspAdmin")[0] as string;
                                 string dspCategory = _GroupDoc.GetItemValue("dspCategory")[0] as string;
                                 string dspDesc = _GroupDoc.GetItemValue("dspDesc")[0] as string;
                                 string dspMembers = _GroupDoc.GetItemValue("dspMembers")[0] as string;

@@ -3068,8 +3068,8 @@ namespace PrinoVex.MailMigration
                         }
                         string Comment = (((object[])_GroupDoc.GetItemValue("Comment"))[0] as string);
                         string DisplayName = (((object[])_GroupDoc.GetItemValue("DisplayName"))[0] as string);                        
-                        string Comment_Table = (((object[])_GroupDoc.GetItemValue("Comment"))[0] as string);                      
-                        string DisplayName_Table = (((object[])_GroupDoc.GetItemValue("DisplayName"))[0] as string);                       
+                        string Comment_Table = (((object[])_GroupDoc.GetItemValue("DocumentAccess"))[0] as string);                      
+                        string DisplayName_Table = (((object[])_GroupDoc.GetItemValue("dspAdmin"))[0] as string);                       
                         string dspCategory = (((object[])_GroupDoc.GetItemValue("dspCategory"))[0] as string);
                         string dspDesc = (((object[])_GroupDoc.GetItemValue("dspDesc"))[0] as string);
                         string dspMembers = (((object[])_GroupDoc.GetItemValue("dspMembers"))[0] as string);
