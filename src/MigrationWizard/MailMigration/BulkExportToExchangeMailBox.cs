@@ -185,7 +185,7 @@ namespace PrinoVex.MailMigration
                     Application.DoEvents();
                     DirectoryEntry dirEntry = myResult.GetDirectoryEntry();
 
-                    if (dirEntry.Properties["mail"].Value != null)
+                    if (dirEntry.Properties["mail"].Value != null && dirEntry.Properties["mailNickname"].Value != null)
                     {
                         if (dirEntry.Properties["mailNickname"].Value.ToString() == p_strMailboxName)
                         {
