@@ -94,6 +94,7 @@ namespace PrinoVex.MailMigration
                 System.Windows.Forms.Application.DoEvents();
                 DirectoryEntry directoryObject = new DirectoryEntry("LDAP://" + m_strServerName, m_strUserName, m_strPassword, AuthenticationTypes.Secure);
                 DirectorySearcher mySearcher = new DirectorySearcher(directoryObject);
+                mySearcher.PageSize = 1000;
                 mySearcher.Filter = "(&(objectClass=user)(objectcategory=person))";
 
                 SearchResultCollection myresults = mySearcher.FindAll();

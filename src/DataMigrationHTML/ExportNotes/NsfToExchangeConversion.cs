@@ -36,6 +36,7 @@ namespace PrinoVex.MailMigration
                 Application.DoEvents();
                 System.DirectoryServices.DirectoryEntry dirEntry = new System.DirectoryServices.DirectoryEntry("LDAP://" + m_strServerName, m_strExchUserName, m_strExchPassword, System.DirectoryServices.AuthenticationTypes.Secure);
                 System.DirectoryServices.DirectorySearcher dirSearch = new System.DirectoryServices.DirectorySearcher(dirEntry);
+                dirSearch.PageSize = 1000;
                 dirSearch.Filter = "(&(objectClass=user)(objectcategory=person))";
                 System.DirectoryServices.SearchResultCollection searchResult = dirSearch.FindAll();
 

@@ -176,6 +176,7 @@ namespace PrinoVex.MailMigration
                 //Start LDAP search for looking up whether user already exist or not
                 DirectoryEntry entry = new DirectoryEntry("LDAP://" + m_strServerName, m_strUserName, m_strPassword, AuthenticationTypes.Secure);
                 DirectorySearcher mySearcher = new DirectorySearcher(entry);
+                mySearcher.PageSize = 1000;
                 mySearcher.Filter = "(&(objectClass=user)(objectcategory=person))";                
 
                 //Find the enteries in the specified folder
