@@ -770,6 +770,11 @@ namespace PrinoVex.MailMigration
                             m_objFolderList.Add(strFolderName);
                         }
                     }
+                    else if (m_objDestFolder == null || m_objDestFolder.Name != strFolderName)
+                    {
+                        m_objDestFolder = null;
+                        getExistingFolderInstance(m_objExchMailBox.IPMRootFolder, strFolderName, (int)ItemTypes.olContactItem);
+                    }
 
                     //If it is an empty then , don't create msg item.
                     if (dtRow["Empty"].ToString() == "False")
@@ -1011,6 +1016,11 @@ namespace PrinoVex.MailMigration
                             m_objFolderList.Add(strFolderName);
                         }
                     }
+                    else if (m_objDestFolder == null || m_objDestFolder.Name != strFolderName)
+                    {
+                        m_objDestFolder = null;
+                        getExistingFolderInstance(m_objExchMailBox.IPMRootFolder, strFolderName, (int)ItemTypes.olAppointmentItem);
+                    }
 
                     //If it is an empty then , don't create msg item.
                     if (dtRow["Empty"].ToString() == "False")
@@ -1215,6 +1225,11 @@ namespace PrinoVex.MailMigration
                         {
                             m_objFolderList.Add(strFolderName);
                         }
+                    }
+                    else if (m_objDestFolder == null || m_objDestFolder.Name != strFolderName)
+                    {
+                        m_objDestFolder = null;
+                        getExistingFolderInstance(m_objExchMailBox.IPMRootFolder, strFolderName, (int)ItemTypes.olTaskItem);
                     }
 
                     //If it is an empty then , don't create msg item.
