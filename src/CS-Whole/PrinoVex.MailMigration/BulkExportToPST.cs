@@ -337,6 +337,7 @@ namespace PrinoVex.MailMigration
             catch (Exception crtMfExp)
             {
                 m_objLogFile.Error("BulkExportToPST class : createMailItem :  On " + crtMfExp.StackTrace + crtMfExp.Message);
+                m_iEmptyMailCnt += 1;
             }
         }
 
