@@ -297,7 +297,10 @@ namespace PrinoVex.MailMigration
                     }
                 }
 
-                objContactItem.Anniversary = (DateTime)p_objDataRow["Anniversary"];   //Date Format..
+                if (DateTime.MinValue != (DateTime)p_objDataRow["Anniversary"])
+                {
+                    objContactItem.Anniversary = (DateTime)p_objDataRow["Anniversary"];   //Date Format..
+                }
 
                 objContactItem.Birthday = (DateTime)p_objDataRow["Birthday"];       //Birthday..
 

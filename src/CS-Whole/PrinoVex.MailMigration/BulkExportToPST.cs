@@ -416,7 +416,10 @@ namespace PrinoVex.MailMigration
                 rdoContact.MiddleName = p_objDataRow["MiddleInitial"].ToString();
                 rdoContact.LastName = p_objDataRow["LastName"].ToString();
                 rdoContact.Email1Address = p_objDataRow["InternetAddress"].ToString();
-                rdoContact.Anniversary = (DateTime)p_objDataRow["Anniversary"];
+                if (DateTime.MinValue != (DateTime)p_objDataRow["Anniversary"])
+                {
+                    rdoContact.Anniversary = (DateTime)p_objDataRow["Anniversary"];
+                }
                 rdoContact.Birthday = (DateTime)p_objDataRow["Birthday"];
                 rdoContact.Spouse = p_objDataRow["Spouse"].ToString();
                 rdoContact.AssistantName = p_objDataRow["Assistant"].ToString();

@@ -826,7 +826,10 @@ namespace PrinoVex.MailMigration
                 //Set Email address
                 oItem.Email1Address = p_objDataRow["InternetAddress"].ToString();
 
-                oItem.Anniversary = (DateTime)p_objDataRow["Anniversary"];
+                if (DateTime.MinValue != (DateTime)p_objDataRow["Anniversary"])
+                {
+                    oItem.Anniversary = (DateTime)p_objDataRow["Anniversary"];
+                }
 
                 oItem.Birthday = (DateTime)p_objDataRow["Birthday"];
 
