@@ -264,7 +264,7 @@ namespace PrinoVex.MailMigration
                                     dtrecurrend = (DateTime)p_objDataRow["EndTime"];
                                     RecurrenceEndDate = new DateTime(enddt.Year, enddt.Month, enddt.Day, dtrecurrend.Hour, dtrecurrend.Minute, dtrecurrend.Second);
                                     CalEntryStartDate = new DateTime(RecurrenceStartDate.Year, RecurrenceStartDate.Month, RecurrenceStartDate.Day, dtrecurrend.Hour, dtrecurrend.Minute, dtrecurrend.Second);
-                                    calculateTimeDuration(RecurrenceStartDate, CalEntryStartDate, out Duration);
+                                    calculateTimeDuration(new DateTime(CalEntryStartDate.Year, CalEntryStartDate.Month, CalEntryStartDate.Day, dtrecurrstart.Hour, dtrecurrstart.Minute, dtrecurrstart.Second), CalEntryStartDate, out Duration);
                                     objRecurr.Duration = Duration;
                                     objRecurr.PatternEndDate = RecurrenceEndDate;
                                 }
@@ -274,7 +274,7 @@ namespace PrinoVex.MailMigration
                                 DateTime enddt = (DateTime)p_objDataRow["LastDate"];
                                 RecurrenceEndDate = new DateTime(enddt.Year, enddt.Month, enddt.Day, dtrecurrend.Hour, dtrecurrend.Minute, dtrecurrend.Second);
                                 CalEntryStartDate = new DateTime(RecurrenceStartDate.Year, RecurrenceStartDate.Month, RecurrenceStartDate.Day, dtrecurrend.Hour, dtrecurrend.Minute, dtrecurrend.Second);
-                                calculateTimeDuration(RecurrenceStartDate, CalEntryStartDate, out Duration);
+                                calculateTimeDuration(new DateTime(CalEntryStartDate.Year, CalEntryStartDate.Month, CalEntryStartDate.Day, dtrecurrstart.Hour, dtrecurrstart.Minute, dtrecurrstart.Second), CalEntryStartDate, out Duration);
                                 objRecurr.Duration = Duration;
                                 objRecurr.PatternEndDate = RecurrenceEndDate;
                             }
