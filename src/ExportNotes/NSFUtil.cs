@@ -720,7 +720,7 @@ namespace NSFPropertyReader
                     else
                     {
                         strArr = receivedStr.Split('+');
-                        Received = strArr[strArr.Length - 1];
+                        Received = strArr[0];
                     }
 
                 }

@@ -595,7 +595,7 @@ namespace PrinoVex.MailMigration
                     else
                     {
                         strAllFieldParts = strDayCorrectedTime.Split('+');
-                        strSentTime = strAllFieldParts[strAllFieldParts.Length - 1];
+                        strSentTime = strAllFieldParts[0];
                     }
 
                 }

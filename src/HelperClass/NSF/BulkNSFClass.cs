@@ -620,7 +620,7 @@ namespace PrinoVex.MailMigration
                             else
                             {
                                 arr_Received = number_received.Split('+');
-                                number_received_Final = arr_Received[arr_Received.Length - 1];
+                                number_received_Final = arr_Received[0];
                             }
                         }
                         else
