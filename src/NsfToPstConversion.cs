@@ -482,7 +482,7 @@ namespace PrinoVex.MailMigration
                 ReadView(strViewname, viewName, notesReader);
 
                 strFolderName = "";
-                strFolderName = System.Configuration.ConfigurationManager.AppSettings["Sent Items"].ToString();
+                strFolderName = System.Configuration.ConfigurationManager.AppSettings["Sent Items"];
                 if (!string.IsNullOrEmpty(strFolderName))
                     strViewname = strFolderName;
                 else
@@ -491,7 +491,7 @@ namespace PrinoVex.MailMigration
                 ReadView(strViewname, viewName, notesReader);
 
                 strFolderName = "";
-                strFolderName = System.Configuration.ConfigurationManager.AppSettings["Drafts"].ToString();
+                strFolderName = System.Configuration.ConfigurationManager.AppSettings["Drafts"];
                 if (!string.IsNullOrEmpty(strFolderName))
                     strViewname = strFolderName;
                 else
@@ -500,7 +500,7 @@ namespace PrinoVex.MailMigration
                 ReadView(strViewname, viewName, notesReader);
 
                 strFolderName = "";
-                strFolderName = System.Configuration.ConfigurationManager.AppSettings["Deleted Items"].ToString();
+                strFolderName = System.Configuration.ConfigurationManager.AppSettings["Deleted Items"];
                 if (!string.IsNullOrEmpty(strFolderName))
                     strViewname = strFolderName;
                 else
@@ -509,7 +509,7 @@ namespace PrinoVex.MailMigration
                 ReadView(strViewname, viewName, notesReader);
 
                 strFolderName = "";
-                strFolderName = System.Configuration.ConfigurationManager.AppSettings["Junk E-mail"].ToString();
+                strFolderName = System.Configuration.ConfigurationManager.AppSettings["Junk E-mail"];
                 if (!string.IsNullOrEmpty(strFolderName))
                     strViewname = strFolderName;
                 else

@@ -40,7 +40,7 @@ namespace PrinoVex.MailMigration
                 try
                 {
                     _InboxView = _serverDatabase.GetView("($Inbox)");
-                    strLotusFolderName = System.Configuration.ConfigurationManager.AppSettings["Inbox"].ToString();
+                    strLotusFolderName = System.Configuration.ConfigurationManager.AppSettings["Inbox"];
                     if (strLotusFolderName == "" || strLotusFolderName == null)
                         strLotusFolderName = "Inbox";
                     strExternalFolderName = strLotusFolderName;
@@ -184,7 +184,7 @@ namespace PrinoVex.MailMigration
                     if (m_ExportFilter.Email_SentItems == false)
                     {
                         _SentView = _serverDatabase.GetView("($Sent)");
-                        strLotusFolderName = System.Configuration.ConfigurationManager.AppSettings["Sent Items"].ToString();
+                        strLotusFolderName = System.Configuration.ConfigurationManager.AppSettings["Sent Items"];
                         if (strLotusFolderName == "" || strLotusFolderName == null)
                             strLotusFolderName = "Sent Items";
                         strExternalFolderName = strLotusFolderName;
@@ -341,7 +341,7 @@ namespace PrinoVex.MailMigration
                 try
                 {
                     _DraftsView = _serverDatabase.GetView("($Drafts)");
-                    strLotusFolderName = System.Configuration.ConfigurationManager.AppSettings["Drafts"].ToString();
+                    strLotusFolderName = System.Configuration.ConfigurationManager.AppSettings["Drafts"];
                     if (strLotusFolderName == "" || strLotusFolderName == null)
                         strLotusFolderName = "Drafts";
                     strExternalFolderName = strLotusFolderName;
@@ -354,7 +354,7 @@ namespace PrinoVex.MailMigration
                         _DocDrafts = _DraftsView.GetFirstDocument();
                         if (_DocDrafts != null)
                         {
-                            m_strNsfFolderPath = System.Configuration.ConfigurationManager.AppSettings["Drafts"].ToString();
+                            m_strNsfFolderPath = strLotusFolderName;
 
                             #region For Loop
                             int iCnt = 0;
@@ -482,7 +482,7 @@ namespace PrinoVex.MailMigration
                     if (m_ExportFilter.Email_DeletedItems == false)
                     {
                         _TrashView = _serverDatabase.GetView("($Trash)");
-                        strLotusFolderName = System.Configuration.ConfigurationManager.AppSettings["Deleted Items"].ToString();
+                        strLotusFolderName = System.Configuration.ConfigurationManager.AppSettings["Deleted Items"];
                         if (strLotusFolderName == "" || strLotusFolderName == null)
                             strLotusFolderName = "Deleted Items";
                         strExternalFolderName = strLotusFolderName;
@@ -623,7 +623,7 @@ namespace PrinoVex.MailMigration
                 {
                     _JunkMailsView = _serverDatabase.GetView("($JunkMail)");
                     strLotusFolderName = "Junk E-mail";
-                    strLotusFolderName = System.Configuration.ConfigurationManager.AppSettings["Junk E-mail"].ToString();
+                    strLotusFolderName = System.Configuration.ConfigurationManager.AppSettings["Junk E-mail"];
                     if (strLotusFolderName == "" || strLotusFolderName == null)
                         strLotusFolderName = "Junk E-mail";
                     strExternalFolderName = strLotusFolderName;
