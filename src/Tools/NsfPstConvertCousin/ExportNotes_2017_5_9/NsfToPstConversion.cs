@@ -547,12 +547,20 @@ namespace PrinoVex.MailMigration
                             if (m_ExportFilter.CalendarDateFilter == true)
                             {
                                 DateTime dtStartDate = DateTime.MinValue;
+                                try
+                                {
                                 if (!((object[])_DocCalendar.GetItemValue("STARTDATETIME"))[0].Equals(DBNull.Value))
                                 {
                                     if (!string.IsNullOrEmpty(((object[])_DocCalendar.GetItemValue("STARTDATETIME"))[0].ToString()))
                                         dtStartDate = (DateTime)((object[])_DocCalendar.GetItemValue("STARTDATETIME"))[0];
                                     else
                                         dtStartDate = DateTime.MinValue;
+                                }
+                                }
+                                catch (Exception exDate)
+                                {
+                                    dtStartDate = DateTime.MinValue;
+                                    m_objLogFile.Error("[ScheduleCalender While Loop] STARTDATETIME ::" + exDate.Message);
                                 }
                                 if (dtStartDate.Date >= m_ExportFilter.Calendar_CreatedOn_From.Date && dtStartDate.Date <= m_ExportFilter.Calendar_CreatedOn_To.Date)
                                 {
