@@ -133,9 +133,16 @@ namespace PrinoVex.MailMigration
             objDominoData.objDominoMailboxTable = m_objDominoDataTable;
             objDominoData.objArrMailbox = getSelectedMailboxes();
             objDominoData.i_SelMailboxCnt = objDominoData.objArrMailbox.Count;
-            using (Stream objStream = File.Open(Path.Combine(Application.StartupPath, m_strDominoDataFile), FileMode.Create))
+            try
             {
-                new BinaryFormatter().Serialize(objStream, objDominoData);
+                using (Stream objStream = File.Open(Path.Combine(Application.StartupPath, m_strDominoDataFile), FileMode.Create))
+                {
+                    new BinaryFormatter().Serialize(objStream, objDominoData);
+                }
+            }
+            catch (Exception ex)
+            {
+                m_objLogFile.Error("LogonUserControl class -> saveDominoState() : " + ex.Message);
             }
         }
 
