@@ -261,6 +261,8 @@ namespace PrinoVex.MailMigration
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void addIntoBlankMailTable(int parentID, string FolderName, string FolderPath)
         {
+            if (MailTable == null)
+                return;
             DataRowCollection Rows = MailTable.Rows;
             Rows.Add(parentID, FolderName, FolderPath, null, null, null, null, DateTime.MinValue,
                      null, null, null, null, null, null, null, null, null, null, null,
