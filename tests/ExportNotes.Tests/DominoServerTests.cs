@@ -51,6 +51,7 @@ namespace PrinoVex.MailMigration.Tests
                 foreach (string strFolderName in new string[] { "Inbox", "Contact", "Calendar", "Tasks" })
                     Assert.NotEmpty(TestData.Items(objPst, strFolderName));
             }
+            Assert.Contains(TestData.Items(TestData.ReadStore(Path.Combine(strFolder, "aberg.pst")), "Contact"), i => TestData.Prop(i, "Email1Address") == "anna.berg@example.com");
         }
 
         // ... -> one mailbox chosen -> Exchange values checked -> the StatusReport that Convert opens, run to its end.
@@ -77,7 +78,7 @@ namespace PrinoVex.MailMigration.Tests
             Assert.Equal(0, objStatusReport.grdvwCurrent.Rows.Count);
             Assert.Equal("aberg", objStatusReport.grdvwComplete.Rows[0].Cells[0].Value);
             XDocument objMailbox = TestData.ReadStore(strStorePath);
-            foreach (string strFolderName in new string[] { "Inbox", "Contacts", "Tasks" })
+            foreach (string strFolderName in new string[] { "Inbox", "Contacts", "Calendar", "Tasks" })
                 Assert.NotEmpty(TestData.Items(objMailbox, strFolderName));
         }
     }

@@ -43,13 +43,13 @@ namespace PrinoVex.MailMigration.Tests
         }
 
         // File list with mailbox "john" -> Next -> Exchange values -> the StatusReport that Convert opens, run to its end.
-        [Fact]
-        public void NsfToExchangeMailbox()
+        private static Dictionary<string, RDOFolder> convertToJohn(Action<FilterUsrCntrl> p_objChoose, out RDOSession p_objSession)
         {
             startDirectory();
             MainForm objMainForm = new MainForm();
             objMainForm.Show();
             FilterUsrCntrl objFilterCntrl = filterScreen(objMainForm, TestData.CopyOfSample(TestData.NewFolder()), "john", "Password1");
+            p_objChoose(objFilterCntrl);
             ExchangeInfoClass objExchInfo = objFilterCntrl.checkExchangeServer();
             Assert.NotNull(objExchInfo);
             string strStorePath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "ExchangeStores", "localhost", "john.pst");
@@ -63,18 +63,48 @@ namespace PrinoVex.MailMigration.Tests
             Assert.Equal(1, objStatusReport.grdvwComplete.Rows.Count);
             objMainForm.Close();
 
-            RDOSession objSession = new RDOSession();
-            objSession.LogonExchangeMailbox("john", "localhost");
+            p_objSession = new RDOSession();
+            p_objSession.LogonExchangeMailbox("john", "localhost");
             Dictionary<string, RDOFolder> objFolders = new Dictionary<string, RDOFolder>();
-            foreach (RDOExchangeMailboxStore objStore in objSession.Stores)
+            foreach (RDOExchangeMailboxStore objStore in p_objSession.Stores)
                 addFolders(objStore.IPMRootFolder, "", objFolders);
             foreach (KeyValuePair<string, RDOFolder> objPair in objFolders)
                 Console.WriteLine(objPair.Key + " = " + objPair.Value.Items.Count);
+            return objFolders;
+        }
+
+        [Fact]
+        public void NsfToExchangeMailbox()
+        {
+            RDOSession objSession;
+            Dictionary<string, RDOFolder> objFolders = convertToJohn(delegate { }, out objSession);
             foreach (string strFolder in new string[] { "Inbox", "Sent Items", "Projects\\2024", "Contacts", "Calendar", "Tasks", "Journal" })
                 Assert.True(objFolders.ContainsKey(strFolder) && objFolders[strFolder].Items.Count > 0, strFolder);
             RDORecurrencePattern objPattern = ((RDOAppointmentItem)objFolders["Calendar"].Items.Find("[Subject] = 'Team stand-up'")).GetRecurrencePattern();
             Assert.Equal(rdoRecurrenceType.olRecursWeekly, objPattern.RecurrenceType);
             Assert.Equal(new DateTime(2024, 2, 26), objPattern.PatternEndDate.Date);
+            Assert.Equal("The agenda is attached.", ((RDOMail)objFolders["Inbox"].Items.Find("[Subject] = 'Agenda attached'")).Body);
+            objSession.Logoff();
+        }
+
+        [Fact]
+        public void DateFiltersKeepTheirFirstAndLastDay()
+        {
+            RDOSession objSession;
+            Dictionary<string, RDOFolder> objFolders = convertToJohn(delegate (FilterUsrCntrl p_objFilter)
+            {
+                p_objFilter.chkMailDate.Checked = true;
+                p_objFilter.dtpMailFrom.Value = new DateTime(2024, 1, 4);
+                p_objFilter.dtpMailTo.Value = new DateTime(2024, 1, 10);
+                p_objFilter.chkCalendarDate.Checked = true;
+                p_objFilter.dtpCalendarFrom.Value = p_objFilter.dtpCalendarTo.Value = new DateTime(2024, 2, 6);
+                p_objFilter.chkToDoDate.Checked = true;
+                p_objFilter.dtpToDoFrom.Value = p_objFilter.dtpToDoTo.Value = new DateTime(2024, 2, 1);
+            }, out objSession);
+            Assert.Equal(2, objFolders["Sent Items"].Items.Count);
+            Assert.NotNull(objFolders["Inbox"].Items.Find("[Subject] = 'Weekly note 8'"));
+            Assert.NotNull(objFolders["Calendar"].Items.Find("[Subject] = 'Design review'"));
+            Assert.NotNull(objFolders["Tasks"].Items.Find("[Subject] = 'Send the budget'"));
             objSession.Logoff();
         }
 

@@ -72,6 +72,29 @@ namespace PrinoVex.MailMigration.Tests
         }
 
         [Fact]
+        public void DateFiltersKeepTheirFirstAndLastDayAndExcludeOnlyTheNamedFolder()
+        {
+            XDocument objPst = convert(delegate (FilterUsrCntrl p_objFilter)
+            {
+                p_objFilter.chkMailDate.Checked = true;
+                p_objFilter.dtpMailFrom.Value = new DateTime(2024, 1, 8);
+                p_objFilter.dtpMailTo.Value = new DateTime(2024, 1, 9);
+                p_objFilter.chkCalendarDate.Checked = true;
+                p_objFilter.dtpCalendarFrom.Value = p_objFilter.dtpCalendarTo.Value = new DateTime(2024, 2, 6);
+                p_objFilter.chkToDoDate.Checked = true;
+                p_objFilter.dtpToDoFrom.Value = p_objFilter.dtpToDoTo.Value = new DateTime(2024, 2, 1);
+                p_objFilter.chkExcludeFolders.Checked = true;
+                p_objFilter.txtExcludeFolders.Text = "Project";
+            });
+            Assert.Equal(new[] { "Weekly note 6", "Weekly note 7" }, TestData.Items(objPst, "Inbox").Select(i => TestData.Prop(i, "Subject")).OrderBy(s => s));
+            Assert.Equal("Project kickoff", TestData.Prop(TestData.Items(objPst, "Projects").Single(), "Subject"));
+            Assert.Equal("Budget 2024", TestData.Prop(TestData.Items(objPst, "Projects\\2024").Single(), "Subject"));
+            Assert.Equal("Design review", TestData.Prop(TestData.Items(objPst, "Calendar").Single(), "Subject"));
+            Assert.Equal("Send the budget", TestData.Prop(TestData.Items(objPst, "Tasks").Single(), "Subject"));
+            Assert.Null(TestData.Prop(TestData.Items(objPst, "Contacts").First(i => i.Attribute("messageClass").Value == "IPM.Contact"), "Anniversary"));
+        }
+
+        [Fact]
         public void RemoveEncryptionSavesTheNsfWithoutItsSeals()
         {
             convert(delegate (FilterUsrCntrl p_objFilter) { p_objFilter.chkRemoveEncryption.Checked = true; });
