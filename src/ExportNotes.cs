@@ -103,13 +103,13 @@ namespace PrinoVex.MailMigration
                 }
                 if (arrWeekDays == null)
                     arrWeekDays = new String[0];
-                String strDaokey;
+                String strDayKey;
                 if (arrWeekDays.Length == 1)
                 {
                     if (!String.IsNullOrEmpty(arrWeekDays[0].ToString()))
                     {
-                        strDaokey = arrWeekDays[0].ToString();
-                        switch (strDaokey)
+                        strDayKey = arrWeekDays[0].ToString();
+                        switch (strDayKey)
                         {
                             case "0":
                                 objRecurrence.DayOfWeekMask = DAY_MASK_SUNDAY;
@@ -141,9 +141,9 @@ namespace PrinoVex.MailMigration
                     {
                         if (!String.IsNullOrEmpty(arrDays))
                         {
-                            strDaokey = arrDays;
+                            strDayKey = arrDays;
 
-                            switch (strDaokey)
+                            switch (strDayKey)
                             {
                                 case "0":
                                     objRecurrence.DayOfWeekMask |= DAY_MASK_SUNDAY;

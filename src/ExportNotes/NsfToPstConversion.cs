@@ -157,7 +157,7 @@ namespace PrinoVex.MailMigration
             try
             {
                 object[] items = docAttachment.Items as object[];
-                string[] tttt = null;
+                string[] arrNameParts = null;
                 if (items == null)
                     return returnTabDelVal;
 
@@ -168,22 +168,22 @@ namespace PrinoVex.MailMigration
                         if (itm.Name == "$FILE")
                         {
                             string fileName = (itm.Values as object[])[0] as string;
-                            foreach (object nnn in (itm.Values as object[]))
+                            foreach (object objAttachName in (itm.Values as object[]))
                             {
-                                if (nnn == null)
+                                if (objAttachName == null)
                                     break;
 
-                                NotesEmbeddedObject f_objNotesEmbAttachfile = docAttachment.GetAttachment(nnn.ToString());
+                                NotesEmbeddedObject f_objNotesEmbAttachfile = docAttachment.GetAttachment(objAttachName.ToString());
 
                                 if (f_objNotesEmbAttachfile != null)
                                 {
-                                    string attachName = nnn.ToString();
+                                    string attachName = objAttachName.ToString();
                                     if (attachName != null && attachName != "")
                                     {
                                         if (attachName.Contains(","))
                                         {
-                                            tttt = attachName.Split(new char[]{','});
-                                            attachName = tttt[tttt.Length - 1];
+                                            arrNameParts = attachName.Split(new char[]{','});
+                                            attachName = arrNameParts[arrNameParts.Length - 1];
                                         }
 
                                         //Repalace Invalid Characters
@@ -278,7 +278,7 @@ namespace PrinoVex.MailMigration
                 arlstAttachList = new ArrayList();
 
                 object[] items = docAttachment.Items as object[];
-                string[] tttt = null;
+                string[] arrNameParts = null;
 
                 if (items.Length > 0)
                 {
@@ -289,14 +289,14 @@ namespace PrinoVex.MailMigration
                             NotesItem itm = items[j] as NotesItem;
                             if (itm.Name == "$FILE")
                             {
-                                foreach (object nnn in (itm.Values as object[]))
+                                foreach (object objAttachName in (itm.Values as object[]))
                                 {
                                     try
                                     {
-                                        if (nnn == null)
+                                        if (objAttachName == null)
                                             break;
 
-                                        NotesEmbeddedObject f_objNotesEmbAttachfile = docAttachment.GetAttachment(nnn.ToString());
+                                        NotesEmbeddedObject f_objNotesEmbAttachfile = docAttachment.GetAttachment(objAttachName.ToString());
 
                                         if (f_objNotesEmbAttachfile != null)
                                         {
@@ -309,8 +309,8 @@ namespace PrinoVex.MailMigration
                                                 {
                                                     if (attachName.Contains(","))
                                                     {
-                                                        tttt = attachName.Split(new char[] { ',' });
-                                                        attachName = tttt[tttt.Length - 1];
+                                                        arrNameParts = attachName.Split(new char[] { ',' });
+                                                        attachName = arrNameParts[arrNameParts.Length - 1];
                                                     }
 
                                                     //Repalace Invalid Characters
@@ -416,7 +416,7 @@ namespace PrinoVex.MailMigration
                 returnVal = new ArrayList();
                 arlstAttachList = new ArrayList();
                 object[] items = docAttachment.Items as object[];
-                string[] tttt = null;
+                string[] arrNameParts = null;
 
                 if (items.Length > 0)
                 {
@@ -435,12 +435,12 @@ namespace PrinoVex.MailMigration
                     }
 
 
-                    foreach (var nnn in f_objAttcahments)
+                    foreach (var objAttachName in f_objAttcahments)
                     {
-                        if (nnn == null)
+                        if (objAttachName == null)
                             break;
 
-                        NotesEmbeddedObject f_objNotesEmbAttachfile = docAttachment.GetAttachment(nnn.ToString());
+                        NotesEmbeddedObject f_objNotesEmbAttachfile = docAttachment.GetAttachment(objAttachName.ToString());
 
                         if (f_objNotesEmbAttachfile != null)
                         {
@@ -453,8 +453,8 @@ namespace PrinoVex.MailMigration
                                 {
                                     if (attachName.Contains(","))
                                     {
-                                        tttt = attachName.Split(new char[] { ',' });
-                                        attachName = tttt[tttt.Length - 1];
+                                        arrNameParts = attachName.Split(new char[] { ',' });
+                                        attachName = arrNameParts[arrNameParts.Length - 1];
                                     }
 
                                     //Repalace Invalid Characters

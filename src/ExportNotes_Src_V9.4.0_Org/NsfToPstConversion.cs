@@ -97,11 +97,11 @@ namespace PrinoVex.MailMigration
                 {
                     m_objLogFile.Debug("Resources field is null.");
                 }
-                DateTime sd = new DateTime(pCustomStartRepeatDate.Year, pCustomStartRepeatDate.Month, pCustomStartRepeatDate.Day, pStartTime.Hour, pStartTime.Minute, pStartTime.Second);
-                DateTime ed = new DateTime(pCustomEndRepeatDate.Year, pCustomEndRepeatDate.Month, pCustomEndRepeatDate.Day, pEndTime.Hour, pEndTime.Minute, pEndTime.Second);
+                DateTime dtStart = new DateTime(pCustomStartRepeatDate.Year, pCustomStartRepeatDate.Month, pCustomStartRepeatDate.Day, pStartTime.Hour, pStartTime.Minute, pStartTime.Second);
+                DateTime dtEnd = new DateTime(pCustomEndRepeatDate.Year, pCustomEndRepeatDate.Month, pCustomEndRepeatDate.Day, pEndTime.Hour, pEndTime.Minute, pEndTime.Second);
 
-                objAppointmentItem.Start = sd;
-                objAppointmentItem.End = ed;
+                objAppointmentItem.Start = dtStart;
+                objAppointmentItem.End = dtEnd;
                 try
                 {
                     if (p_objDataRow["PublicAccess"].ToString() != "1")
@@ -344,12 +344,12 @@ namespace PrinoVex.MailMigration
                     strCategories = "";
                 }
 
-                ArrayList attachmentsForAppointment = new ArrayList();
-                attachmentsForAppointment = getMailAttachments(docJournal, f_strFolderPath, attachPath, strSubject);
+                ArrayList attachmentsForJournal = new ArrayList();
+                attachmentsForJournal = getMailAttachments(docJournal, f_strFolderPath, attachPath, strSubject);
 
                 // Journal Item
 
-                createJournalItem(strSubject, strBody, timeCreated, sentTime, strCategories, attachmentsForAppointment);
+                createJournalItem(strSubject, strBody, timeCreated, sentTime, strCategories, attachmentsForJournal);
             }
             catch (System.Exception ex)
             {

@@ -75,8 +75,8 @@ namespace PrinoVex.MailMigration
                                 }
                                 string Comment = _GroupDoc.GetItemValue("Comment")[0] as string;
                                 string DisplayName = _GroupDoc.GetItemValue("DisplayName")[0] as string;
-                                string dspComment = _GroupDoc.GetItemValue("DocumentAccess")[0] as string;
-                                string dspDispname = _GroupDoc.GetItemValue("dspAdmin")[0] as string;
+                                string strDocumentAccess = _GroupDoc.GetItemValue("DocumentAccess")[0] as string;
+                                string strdspAdmin = _GroupDoc.GetItemValue("dspAdmin")[0] as string;
                                 string dspCategory = _GroupDoc.GetItemValue("dspCategory")[0] as string;
                                 string dspDesc = _GroupDoc.GetItemValue("dspDesc")[0] as string;
                                 string dspMembers = _GroupDoc.GetItemValue("dspMembers")[0] as string;
@@ -132,7 +132,7 @@ namespace PrinoVex.MailMigration
                                 string MNOTE = _GroupDoc.GetItemValue("MNOTE")[0] as string;
                                 string SavedUpdate = _GroupDoc.GetItemValue("SavedUpdate")[0] as string;
                                 string Type = _GroupDoc.GetItemValue("Type")[0] as string;
-                                GroupTable.Rows.Add(0, "Contacts", "Contacts", AvailableForDirSync, Categories, Comment, DisplayName, dspComment, dspDispname, dspCategory, dspDesc, dspMembers, dspOwners, dspSync, Form, GroupTitle, GroupType, IsNewDoc, ListDescription, strGroupMail, ListAdmin, Members, MNOTE, SavedUpdate, Type, "False");
+                                GroupTable.Rows.Add(0, "Contacts", "Contacts", AvailableForDirSync, Categories, Comment, DisplayName, strDocumentAccess, strdspAdmin, dspCategory, dspDesc, dspMembers, dspOwners, dspSync, Form, GroupTitle, GroupType, IsNewDoc, ListDescription, strGroupMail, ListAdmin, Members, MNOTE, SavedUpdate, Type, "False");
                                 DataRow dr = GroupTable.Rows[0];
                                 if (dr != null)
                                 {

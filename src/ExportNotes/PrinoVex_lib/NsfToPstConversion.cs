@@ -125,16 +125,16 @@ namespace PrinoVex.MailMigration
 
                 NDLPath = Path.Combine(m_strAttachmentPath, strNDLFileName);
 
-                StreamWriter wrtr = new StreamWriter(NDLPath);
-                wrtr.WriteLine("<NDL>");
-                wrtr.WriteLine("<REPLICA " + DBReplicaID + ">");
-                wrtr.WriteLine("<VIEW OF" + ViewUNID + ">");
-                wrtr.WriteLine("<NOTE OF" + DocUNID + ">");
-                wrtr.WriteLine("<REM>" + DisplayComment + "</REM>");
-                wrtr.WriteLine("</NDL>");
+                StreamWriter objNdlWriter = new StreamWriter(NDLPath);
+                objNdlWriter.WriteLine("<NDL>");
+                objNdlWriter.WriteLine("<REPLICA " + DBReplicaID + ">");
+                objNdlWriter.WriteLine("<VIEW OF" + ViewUNID + ">");
+                objNdlWriter.WriteLine("<NOTE OF" + DocUNID + ">");
+                objNdlWriter.WriteLine("<REM>" + DisplayComment + "</REM>");
+                objNdlWriter.WriteLine("</NDL>");
 
-                wrtr.Flush();
-                wrtr.Close();
+                objNdlWriter.Flush();
+                objNdlWriter.Close();
 
             }
             catch (Exception ex)
@@ -210,9 +210,9 @@ namespace PrinoVex.MailMigration
                         string strMailToValue = ((object[])CurDocInbox.GetItemValue("SendTo"))[0] as string;
                         if (strMailToValue != null && strMailToValue != "." && strMailToValue != "")
                         {
-                            for (int inmac = 0; inmac < (((object[])CurDocInbox.GetItemValue("SendTo")).Length); inmac++)
+                            for (int iRecipient = 0; iRecipient < (((object[])CurDocInbox.GetItemValue("SendTo")).Length); iRecipient++)
                             {
-                                string strMailToValue1 = ((object[])CurDocInbox.GetItemValue("SendTo"))[inmac] as string;
+                                string strMailToValue1 = ((object[])CurDocInbox.GetItemValue("SendTo"))[iRecipient] as string;
                                 if (strMailToValue1 != null)
                                 {
                                     strMailToValue1 = strMailToValue1.Replace("CN=", "");
@@ -231,9 +231,9 @@ namespace PrinoVex.MailMigration
                             string strInetMailToValue = ((object[])CurDocInbox.GetItemValue("InetSendTo"))[0] as string;
                             if (strInetMailToValue != null && strInetMailToValue != "." && strInetMailToValue != "")
                             {
-                                for (int inmac = 0; inmac < (((object[])CurDocInbox.GetItemValue("InetSendTo")).Length); inmac++)
+                                for (int iRecipient = 0; iRecipient < (((object[])CurDocInbox.GetItemValue("InetSendTo")).Length); iRecipient++)
                                 {
-                                    string strMailToValue1 = ((object[])CurDocInbox.GetItemValue("InetSendTo"))[inmac] as string;
+                                    string strMailToValue1 = ((object[])CurDocInbox.GetItemValue("InetSendTo"))[iRecipient] as string;
                                     if (strMailToValue1 != null && strMailToValue1 != "" && strMailToValue1 != ".")
                                     {
                                         strMailTo = strMailTo + strMailToValue1 + ";";
@@ -252,9 +252,9 @@ namespace PrinoVex.MailMigration
                         string strMailToValue = ((object[])CurDocInbox.GetItemValue("InetSendTo"))[0] as string;
                         if (strMailToValue != null && strMailToValue != "." && strMailToValue != "")
                         {
-                            for (int inmac = 0; inmac < (((object[])CurDocInbox.GetItemValue("InetSendTo")).Length); inmac++)
+                            for (int iRecipient = 0; iRecipient < (((object[])CurDocInbox.GetItemValue("InetSendTo")).Length); iRecipient++)
                             {
-                                string strMailToValue1 = ((object[])CurDocInbox.GetItemValue("InetSendTo"))[inmac] as string;
+                                string strMailToValue1 = ((object[])CurDocInbox.GetItemValue("InetSendTo"))[iRecipient] as string;
                                 if (strMailToValue1 != null && strMailToValue1 != "" && strMailToValue1 != ".")
                                 {
                                     strMailTo = strMailTo + strMailToValue1 + ";";
@@ -286,9 +286,9 @@ namespace PrinoVex.MailMigration
                         string strMailToCCValue = ((object[])CurDocInbox.GetItemValue("CopyTo"))[0] as string;
                         if (strMailToCCValue != null && strMailToCCValue != "." && strMailToCCValue != "")
                         {
-                            for (int inmac = 0; inmac < (((object[])CurDocInbox.GetItemValue("CopyTo")).Length); inmac++)
+                            for (int iRecipient = 0; iRecipient < (((object[])CurDocInbox.GetItemValue("CopyTo")).Length); iRecipient++)
                             {
-                                string strMailToCc = ((object[])CurDocInbox.GetItemValue("CopyTo"))[inmac] as string;
+                                string strMailToCc = ((object[])CurDocInbox.GetItemValue("CopyTo"))[iRecipient] as string;
                                 if (strMailToCc != null)
                                 {
                                     strMailToCc = strMailToCc.Replace("CN=", "");
@@ -307,9 +307,9 @@ namespace PrinoVex.MailMigration
                             strMailToCCValue1 = ((object[])CurDocInbox.GetItemValue("InetCopyTo"))[0] as string;
                             if (strMailToCCValue1 != null && strMailToCCValue1 != "." && strMailToCCValue1 != "")
                             {
-                                for (int inmac = 0; inmac < (((object[])CurDocInbox.GetItemValue("InetCopyTo")).Length); inmac++)
+                                for (int iRecipient = 0; iRecipient < (((object[])CurDocInbox.GetItemValue("InetCopyTo")).Length); iRecipient++)
                                 {
-                                    string strMailToCc = ((object[])CurDocInbox.GetItemValue("InetCopyTo"))[inmac] as string;
+                                    string strMailToCc = ((object[])CurDocInbox.GetItemValue("InetCopyTo"))[iRecipient] as string;
                                     if (strMailToCc != null && strMailToCc != "" && strMailToCc != ".")
                                     {
                                         strMailToCC = strMailToCC + strMailToCc + ";";
@@ -328,9 +328,9 @@ namespace PrinoVex.MailMigration
                         string strMailToCCValue = ((object[])CurDocInbox.GetItemValue("InetCopyTo"))[0] as string;
                         if (strMailToCCValue != null && strMailToCCValue != "." && strMailToCCValue != "")
                         {
-                            for (int inmac = 0; inmac < (((object[])CurDocInbox.GetItemValue("InetCopyTo")).Length); inmac++)
+                            for (int iRecipient = 0; iRecipient < (((object[])CurDocInbox.GetItemValue("InetCopyTo")).Length); iRecipient++)
                             {
-                                string strMailToCc = ((object[])CurDocInbox.GetItemValue("InetCopyTo"))[inmac] as string;
+                                string strMailToCc = ((object[])CurDocInbox.GetItemValue("InetCopyTo"))[iRecipient] as string;
                                 if (strMailToCc != null && strMailToCc != "" && strMailToCc != ".")
                                 {
                                     strMailToCC = strMailToCC + strMailToCc + ";";
@@ -361,9 +361,9 @@ namespace PrinoVex.MailMigration
                         string strMailToBccValue = ((object[])CurDocInbox.GetItemValue("BlindCopyTo"))[0] as string;
                         if (strMailToBccValue != null && strMailToBccCXpert != "")
                         {
-                            for (int inmac = 0; inmac < (((object[])CurDocInbox.GetItemValue("BlindCopyTo")).Length); inmac++)
+                            for (int iRecipient = 0; iRecipient < (((object[])CurDocInbox.GetItemValue("BlindCopyTo")).Length); iRecipient++)
                             {
-                                string strMailToBcc = ((object[])CurDocInbox.GetItemValue("BlindCopyTo"))[inmac] as string;
+                                string strMailToBcc = ((object[])CurDocInbox.GetItemValue("BlindCopyTo"))[iRecipient] as string;
                                 if (strMailToBcc != null && strMailToBcc != "" && strMailToBcc != ".")
                                 {
                                     strMailToBccCXpert = strMailToBccCXpert + strMailToBcc + ";";
@@ -779,7 +779,7 @@ namespace PrinoVex.MailMigration
         {
             NotesDXLExporter notesDXLExporter = null;
             String dxlContent = null;
-            ArrayList al = new ArrayList();
+            ArrayList arrAttachments = new ArrayList();
             try
             {
                 notesDXLExporter = m_lotesNotesSession.CreateDXLExporter();
@@ -787,7 +787,7 @@ namespace PrinoVex.MailMigration
                 notesDXLExporter.OutputDOCTYPE = false;
                 dxlContent = notesDXLExporter.Export(docMailDoc);
 
-                al = parseXMLDoc(dxlContent, p_AttachmentPath);
+                arrAttachments = parseXMLDoc(dxlContent, p_AttachmentPath);
 
             }
             catch (Exception ex)
@@ -802,7 +802,7 @@ namespace PrinoVex.MailMigration
                     notesDXLExporter = null;
                 }
             }
-            return al;
+            return arrAttachments;
         }
 
         /// <summary>
@@ -817,7 +817,7 @@ namespace PrinoVex.MailMigration
         [MethodImpl(MethodImplOptions.NoInlining)]
         private ArrayList parseXMLDoc(string str_dxlContent, string p_AttachmentPath)
         {
-            ArrayList al = new ArrayList();
+            ArrayList arrAttachments = new ArrayList();
             String base64String = null;
             try
             {
@@ -838,7 +838,7 @@ namespace PrinoVex.MailMigration
                         try
                         {
                             Img.Save(Path.Combine(p_AttachmentPath, strfileName));
-                            al.Add(Path.Combine(p_AttachmentPath, strfileName));
+                            arrAttachments.Add(Path.Combine(p_AttachmentPath, strfileName));
                         }
                         catch (Exception ex)
                         {
@@ -856,7 +856,7 @@ namespace PrinoVex.MailMigration
                     try
                     {
                         Img.Save(Path.Combine(p_AttachmentPath, strfileName));
-                        al.Add(Path.Combine(p_AttachmentPath, strfileName));
+                        arrAttachments.Add(Path.Combine(p_AttachmentPath, strfileName));
                     }
                     catch (Exception ex)
                     {
@@ -868,7 +868,7 @@ namespace PrinoVex.MailMigration
             {
                 m_objLogFile.Error(" NSFToPST Conversion ::parseXMLDoc::" + ex.StackTrace + ex.Message);
             }
-            return al;
+            return arrAttachments;
 
         }
 

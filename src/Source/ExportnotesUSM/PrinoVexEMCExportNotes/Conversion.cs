@@ -169,7 +169,7 @@ namespace PrinoVex.MailMigration
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void AddBlankCalendarTable(string FolderName)
         {
-            System.Data.DataRowCollection drc = CalendarTable.Rows;
+            System.Data.DataRowCollection objCalendarRows = CalendarTable.Rows;
 
             object[] rowValues = new object[172];
             rowValues[0] = 0;
@@ -185,7 +185,7 @@ namespace PrinoVex.MailMigration
             rowValues[154] = default(DateTime);
             rowValues[156] = default(DateTime);
             rowValues[170] = "True";
-            drc.Add(rowValues);
+            objCalendarRows.Add(rowValues);
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void createCalendarTable()

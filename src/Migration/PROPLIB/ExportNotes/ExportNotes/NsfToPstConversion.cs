@@ -235,7 +235,7 @@ namespace PrinoVex.MailMigration
                     string strUpdateSequence = readCalendarAttribute(docCalendar, "UpdateSeq");
                     DateTime dtEndDateTime = DateTime.MinValue, dtEndDate = DateTime.MinValue, dtStartDate = DateTime.MinValue, dtStartTime1 = DateTime.MinValue, dtEndTime = DateTime.MinValue, dtLast = DateTime.MinValue, dtUntil = DateTime.MinValue, dtStart = DateTime.MinValue, date1 = DateTime.MinValue, date2 = DateTime.MinValue;
 
-                    int z = 0;
+                    int iLastIndex = 0;
                     if (!((object[])docCalendar.GetItemValue("CalendarDateTime"))[0].Equals(System.DBNull.Value))
                     {
                         if (!string.IsNullOrEmpty(((object[])docCalendar.GetItemValue("CalendarDateTime"))[0].ToString()))
@@ -247,15 +247,15 @@ namespace PrinoVex.MailMigration
                         else
                             date1 = System.DateTime.MinValue;
                     }
-                    z = ((object[])docCalendar.GetItemValue("CalendarDateTime")).Length;
-                    z--;
-                    if (!((object[])docCalendar.GetItemValue("CalendarDateTime"))[z].Equals(System.DBNull.Value))
+                    iLastIndex = ((object[])docCalendar.GetItemValue("CalendarDateTime")).Length;
+                    iLastIndex--;
+                    if (!((object[])docCalendar.GetItemValue("CalendarDateTime"))[iLastIndex].Equals(System.DBNull.Value))
                     {
-                        if (!string.IsNullOrEmpty(((object[])docCalendar.GetItemValue("CalendarDateTime"))[z].ToString()))
+                        if (!string.IsNullOrEmpty(((object[])docCalendar.GetItemValue("CalendarDateTime"))[iLastIndex].ToString()))
                         {
-                            date2 = ((DateTime)((object[])docCalendar.GetItemValue("CalendarDateTime"))[z]);
+                            date2 = ((DateTime)((object[])docCalendar.GetItemValue("CalendarDateTime"))[iLastIndex]);
                         }
-                        else if (((object[])docCalendar.GetItemValue("CalendarDateTime"))[z].ToString() == null)
+                        else if (((object[])docCalendar.GetItemValue("CalendarDateTime"))[iLastIndex].ToString() == null)
                             date2 = System.DateTime.MinValue;
                         else
                             date2 = System.DateTime.MinValue;
@@ -503,13 +503,13 @@ namespace PrinoVex.MailMigration
                     }
 
                     string attachmentFolderName = "Calendar";
-                    string guidTemp = null;
+                    string strAttachments = null;
                     if (docCalendar.HasItem("$File"))
                     {
-                        guidTemp = getAttachment(docCalendarDoc, attachmentFolderName, attachmentPath);
+                        strAttachments = getAttachment(docCalendarDoc, attachmentFolderName, attachmentPath);
                     }
                     DataRowCollection calSettingTablTemp = CalendarTable.Rows;
-                    calSettingTablTemp.Add(0, attachmentFolderName, attachmentFolderName, appointmentType, apptUNID, body, bodyType, altChair, categorylist, chair, publicAccess, busyPriority, strSubject, conferenceCallInfo, dispAlarms, dispAlarmsRead, dispAppointmentType, dispDuration, dispDuration_1, dispRepeatAdjust, dispRepeatDateList, dispRepeateDates, dispRepeateText, dispRestrictAttendence, encrypt, dtEndDate, dtEndDateTime, endTimeZone, enterBlindCopyTo, enterCopyTo, enterSendTo, form, strFrom, strLocation, notes, onlineLocation, onlineMeeting, onlinePlace, resources, returnReceipt, dtStartDate, dtStartTime, dtStartTime1, startTimeZone, strAltFYINames, altOptionalAttendeesNames, strRequiredAttendees, strUpdateSequence, strBlindCopyTo, strCopyTo, strDeliveryReport, strdispRepeateDateList, strdispNum, dtEndTime, strINetBlindCopyTo, strINetCopyTo, strINetSendTo, strIsExternal, strMeetingPassword, strMeetingType, strOrgRepeat, strPresenters, strRepeatAdjust, calendarRepeatFor, strRepeatForUnit, strRepeatHow, strRepeatInterval, strRepeats, dtStart, strRepeatUnit, dtUntil, strRepeatWeekends, strSendTo, "False", guidTemp, dtLast, date1, date2, RepeatInstanceAllDates, RepeatInstanceDate2, alarmType, alarmOffsetvalue);
+                    calSettingTablTemp.Add(0, attachmentFolderName, attachmentFolderName, appointmentType, apptUNID, body, bodyType, altChair, categorylist, chair, publicAccess, busyPriority, strSubject, conferenceCallInfo, dispAlarms, dispAlarmsRead, dispAppointmentType, dispDuration, dispDuration_1, dispRepeatAdjust, dispRepeatDateList, dispRepeateDates, dispRepeateText, dispRestrictAttendence, encrypt, dtEndDate, dtEndDateTime, endTimeZone, enterBlindCopyTo, enterCopyTo, enterSendTo, form, strFrom, strLocation, notes, onlineLocation, onlineMeeting, onlinePlace, resources, returnReceipt, dtStartDate, dtStartTime, dtStartTime1, startTimeZone, strAltFYINames, altOptionalAttendeesNames, strRequiredAttendees, strUpdateSequence, strBlindCopyTo, strCopyTo, strDeliveryReport, strdispRepeateDateList, strdispNum, dtEndTime, strINetBlindCopyTo, strINetCopyTo, strINetSendTo, strIsExternal, strMeetingPassword, strMeetingType, strOrgRepeat, strPresenters, strRepeatAdjust, calendarRepeatFor, strRepeatForUnit, strRepeatHow, strRepeatInterval, strRepeats, dtStart, strRepeatUnit, dtUntil, strRepeatWeekends, strSendTo, "False", strAttachments, dtLast, date1, date2, RepeatInstanceAllDates, RepeatInstanceDate2, alarmType, alarmOffsetvalue);
                     DataRow calrow = CalendarTable.Rows[CalendarTable.Rows.Count - 1];
                     if (calrow != null)
                     {

@@ -43,11 +43,11 @@ namespace PrinoVex.MailMigration
                 ArrayList docColl = null;
 
                 DataRow dr = FolderListDataTable.NewRow();
-                string abc = "";
-                abc = FolderPath.Replace(",", "_");
-                abc = abc.Replace("\n", "_");
-                abc = abc.Replace("\r", "_");
-                dr[0] = abc;
+                string strReportFolderPath = "";
+                strReportFolderPath = FolderPath.Replace(",", "_");
+                strReportFolderPath = strReportFolderPath.Replace("\n", "_");
+                strReportFolderPath = strReportFolderPath.Replace("\r", "_");
+                dr[0] = strReportFolderPath;
                 dr[1] = view.AllEntries.Count;
 
                 if (view.AllEntries.Count > 0)
@@ -153,8 +153,8 @@ namespace PrinoVex.MailMigration
                                     {
                                         m_objLogFile.Debug("");
                                         m_objLogFile.Debug("[getOtherFolderTable]-> SForm   : " + docFormAsString);
-                                        string subjt = ((object[])_FolderDoc.GetItemValue("Subject"))[0] as string;
-                                        m_objLogFile.Debug("-> Subject : " + subjt);
+                                        string strSubject = ((object[])_FolderDoc.GetItemValue("Subject"))[0] as string;
+                                        m_objLogFile.Debug("-> Subject : " + strSubject);
                                     }
 
                                     /////////////////// ADDING CONTENT [CALENDER/TASK/ContactDetails/Journel] ////////////////////////
