@@ -13,7 +13,7 @@ namespace PrinoVex.MailMigration
         private void createCalenderItem(DataRow p_objDataRow)
         {
             Boolean blnRepeat = false;
-            string p_strmsgClass = null;
+            string strRepeats = null;
             string str = "0";
             RDOAppointmentItem objAppointment = null;
             RDORecurrencePattern objRecurr = null;
@@ -78,25 +78,25 @@ namespace PrinoVex.MailMigration
                 if (p_objDataRow["AlarmSet"].ToString() == "1")
                 {
                     objAppointment.ReminderSet = true;
-                    int ialm = 0;
-                    ialm = (int)p_objDataRow["AlarmOffset"];
-                    if (ialm < 0)
+                    int iAlarmOffset = 0;
+                    iAlarmOffset = (int)p_objDataRow["AlarmOffset"];
+                    if (iAlarmOffset < 0)
                     {
-                        int ie = Math.Abs(ialm);
-                        objAppointment.ReminderMinutesBeforeStart = ie;
+                        int iReminderMinutes = Math.Abs(iAlarmOffset);
+                        objAppointment.ReminderMinutesBeforeStart = iReminderMinutes;
                     }
                     else
                     {
-                        int ie = Math.Abs(ialm);
-                        objAppointment.ReminderMinutesBeforeStart = ie;
+                        int iReminderMinutes = Math.Abs(iAlarmOffset);
+                        objAppointment.ReminderMinutesBeforeStart = iReminderMinutes;
                     }
                 }
                 else
                 {
                     objAppointment.ReminderSet = false;
                 }
-                p_strmsgClass = p_objDataRow["Repeats"].ToString();
-                if (p_strmsgClass == "1")
+                strRepeats = p_objDataRow["Repeats"].ToString();
+                if (strRepeats == "1")
                 {
                     objRecurr = objAppointment.GetRecurrencePattern();
                     if (p_objDataRow["ApptUNID"].ToString() != "")

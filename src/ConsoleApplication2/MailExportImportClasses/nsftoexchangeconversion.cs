@@ -54,7 +54,7 @@ namespace PrinoVex.MailMigration
                 string C = ((object[])contactsDoc.GetItemValue("C"))[0] as string;
                 string Category = null;
                 string Categories = null;
-                string lCat = null;
+                string strCategory = null;
                 int ArrayCount;
                 if (((object[])contactsDoc.GetItemValue("Categories"))[0] != null)
                 {
@@ -65,10 +65,10 @@ namespace PrinoVex.MailMigration
                         {
                             for (ArrayCount = 0; ArrayCount < ((object[])contactsDoc.GetItemValue("Categories")).Length; ArrayCount++)
                             {
-                                lCat = ((object[])contactsDoc.GetItemValue("Categories"))[ArrayCount] as string;
-                                if (lCat != null && lCat != "")
+                                strCategory = ((object[])contactsDoc.GetItemValue("Categories"))[ArrayCount] as string;
+                                if (strCategory != null && strCategory != "")
                                 {
-                                    Category += lCat + ",";
+                                    Category += strCategory + ",";
                                 }
                             }
                             if (Category != null && Category != "")
@@ -252,12 +252,12 @@ namespace PrinoVex.MailMigration
                 string Zip = ((object[])contactsDoc.GetItemValue("Zip"))[0] as string;
                 string attachment = getAttachment(contactsDoc, null, m_strAttachmentPath);
                 string attachmentPath = string.Empty;
-                string[] aary;
+                string[] arrAttachments;
                 if (attachment != "" && attachment != null)
                 {
-                    aary = attachment.Split(';');
-                    if (aary.Length > 0)
-                        attachmentPath = aary[0];
+                    arrAttachments = attachment.Split(';');
+                    if (arrAttachments.Length > 0)
+                        attachmentPath = arrAttachments[0];
                 }
                 string MiscLabel1 = ((object[])contactsDoc.GetItemValue("MiscLabel1"))[0] as string;
                 string MiscLabel2 = ((object[])contactsDoc.GetItemValue("MiscLabel2"))[0] as string;

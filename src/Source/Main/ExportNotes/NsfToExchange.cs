@@ -58,16 +58,16 @@ namespace PrinoVex.MailMigration
                 }
                 string strCategories = null;
                 string Cat = null;
-                string Cat1 = null;
+                string strCategory = null;
                 Cat = (((object[])docJournal.GetItemValue("Categories")).Length > 0) ? ((object[])docJournal.GetItemValue("Categories"))[0] as string : "";
                 if (Cat != null)
                 {
-                    for (int ej = 0; (ej < ((object[])docJournal.GetItemValue("Categories")).Length); ej++)
+                    for (int iCategory = 0; (iCategory < ((object[])docJournal.GetItemValue("Categories")).Length); iCategory++)
                     {
-                        Cat1 = ((object[])docJournal.GetItemValue("Categories"))[ej] as string;
-                        if (((Cat1 != null) && (Cat1 != "")))
+                        strCategory = ((object[])docJournal.GetItemValue("Categories"))[iCategory] as string;
+                        if (((strCategory != null) && (strCategory != "")))
                         {
-                            strCategories = (strCategories + (Cat1 + ","));
+                            strCategories = (strCategories + (strCategory + ","));
                         }
                     }
                     if (((strCategories != null) 

@@ -374,11 +374,11 @@ namespace PrinoVex.MailMigration
                 ArrayList attachmentList = new ArrayList();
                 attachmentList = getMailAttachments(CurDocInbox, FolderName, attachmentPath);
 
-                string impor;
+                string strDeliveryPriority;
 
-                impor = ((object[])CurDocInbox.GetItemValue(@"DeliveryPriority"))[0] as string;
+                strDeliveryPriority = ((object[])CurDocInbox.GetItemValue(@"DeliveryPriority"))[0] as string;
 
-                deliveryPriority = getDeliveryPriority(deliveryPriority, impor);
+                deliveryPriority = getDeliveryPriority(deliveryPriority, strDeliveryPriority);
 
                 //code to set the value for FollowUp
                 string followUp = ((object[])CurDocInbox.GetItemValue(@"FollowUpStatus"))[0] as string;
@@ -399,8 +399,8 @@ namespace PrinoVex.MailMigration
                 }
 
                 //code to get the value for whether  ReturnRecipt is present or not.
-                string rtrn = ((object[])CurDocInbox.GetItemValue(@"ReturnReceipt"))[0] as string;
-                switch (rtrn)
+                string strReturnReceipt = ((object[])CurDocInbox.GetItemValue(@"ReturnReceipt"))[0] as string;
+                switch (strReturnReceipt)
                 {
                     case "0":
                         returnReceiptStatus = false;
@@ -455,11 +455,11 @@ namespace PrinoVex.MailMigration
                         SentToRepository, LastModifiedDate, DisplayDate, CreatedDate);
                 }
             }
-            catch (Exception v_exe)
+            catch (Exception ex)
             {
                 m_objLogFile.Error("-------------" + m_strNSFName + "---------------");
-                m_objLogFile.Error("NsfToExchangeConversion  -> addMailTableData() : " + v_exe.Message);
-                m_objLogFile.Error(" Stack Trace :: " + v_exe.StackTrace);
+                m_objLogFile.Error("NsfToExchangeConversion  -> addMailTableData() : " + ex.Message);
+                m_objLogFile.Error(" Stack Trace :: " + ex.StackTrace);
                 m_objLogFile.Error("");
                 m_objLogFile.Error("Folder Name   :: " + m_objDestFolder.Name);
                 m_objLogFile.Error(" Subject Name :: " + SubjectString);
@@ -475,8 +475,8 @@ namespace PrinoVex.MailMigration
         [MethodImpl(MethodImplOptions.NoInlining)]
         private static int getDeliveryPriority(int DeliveryPriority, string Delivery)
         {
-            string del1 = Delivery.ToUpper();
-            switch (del1)
+            string strDelivery = Delivery.ToUpper();
+            switch (strDelivery)
             {
                 case "N":
                     DeliveryPriority = 1;
@@ -504,7 +504,7 @@ namespace PrinoVex.MailMigration
             {
                 v_attachmentList = new ArrayList();
                 object[] convertObjItem = docAttachment.Items as object[];
-                string[] daaaa = null;
+                string[] arrNameParts = null;
                 string stringAttachName = null;
 
                 if (convertObjItem == null)
@@ -539,8 +539,8 @@ namespace PrinoVex.MailMigration
                                                       *invalid characters like [\ / : * ? | >]*/
                                             if (stringAttachName.Contains(","))
                                             {
-                                                daaaa = stringAttachName.Split(',');
-                                                stringAttachName = daaaa[daaaa.Length - 1];
+                                                arrNameParts = stringAttachName.Split(',');
+                                                stringAttachName = arrNameParts[arrNameParts.Length - 1];
                                             }
 
                                             char[] invalidFileNameChars = Path.GetInvalidFileNameChars();
@@ -720,7 +720,7 @@ namespace PrinoVex.MailMigration
             try
             {
                 object[] convertObjItem = docAttachment.Items as object[];
-                string[] daaaa = null;
+                string[] arrNameParts = null;
                 string stringAttachName = null;
 
                 if (convertObjItem == null)
@@ -752,8 +752,8 @@ namespace PrinoVex.MailMigration
 
                                             if (stringAttachName.Contains(","))
                                             {
-                                                daaaa = stringAttachName.Split(',');
-                                                stringAttachName = daaaa[daaaa.Length - 1];
+                                                arrNameParts = stringAttachName.Split(',');
+                                                stringAttachName = arrNameParts[arrNameParts.Length - 1];
                                             }
 
                                             char[] invalidFileNameChars = Path.GetInvalidFileNameChars();

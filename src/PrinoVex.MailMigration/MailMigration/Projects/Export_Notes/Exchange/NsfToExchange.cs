@@ -44,7 +44,7 @@ namespace PrinoVex.MailMigration
             try
             {
                 #region Variables
-                DateTime fGrDueBy;
+                DateTime dtFlagDueBy;
                 #endregion
 
                 objItems = m_objDestFolder.Items;
@@ -87,19 +87,19 @@ namespace PrinoVex.MailMigration
                             objMail.FlagIcon = 5; //BLUE
                             break;
                     }
-                    fGrDueBy = new DateTime();
+                    dtFlagDueBy = new DateTime();
                     if (FollowUpDate != DateTime.MinValue && FollowUpTime != DateTime.MinValue)
                     {
-                        fGrDueBy = new DateTime(FollowUpDate.Year, FollowUpDate.Month, FollowUpDate.Day, FollowUpTime.Hour, FollowUpTime.Minute, FollowUpTime.Second);
+                        dtFlagDueBy = new DateTime(FollowUpDate.Year, FollowUpDate.Month, FollowUpDate.Day, FollowUpTime.Hour, FollowUpTime.Minute, FollowUpTime.Second);
                     }
                     else if (FollowUpDate != DateTime.MinValue)
                     {
-                        fGrDueBy = new DateTime(FollowUpDate.Year, FollowUpDate.Month, FollowUpDate.Day);
+                        dtFlagDueBy = new DateTime(FollowUpDate.Year, FollowUpDate.Month, FollowUpDate.Day);
                     }
 
-                    if (fGrDueBy != DateTime.MinValue)
+                    if (dtFlagDueBy != DateTime.MinValue)
                     {
-                        objMail.FlagDueBy = fGrDueBy;
+                        objMail.FlagDueBy = dtFlagDueBy;
                     }
                 }
 
@@ -163,12 +163,12 @@ namespace PrinoVex.MailMigration
                 {
                     try
                     {
-                        string strdump = System.IO.Path.Combine(m_strDestFoldPath, m_strNSFName + "_Mails");
-                        if (!System.IO.Directory.Exists(strdump))
+                        string strMsgFolder = System.IO.Path.Combine(m_strDestFoldPath, m_strNSFName + "_Mails");
+                        if (!System.IO.Directory.Exists(strMsgFolder))
                         {
-                            System.IO.Directory.CreateDirectory(strdump);
+                            System.IO.Directory.CreateDirectory(strMsgFolder);
                         }
-                        objMail.SaveAs(System.IO.Path.Combine(strdump, (m_objDestFolder.Name + "_" + m_iMailCnt + ".msg")), 3);
+                        objMail.SaveAs(System.IO.Path.Combine(strMsgFolder, (m_objDestFolder.Name + "_" + m_iMailCnt + ".msg")), 3);
                         m_objLogFile.Error("Saved the mail as MSG in the Destination Folder.");
                     }
                     catch (Exception ex)
@@ -397,22 +397,22 @@ namespace PrinoVex.MailMigration
                     p_strSubject = p_strSubject.Replace("'", "''");
                 }
 
-                string ss = ANSIDateFormat(p_StartDateTime.Year, p_StartDateTime.Month, p_StartDateTime.Day, p_StartDateTime.Hour, p_StartDateTime.Minute, p_StartDateTime.Second, NoDate);
-                string se = ANSIDateFormat(p_EndDateTime.Year, p_EndDateTime.Month, p_EndDateTime.Day, p_EndDateTime.Hour, p_EndDateTime.Minute, p_EndDateTime.Second, NoDate);
+                string strStart = ANSIDateFormat(p_StartDateTime.Year, p_StartDateTime.Month, p_StartDateTime.Day, p_StartDateTime.Hour, p_StartDateTime.Minute, p_StartDateTime.Second, NoDate);
+                string strEnd = ANSIDateFormat(p_EndDateTime.Year, p_EndDateTime.Month, p_EndDateTime.Day, p_EndDateTime.Hour, p_EndDateTime.Minute, p_EndDateTime.Second, NoDate);
 
 
                 if (p_EndDateTime != DateTime.MinValue && p_StartDateTime != DateTime.MinValue)
                 {
                     // To avoid dulicates 
-                    objTempAppItem = (Redemption.RDOAppointmentItem)(objItems.Find("[Subject] = '" + p_strSubject + "' and [Start] = '" + ss + "' and [End] = '" + se + "' "));
+                    objTempAppItem = (Redemption.RDOAppointmentItem)(objItems.Find("[Subject] = '" + p_strSubject + "' and [Start] = '" + strStart + "' and [End] = '" + strEnd + "' "));
                 }
                 else if (p_EndDateTime == DateTime.MinValue && p_StartDateTime != DateTime.MinValue)
                 {
-                    objTempAppItem = (Redemption.RDOAppointmentItem)(objItems.Find("[Subject] = '" + p_strSubject + "' and [Start] = '" + ss + "'"));
+                    objTempAppItem = (Redemption.RDOAppointmentItem)(objItems.Find("[Subject] = '" + p_strSubject + "' and [Start] = '" + strStart + "'"));
                 }
                 else if (p_StartDateTime == DateTime.MinValue && p_EndDateTime != DateTime.MinValue)
                 {
-                    objTempAppItem = (Redemption.RDOAppointmentItem)(objItems.Find("[Subject] = '" + p_strSubject + "' and [End] = '" + se + "'"));
+                    objTempAppItem = (Redemption.RDOAppointmentItem)(objItems.Find("[Subject] = '" + p_strSubject + "' and [End] = '" + strEnd + "'"));
                 }
 
 
