@@ -293,8 +293,8 @@ namespace PrinoVex.MailMigration
                                                         if (_FolderDoc != null)
                                                         {
                                                             object[] val = _FolderDoc.ColumnValues as object[];
-                                                            string SType = ((object[])(_FolderDoc.GetItemValue("Form")))[0] as string;
-                                                            if (SType == "" || SType == "Memo")
+                                                            string strForm = ((object[])(_FolderDoc.GetItemValue("Form")))[0] as string;
+                                                            if (strForm == "" || strForm == "Memo")
                                                             {
                                                                 if (m_ExportFilter.MailSelected)
                                                                 {
@@ -313,7 +313,7 @@ namespace PrinoVex.MailMigration
                                                                     AddBlankContactTable();
                                                                 }
                                                             }
-                                                            else if (SType == "Appointment")
+                                                            else if (strForm == "Appointment")
                                                             {
                                                                 if (m_ExportFilter.CalendarSelected)
                                                                 {
@@ -324,7 +324,7 @@ namespace PrinoVex.MailMigration
                                                                     addIntoBlankMailTable(Level2, strLastFolderName, str_FolderName);
                                                                 }
                                                             }
-                                                            else if (SType == "Task")
+                                                            else if (strForm == "Task")
                                                             {
                                                                 if (m_ExportFilter.ToDoSelected)
                                                                 {
@@ -335,7 +335,7 @@ namespace PrinoVex.MailMigration
                                                                     addIntoBlankMailTable(Level2, strLastFolderName, str_FolderName);
                                                                 }
                                                             }
-                                                            else if (SType == "Person")
+                                                            else if (strForm == "Person")
                                                             {
                                                                 if (m_ExportFilter.ContactSelected)
                                                                 {
@@ -391,9 +391,9 @@ namespace PrinoVex.MailMigration
             bool bIsExcludedFolder = false;
             try
             {
-                foreach (string _Objda in p_arrExcludedFolders)
+                foreach (string strExcludedFolder in p_arrExcludedFolders)
                 {
-                    if (("\\" + p_strFolderPath.ToUpper() + "\\").Contains("\\" + _Objda + "\\"))
+                    if (("\\" + p_strFolderPath.ToUpper() + "\\").Contains("\\" + strExcludedFolder + "\\"))
                     {
                         bIsExcludedFolder = true;
                         break;

@@ -91,7 +91,7 @@ namespace PrinoVex.MailMigration
             watch.Start();
             string attachments = null;
             string temp = null;
-            string temp1 = null;
+            string strAttachPaths = null;
             try
             {
 
@@ -118,43 +118,43 @@ namespace PrinoVex.MailMigration
                                     NotesEmbeddedObject att = docAttachment.GetAttachment(val.ToString());
                                     if (att != null)
                                     {
-                                        string fnam1 = val.ToString();
-                                        if (fnam1 != null && fnam1 != "")
+                                        string strAttachName = val.ToString();
+                                        if (strAttachName != null && strAttachName != "")
                                         {
-                                            if (fnam1.Contains(","))
+                                            if (strAttachName.Contains(","))
                                             {
-                                                filenames = fnam1.Split(',');
-                                                fnam1 = filenames[filenames.Length - 1];
+                                                filenames = strAttachName.Split(',');
+                                                strAttachName = filenames[filenames.Length - 1];
                                             }
-                                            fnam1 = Path.GetFileName(fnam1);
-                                            if (fnam1 == "" || fnam1 == "." || fnam1 == "..")
+                                            strAttachName = Path.GetFileName(strAttachName);
+                                            if (strAttachName == "" || strAttachName == "." || strAttachName == "..")
                                             {
                                                 continue;
                                             }
-                                            var oFile = new FileInfo(Path.Combine(newpath, fnam1));
+                                            var oFile = new FileInfo(Path.Combine(newpath, strAttachName));
                                             if (oFile.Exists)
                                             {
                                                 attachCnt++;
                                                 String dupPath = Path.Combine(newpath, "Dup_" + attachCnt);
                                                 Directory.CreateDirectory(dupPath);
-                                                att.ExtractFile(Path.Combine(dupPath, fnam1));
-                                                temp = Path.Combine(dupPath, fnam1);
-                                                temp1 = temp1 + temp + ";";
+                                                att.ExtractFile(Path.Combine(dupPath, strAttachName));
+                                                temp = Path.Combine(dupPath, strAttachName);
+                                                strAttachPaths = strAttachPaths + temp + ";";
                                             }
                                             else
                                             {
-                                                att.ExtractFile(Path.Combine(newpath, fnam1));
-                                                temp = Path.Combine(newpath, fnam1);
-                                                temp1 = temp1 + temp + ";";
+                                                att.ExtractFile(Path.Combine(newpath, strAttachName));
+                                                temp = Path.Combine(newpath, strAttachName);
+                                                strAttachPaths = strAttachPaths + temp + ";";
                                             }
                                         }
                                     }
                                 }
                             }
                         }
-                        if (temp1 != null && temp1 != "")
+                        if (strAttachPaths != null && strAttachPaths != "")
                         {
-                            attachments =  temp1.Remove(temp1.Length-1);
+                            attachments =  strAttachPaths.Remove(strAttachPaths.Length-1);
                         }
                         else
                         {

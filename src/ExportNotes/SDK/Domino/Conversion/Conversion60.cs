@@ -15,8 +15,8 @@ namespace PrinoVex.MailMigration
             {
                 if (((object[])docCalendarDoc.GetItemValue("Form"))[0].ToString() == "Appointment")
                 {
-                    string obj25 = ((object[])docCalendarDoc.GetItemValue("Body"))[0] as string;
-                    string body = "Plain Text";
+                    string strBody = ((object[])docCalendarDoc.GetItemValue("Body"))[0] as string;
+                    string strBodyFormat = "Plain Text";
                     string inviteeName = ((object[])docCalendarDoc.GetItemValue("AltChair"))[0] as string;
                     string appointmentType = ((object[])docCalendarDoc.GetItemValue("AppointmentType"))[0] as string;
                     string apptUNID = ((object[])docCalendarDoc.GetItemValue("ApptUNID"))[0] as string;
@@ -426,8 +426,8 @@ namespace PrinoVex.MailMigration
                     {
                         repeatFor = Convert.ToInt32(((object[])docCalendarDoc.GetItemValue("RepeatFor"))[0]);
                     }
-                    string dxl = "Calendar";
-                    string tAttach = getAttachment(docCalendarDoc, dxl, attachmentPath);
+                    string strFolderName = "Calendar";
+                    string strAttachments = getAttachment(docCalendarDoc, strFolderName, attachmentPath);
                     if (m_ExportFilter.CalendarDateFilter)
                     {
                         if ((startDate.Date >= m_ExportFilter.Calendar_CreatedOn_From.Date) && (startDate.Date <= m_ExportFilter.Calendar_CreatedOn_To.Date))
@@ -435,13 +435,13 @@ namespace PrinoVex.MailMigration
                             CalendarTable.Rows.Add(new object[]
 							{
 								0,
-								dxl,
-								dxl,
+								strFolderName,
+								strFolderName,
 								inviteeName,
 								appointmentType,
 								apptUNID,
-								obj25,
-								body,
+								strBody,
+								strBodyFormat,
 								bookFreeTime,
 								broadcast,
 								chair,
@@ -605,12 +605,12 @@ namespace PrinoVex.MailMigration
 								xMtg,
 								xToDo,
 								"False",
-								tAttach
+								strAttachments
 							});
                         }
                         else
                         {
-                            AddBlankCalendarTable(dxl);
+                            AddBlankCalendarTable(strFolderName);
                         }
                     }
                     else
@@ -618,13 +618,13 @@ namespace PrinoVex.MailMigration
                         CalendarTable.Rows.Add(new object[]
 						{
 							0,
-							dxl,
-							dxl,
+							strFolderName,
+							strFolderName,
 							inviteeName,
 							appointmentType,
 							apptUNID,
-							obj25,
-							body,
+							strBody,
+							strBodyFormat,
 							bookFreeTime,
 							broadcast,
 							chair,
@@ -788,7 +788,7 @@ namespace PrinoVex.MailMigration
 							xMtg,
 							xToDo,
 							"False",
-							tAttach
+							strAttachments
 						});
                     }
                 }

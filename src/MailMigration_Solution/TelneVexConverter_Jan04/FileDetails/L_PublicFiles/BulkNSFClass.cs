@@ -209,16 +209,16 @@ namespace PrinoVex.MailMigration
 
         private ArrayList getExcludedFolders(string FolderNames)
         {
-            ArrayList alfldr = new ArrayList();
-            string[] arrFldW = null;
-            string myFld = null;
-            arrFldW = (FolderNames).Split(new char[] { ',' });
-            for (int jk = 0; jk < arrFldW.Length; jk++)
+            ArrayList arrExcludedFolders = new ArrayList();
+            string[] arrFolderNames = null;
+            string strFolderName = null;
+            arrFolderNames = (FolderNames).Split(new char[] { ',' });
+            for (int i = 0; i < arrFolderNames.Length; i++)
             {
-                myFld = arrFldW[jk].Trim().ToString().ToUpper();
-                alfldr.Add(myFld);
+                strFolderName = arrFolderNames[i].Trim().ToString().ToUpper();
+                arrExcludedFolders.Add(strFolderName);
             }
-            return alfldr;
+            return arrExcludedFolders;
 
         }
 
