@@ -74,21 +74,21 @@ namespace PrinoVex.MailMigration
         // Creation Date : 02Jul2007 
         // Description : This function will read the NSF file from the given path
         //-----------------------------------------------------------------
-        public BulkNSFClass ReadNsf(string mailbox)
+        public BulkNSFClass ReadNsf(string p_strNsfPath)
         {
             try
             {                
-                ExportFilterOptions p_exportFilterOptions = new ExportFilterOptions();
-                p_exportFilterOptions.CalendarSelected = true;
-                p_exportFilterOptions.ContactSelected = true;
-                p_exportFilterOptions.MailSelected = true;
-                p_exportFilterOptions.ToDoSelected = true;
-                p_exportFilterOptions.Email_DeletedItems = false;
-                p_exportFilterOptions.Email_SentItems = false;
-                p_exportFilterOptions.EmailDateFilter = false;
-                p_exportFilterOptions.CalendarDateFilter = false;
-                p_exportFilterOptions.ToDoDateFilter = false;
-                m_objNSFClass = new BulkNSFClass(p_exportFilterOptions);
+                ExportFilterOptions objFilterOptions = new ExportFilterOptions();
+                objFilterOptions.CalendarSelected = true;
+                objFilterOptions.ContactSelected = true;
+                objFilterOptions.MailSelected = true;
+                objFilterOptions.ToDoSelected = true;
+                objFilterOptions.Email_DeletedItems = false;
+                objFilterOptions.Email_SentItems = false;
+                objFilterOptions.EmailDateFilter = false;
+                objFilterOptions.CalendarDateFilter = false;
+                objFilterOptions.ToDoDateFilter = false;
+                m_objNSFClass = new BulkNSFClass(objFilterOptions);
  
                 m_objBulkExportToPST = new BulkExportToPST();
                 
@@ -96,7 +96,7 @@ namespace PrinoVex.MailMigration
                 _lotesNotesSession = new NotesSessionClass();
                 _lotesNotesSession.Initialize(null); 
                 
-                 m_objNSFClass.PopulateDataTable(_lotesNotesSession, mailbox);
+                 m_objNSFClass.PopulateDataTable(_lotesNotesSession, p_strNsfPath);
                 return m_objNSFClass;
                 
             }
@@ -117,20 +117,20 @@ namespace PrinoVex.MailMigration
         // Creation Date : 02Jul2007 
         // Description : This function will Assign default Values to ExportFilterOptions.
         //-----------------------------------------------------------------
-        public void AssignVaueToFilter(object threadData)
+        public void AssignVaueToFilter(object p_objFilterOptions)
         {
             try
             {
-                ExportFilterOptions p_exportFilterOptions = (ExportFilterOptions)threadData;
-                p_exportFilterOptions.MailSelected = true;
-                p_exportFilterOptions.CalendarSelected = true;
-                p_exportFilterOptions.ContactSelected = true;
-                p_exportFilterOptions.ToDoSelected = true;
-                p_exportFilterOptions.Email_DeletedItems = false;
-                p_exportFilterOptions.Email_SentItems = false;
-                p_exportFilterOptions.EmailDateFilter = false;
-                p_exportFilterOptions.CalendarDateFilter = false;
-                p_exportFilterOptions.ToDoDateFilter = false;
+                ExportFilterOptions objFilterOptions = (ExportFilterOptions)p_objFilterOptions;
+                objFilterOptions.MailSelected = true;
+                objFilterOptions.CalendarSelected = true;
+                objFilterOptions.ContactSelected = true;
+                objFilterOptions.ToDoSelected = true;
+                objFilterOptions.Email_DeletedItems = false;
+                objFilterOptions.Email_SentItems = false;
+                objFilterOptions.EmailDateFilter = false;
+                objFilterOptions.CalendarDateFilter = false;
+                objFilterOptions.ToDoDateFilter = false;
 
             }
             catch (Exception excep)

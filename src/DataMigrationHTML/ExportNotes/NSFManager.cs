@@ -26,7 +26,7 @@ namespace PrinoVex.MailMigration
         public Domino.NotesDbDirectory dir = null;
         public string _lotusCientPassword = null;
         public string _lotusnotesserverName = null;
-        public string p_strPstPath = @"D:\PST Output_Export";
+        public string m_strPstPath = @"D:\PST Output_Export";
 
         ArrayList arrMailBox = new ArrayList();
 
@@ -157,7 +157,7 @@ namespace PrinoVex.MailMigration
             }
         }
 
-        public void ConvertToPST(string mailbox, string password, string serverName, string m_strPath, StatusReport p_objStatusReport, ExportFilterOptions p_objFilterOptions)
+        public void ConvertToPST(string mailbox, string password, string serverName, string p_strPstPath, StatusReport p_objStatusReport, ExportFilterOptions p_objFilterOptions)
         {
             try
             {
@@ -167,7 +167,7 @@ namespace PrinoVex.MailMigration
                 m_objNSFClass.populateDataTable(_lotusNotesServerSession, mailbox, password, serverName, p_objFilterOptions, blnFlag);
                if (m_objNSFClass._serverDatabase != null)
                 {
-                    m_objNSFClass.exportToPst(m_strPath, p_objStatusReport);
+                    m_objNSFClass.exportToPst(p_strPstPath, p_objStatusReport);
                 }
                 
             }
