@@ -340,9 +340,9 @@ namespace PrinoVex.MailMigration
         private void btnPrevious_Click(object sender, EventArgs e)
         {
             m_objMainForm.pnlMainBody.Controls.Clear();
-            OptionUsrControls objPartialConvert = new OptionUsrControls(m_objMainForm, m_bIsDemoVersion, m_strOptionSelected);
-            objPartialConvert.Dock = DockStyle.Fill;
-            m_objMainForm.pnlMainBody.Controls.Add(objPartialConvert);
+            OptionUsrControls objOptionCntrl = new OptionUsrControls(m_objMainForm, m_bIsDemoVersion, m_strOptionSelected);
+            objOptionCntrl.Dock = DockStyle.Fill;
+            m_objMainForm.pnlMainBody.Controls.Add(objOptionCntrl);
         }
         #endregion 
 
@@ -392,8 +392,8 @@ namespace PrinoVex.MailMigration
             {
                 Application.DoEvents();
                 BulkFormProgress pForm = new BulkFormProgress();
-                showProgressBar di = new showProgressBar(this.startProgressBar);
-                this.Invoke(di, new object[] { pForm, nsfPath });
+                showProgressBar objShowProgressBar = new showProgressBar(this.startProgressBar);
+                this.Invoke(objShowProgressBar, new object[] { pForm, nsfPath });
             }
             catch (Exception ex)
             {

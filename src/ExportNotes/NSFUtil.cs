@@ -101,13 +101,13 @@ namespace NSFPropertyReader
                         if (x500.Contains("/"))
                         {
                             int iEnd = x500.IndexOf("/");
-                            string cent = containerString.Substring(iStart + 3, iEnd - iStart - 3);
-                            if (cent != "")
+                            string strCommonName = containerString.Substring(iStart + 3, iEnd - iStart - 3);
+                            if (strCommonName != "")
                             {
-                                cent = str_LDAPreplace(cent);
-                                cent += "@";
-                                cent += m_domainName;
-                                str += cent;
+                                strCommonName = str_LDAPreplace(strCommonName);
+                                strCommonName += "@";
+                                strCommonName += m_domainName;
+                                str += strCommonName;
                             }
                             else
                             {
@@ -801,15 +801,15 @@ namespace NSFPropertyReader
                         ArrayList itemList = new ArrayList();
                         for (int itemInd = 0; itemInd < items.Length; itemInd++)
                         {
-                            NotesItem illi = (NotesItem)items[itemInd];
-                            if (!string.IsNullOrEmpty(illi.Name))
+                            NotesItem objItem = (NotesItem)items[itemInd];
+                            if (!string.IsNullOrEmpty(objItem.Name))
                             {
-                                if (illi.Name.ToLower() != "body" && illi.Name.ToLower() != "$file")
+                                if (objItem.Name.ToLower() != "body" && objItem.Name.ToLower() != "$file")
                                 {
-                                    if (!itemList.Contains(illi.Name))
+                                    if (!itemList.Contains(objItem.Name))
                                     {
-                                        itemList.Add(illi.Name);
-                                        headerString += illi.Name + ":" + illi.Text + "\r\n";
+                                        itemList.Add(objItem.Name);
+                                        headerString += objItem.Name + ":" + objItem.Text + "\r\n";
                                     }
                                 }
                             }

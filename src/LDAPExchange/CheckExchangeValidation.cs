@@ -374,15 +374,15 @@ namespace PrinoVex.MailMigration
         {
             p_strDCString = null;
             p_strDomainDN = null;
-            StringBuilder loDNString = new StringBuilder();
+            StringBuilder sbDCString = new StringBuilder();
             try
             {
 					string[] strStringVal = (FullDomainName).Split('.');
 					p_strDomainDN = FullDomainName.Replace("."+strStringVal[strStringVal.Length-1].ToString(),"");              
 
-					foreach (string s in strStringVal) {loDNString.Append("DC="+s+","); }
+					foreach (string s in strStringVal) {sbDCString.Append("DC="+s+","); }
 
-					p_strDCString = loDNString.ToString();
+					p_strDCString = sbDCString.ToString();
 					p_strDCString = p_strDCString.TrimEnd(',');
             }
             catch (Exception excep)

@@ -76,9 +76,9 @@ namespace PrinoVex.MailMigration
                     Directory.Delete(strAttachmentPath, true);
                 }
             }
-            catch (Exception crtMfExp)
+            catch (Exception ex)
             {
-                m_objLogFile.Error("BulkExportToPST class : exportToPSTFile :  On " + crtMfExp.StackTrace + crtMfExp.Message);
+                m_objLogFile.Error("BulkExportToPST class : exportToPSTFile :  On " + ex.StackTrace + ex.Message);
             }
         }
 
@@ -94,9 +94,9 @@ namespace PrinoVex.MailMigration
                 m_objDestPstStore = m_objRDOSession.Stores.AddPSTStore(Path.Combine(p_strDestPstPath, nameOfPST + ".pst"), 1, nameOfPST);
                 createPstWatch.Stop();
             }
-            catch (Exception crtMfExp)
+            catch (Exception ex)
             {
-                m_objLogFile.Error("BulkExportToPST class : createNewPST :  On " + crtMfExp.StackTrace + crtMfExp.Message);
+                m_objLogFile.Error("BulkExportToPST class : createNewPST :  On " + ex.StackTrace + ex.Message);
             }
         }
 
@@ -108,9 +108,9 @@ namespace PrinoVex.MailMigration
             {
                 strAttachPath = p_strAttachPaths.Split(';');
             }
-            catch (Exception crtMfExp)
+            catch (Exception ex)
             {
-                m_objLogFile.Error("BulkExportToPST class : getAttachmentPaths :  On " + crtMfExp.StackTrace + crtMfExp.Message);
+                m_objLogFile.Error("BulkExportToPST class : getAttachmentPaths :  On " + ex.StackTrace + ex.Message);
             }
 
             return strAttachPath;
@@ -194,9 +194,9 @@ namespace PrinoVex.MailMigration
 
                 stopWatchCreateFolder.Stop();
             }
-            catch (Exception crtMfExp)
+            catch (Exception ex)
             {
-                m_objLogFile.Error("ExportToPST class : createFolders() :  On " + crtMfExp.StackTrace + crtMfExp.Message);
+                m_objLogFile.Error("ExportToPST class : createFolders() :  On " + ex.StackTrace + ex.Message);
             }
         }
 
@@ -259,9 +259,9 @@ namespace PrinoVex.MailMigration
                     }
                 }
             }
-            catch (Exception crtMfExp)
+            catch (Exception ex)
             {
-                m_objLogFile.Error("BulkExportToPST class : createMailTypeFolders :  On " + crtMfExp.StackTrace + crtMfExp.Message);
+                m_objLogFile.Error("BulkExportToPST class : createMailTypeFolders :  On " + ex.StackTrace + ex.Message);
             }
         }
 
@@ -334,9 +334,9 @@ namespace PrinoVex.MailMigration
                 objMailItem.Save();
                 mailSW.Stop();
             }
-            catch (Exception crtMfExp)
+            catch (Exception ex)
             {
-                m_objLogFile.Error("BulkExportToPST class : createMailItem :  On " + crtMfExp.StackTrace + crtMfExp.Message);
+                m_objLogFile.Error("BulkExportToPST class : createMailItem :  On " + ex.StackTrace + ex.Message);
                 m_iEmptyMailCnt += 1;
             }
         }
@@ -400,9 +400,9 @@ namespace PrinoVex.MailMigration
                     }
                 }
             }
-            catch (Exception crtMfExp)
+            catch (Exception ex)
             {
-                m_objLogFile.Error("BulkExportToPST class : createContactTypeFolders :  On " + crtMfExp.StackTrace + crtMfExp.Message);
+                m_objLogFile.Error("BulkExportToPST class : createContactTypeFolders :  On " + ex.StackTrace + ex.Message);
             }
         }
 
@@ -457,9 +457,9 @@ namespace PrinoVex.MailMigration
                 rdoContact.NickName = p_objDataRow["AltFullName"].ToString();
                 rdoContact.Save();
             }
-            catch (Exception crtMfExp)
+            catch (Exception ex)
             {
-                m_objLogFile.Error("BulkExportToPST class : createContactItem :  On " + crtMfExp.StackTrace + crtMfExp.Message);
+                m_objLogFile.Error("BulkExportToPST class : createContactItem :  On " + ex.StackTrace + ex.Message);
             }
         }
 
@@ -482,9 +482,9 @@ namespace PrinoVex.MailMigration
                 }
                 objDistributionList.Save();
             }
-            catch (Exception crtMfExp)
+            catch (Exception ex)
             {
-                m_objLogFile.Error("BulkExportToPST class : createDistributionItem() :  On " + crtMfExp.StackTrace + crtMfExp.Message);
+                m_objLogFile.Error("BulkExportToPST class : createDistributionItem() :  On " + ex.StackTrace + ex.Message);
             }
         }
 
@@ -496,9 +496,9 @@ namespace PrinoVex.MailMigration
             {
                 strMembers = p_strMembers.Split(';');
             }
-            catch (Exception crtMfExp)
+            catch (Exception ex)
             {
-                m_objLogFile.Error("BulkExportToPST class : getMemberList :  On " + crtMfExp.StackTrace + crtMfExp.Message);
+                m_objLogFile.Error("BulkExportToPST class : getMemberList :  On " + ex.StackTrace + ex.Message);
             }
 
             return strMembers;
@@ -554,9 +554,9 @@ namespace PrinoVex.MailMigration
                     }
                 }
             }
-            catch (Exception crtMfExp)
+            catch (Exception ex)
             {
-                m_objLogFile.Error("BulkExportToPST class : createCalenderTypeFolders :  On " + crtMfExp.StackTrace + crtMfExp.Message);
+                m_objLogFile.Error("BulkExportToPST class : createCalenderTypeFolders :  On " + ex.StackTrace + ex.Message);
             }
         }        
 
@@ -632,9 +632,9 @@ namespace PrinoVex.MailMigration
                 }
                 p_objAppointItem.Save();
             }
-            catch (Exception crtMfExp)
+            catch (Exception ex)
             {
-                m_objLogFile.Error("BulkExportToPST class : createCalenderItem :  On " + crtMfExp.StackTrace + crtMfExp.Message);
+                m_objLogFile.Error("BulkExportToPST class : createCalenderItem :  On " + ex.StackTrace + ex.Message);
             }
         }
 
@@ -648,9 +648,9 @@ namespace PrinoVex.MailMigration
                 p_objNoteItem.Categories = p_objDataRow["Categories"].ToString();
                 p_objNoteItem.Save();
             }
-            catch (Exception crtMfExp)
+            catch (Exception ex)
             {
-                m_objLogFile.Error("BulkExportToPST class : createNoteItem :  On " + crtMfExp.StackTrace + crtMfExp.Message);
+                m_objLogFile.Error("BulkExportToPST class : createNoteItem :  On " + ex.StackTrace + ex.Message);
             }
         }
 
@@ -712,9 +712,9 @@ namespace PrinoVex.MailMigration
                     }
                 }
             }
-            catch (Exception crtMfExp)
+            catch (Exception ex)
             {
-                m_objLogFile.Error("BulkExportToPST class : createTaskTypeFolders :  On " + crtMfExp.StackTrace + crtMfExp.Message);
+                m_objLogFile.Error("BulkExportToPST class : createTaskTypeFolders :  On " + ex.StackTrace + ex.Message);
             }
         }
 
@@ -743,9 +743,9 @@ namespace PrinoVex.MailMigration
                 }
                 p_objTaskItem.Save();
             }
-            catch (Exception crtMfExp)
+            catch (Exception ex)
             {
-                m_objLogFile.Error("BulkExportToPST class : createTaskItem :  On " + crtMfExp.StackTrace + crtMfExp.Message);
+                m_objLogFile.Error("BulkExportToPST class : createTaskItem :  On " + ex.StackTrace + ex.Message);
             }
         }
 
@@ -773,9 +773,9 @@ namespace PrinoVex.MailMigration
                     }
                 }
             }
-            catch (Exception crtMfExp)
+            catch (Exception ex)
             {
-                m_objLogFile.Error("BulkExportToPST class : getExistingFolderInstance :  On " + crtMfExp.StackTrace + crtMfExp.Message);
+                m_objLogFile.Error("BulkExportToPST class : getExistingFolderInstance :  On " + ex.StackTrace + ex.Message);
             }
             return p_objExistingFolder;
         }
@@ -797,9 +797,9 @@ namespace PrinoVex.MailMigration
                     }
                 }
             }
-            catch (Exception crtMfExp)
+            catch (Exception ex)
             {
-                m_objLogFile.Error("BulkExportToPST class : getParentFolderInstance :  On " + crtMfExp.StackTrace + crtMfExp.Message);
+                m_objLogFile.Error("BulkExportToPST class : getParentFolderInstance :  On " + ex.StackTrace + ex.Message);
             }
         }
 
@@ -813,9 +813,9 @@ namespace PrinoVex.MailMigration
                 strarr = p_strFolderPath.Split('\\');
                 strName = strarr[strarr.Length - 2];
             }
-            catch (Exception crtMfExp)
+            catch (Exception ex)
             {
-                m_objLogFile.Error("BulkExportToPST class : getParentFolderName :  On " + crtMfExp.StackTrace + crtMfExp.Message);
+                m_objLogFile.Error("BulkExportToPST class : getParentFolderName :  On " + ex.StackTrace + ex.Message);
             }
 
             return strName;
@@ -843,9 +843,9 @@ namespace PrinoVex.MailMigration
                 }
                 Application.DoEvents();
             }
-            catch (Exception crtMfExp)
+            catch (Exception ex)
             {
-                m_objLogFile.Error("BulkExportToPST class -> updateMailsStatus() :  On " + crtMfExp.StackTrace + crtMfExp.Message);
+                m_objLogFile.Error("BulkExportToPST class -> updateMailsStatus() :  On " + ex.StackTrace + ex.Message);
             }
         }
 
@@ -871,9 +871,9 @@ namespace PrinoVex.MailMigration
                 }
                 Application.DoEvents();
             }
-            catch (Exception crtMfExp)
+            catch (Exception ex)
             {
-                m_objLogFile.Error("BulkExportToPST class -> updateContactsStatus() :  On " + crtMfExp.StackTrace + crtMfExp.Message);
+                m_objLogFile.Error("BulkExportToPST class -> updateContactsStatus() :  On " + ex.StackTrace + ex.Message);
             }
         }
 
@@ -899,9 +899,9 @@ namespace PrinoVex.MailMigration
                 }
                 Application.DoEvents();
             }
-            catch (Exception crtMfExp)
+            catch (Exception ex)
             {
-                m_objLogFile.Error("BulkExportToPST class -> updateCalenderStatus() :  On " + crtMfExp.StackTrace + crtMfExp.Message);
+                m_objLogFile.Error("BulkExportToPST class -> updateCalenderStatus() :  On " + ex.StackTrace + ex.Message);
             }
         }
 
@@ -927,9 +927,9 @@ namespace PrinoVex.MailMigration
                 }
                 Application.DoEvents();
             }
-            catch (Exception crtMfExp)
+            catch (Exception ex)
             {
-                m_objLogFile.Error("BulkExportToPST class -> updateTasksStatus() :  On " + crtMfExp.StackTrace + crtMfExp.Message);
+                m_objLogFile.Error("BulkExportToPST class -> updateTasksStatus() :  On " + ex.StackTrace + ex.Message);
             }
         }
 
@@ -948,9 +948,9 @@ namespace PrinoVex.MailMigration
                 }
                 Application.DoEvents();
             }
-            catch (Exception crtMfExp)
+            catch (Exception ex)
             {
-                m_objLogFile.Error("BulkExportToPST class -> removeRowStatus() :  On " + crtMfExp.StackTrace + crtMfExp.Message);
+                m_objLogFile.Error("BulkExportToPST class -> removeRowStatus() :  On " + ex.StackTrace + ex.Message);
             }
         }
 

@@ -320,10 +320,10 @@ namespace PrinoVex.MailMigration
                 m_strMSGFolderPath = selectDestMsgFolder.SelectedPath.ToString();
                 txtMsgFolderPath.Text = m_strMSGFolderPath;
             }
-            catch (Exception ee)
+            catch (Exception ex)
             {
-                m_objLogFile.Error("MailImportForm Class -> btnBrowseFolder_Click() :: " + ee.Message);
-                m_objLogFile.Error("Stack Strace :: " + ee.StackTrace);
+                m_objLogFile.Error("MailImportForm Class -> btnBrowseFolder_Click() :: " + ex.Message);
+                m_objLogFile.Error("Stack Strace :: " + ex.StackTrace);
             }
         }
 
@@ -424,10 +424,10 @@ namespace PrinoVex.MailMigration
                 txtDestPstPath.Text = openPSTFileDialog.FileName.ToString();
                 m_strDestPstPath = txtDestPstPath.Text;
             }
-            catch (Exception ee)
+            catch (Exception ex)
             {
-                m_objLogFile.Error("MailImportForm Class -> btnSelectPst_Click() :: " + ee.Message);
-                m_objLogFile.Error("Stack Strace :: " + ee.StackTrace);
+                m_objLogFile.Error("MailImportForm Class -> btnSelectPst_Click() :: " + ex.Message);
+                m_objLogFile.Error("Stack Strace :: " + ex.StackTrace);
             }
         }
 

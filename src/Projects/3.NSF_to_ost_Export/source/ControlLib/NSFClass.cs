@@ -3068,8 +3068,8 @@ namespace PrinoVex.MailMigration
                         }
                         string Comment = (((object[])_GroupDoc.GetItemValue("Comment"))[0] as string);
                         string DisplayName = (((object[])_GroupDoc.GetItemValue("DisplayName"))[0] as string);                        
-                        string Comment_Table = (((object[])_GroupDoc.GetItemValue("DocumentAccess"))[0] as string);                      
-                        string DisplayName_Table = (((object[])_GroupDoc.GetItemValue("dspAdmin"))[0] as string);                       
+                        string strDocumentAccess = (((object[])_GroupDoc.GetItemValue("DocumentAccess"))[0] as string);                      
+                        string strdspAdmin = (((object[])_GroupDoc.GetItemValue("dspAdmin"))[0] as string);                       
                         string dspCategory = (((object[])_GroupDoc.GetItemValue("dspCategory"))[0] as string);
                         string dspDesc = (((object[])_GroupDoc.GetItemValue("dspDesc"))[0] as string);
                         string dspMembers = (((object[])_GroupDoc.GetItemValue("dspMembers"))[0] as string);
@@ -3102,8 +3102,8 @@ namespace PrinoVex.MailMigration
 
                         DataRowCollection drows = GroupTable.Rows;
                             drows.Add(new object[] { 0, "Contacts", "Contacts",
-                        AvailableForDirSync, Categories, Comment, DisplayName, Comment_Table,
-                            DisplayName_Table, dspCategory, dspDesc,
+                        AvailableForDirSync, Categories, Comment, DisplayName, strDocumentAccess,
+                            strdspAdmin, dspCategory, dspDesc,
                             dspMembers, dspOwners, dspSync, form, GroupTitle, GroupType,ISNEWDOC,
                             ListDescription, ListName, ListAdmin, Members, MNOTE,
                             SavedUpdate, Type, "False"});
