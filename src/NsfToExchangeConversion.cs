@@ -294,7 +294,7 @@ namespace PrinoVex.MailMigration
 
                     for (int cnt = 0; cnt < files.Length; cnt++)
                     {
-                        objAppointment.Attachments.Add(files[cnt], 1,
+                        objAppointment.Attachments.Add(files[cnt], (int)Redemption.rdoAttachmentType.olByValue,
                         (cnt + 1), "");
                     }
                 }

@@ -680,7 +680,7 @@ namespace PrinoVex.MailMigration
                         
                         _MailDoc.Sent = true;
                         
-                        _MailDoc.Import(emlPath, 1024);
+                        _MailDoc.Import(emlPath, (int)Redemption.rdoSaveAsType.olRFC822);
                         m_objLogFile.Info("After import");
                         if (mailRead == 1)
                             _MailDoc.UnRead = false;

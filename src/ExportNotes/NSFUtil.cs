@@ -1286,7 +1286,7 @@ namespace NSFPropertyReader
                     objMail.DeleteAfterSubmit = IsDeleted;
                     if (FlagStatus > 0)
                     {
-                        objMail.FlagStatus = 2;
+                        objMail.FlagStatus = (Int32)rdoFlagStatus.olFlagMarked;
                         switch (FlagStatus)
                         {
                             case 1:
@@ -1421,7 +1421,7 @@ namespace NSFPropertyReader
                     {
                         if (ConfidentialString.Equals("Confidential", StringComparison.OrdinalIgnoreCase) || ConfidentialString == "Vertraulich")
                         {
-                            objMail.Sensitivity = 2;
+                            objMail.Sensitivity = (Int32)rdoSensitivity.olPrivate;
                         }
                     }
                     try

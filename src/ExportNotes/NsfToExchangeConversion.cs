@@ -454,7 +454,7 @@ namespace PrinoVex.MailMigration
                         {
                             if (strAttachCol[index].ToString() != p_objDataRow["ContactImage"].ToString())
                             {
-                                objAttachments.Add(strAttachCol[index].ToString(), 1, (index + 1), ""); //Attachments of Contact item..
+                                objAttachments.Add(strAttachCol[index].ToString(), (int)Redemption.rdoAttachmentType.olByValue, (index + 1), ""); //Attachments of Contact item..
                             }
                         }
                         catch (Exception exc) //Exception..

@@ -220,7 +220,7 @@ namespace PrinoVex.MailMigration
                     string[] attachmentPaths = getAttachmentPaths(tmpAttachmntPath);
                     for (int j = 0; j < attachmentPaths.Length; j++)
                     {
-                        objAppointmentItem.Attachments.Add(attachmentPaths[j], 1, j + 1, "");
+                        objAppointmentItem.Attachments.Add(attachmentPaths[j], (int)Redemption.rdoAttachmentType.olByValue, j + 1, "");
                     }
                 }
                 objAppointmentItem.Save();

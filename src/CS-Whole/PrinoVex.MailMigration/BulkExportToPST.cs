@@ -310,12 +310,12 @@ namespace PrinoVex.MailMigration
                 {
                     case "RICHTEXT":
                         objMailItem.DownloadPictures = true;
-                        objMailItem.BodyFormat = 1;
+                        objMailItem.BodyFormat = (int)rdoBodyFormat.olFormatPlain;
                         objMailItem.Body = p_objDataRow["Body"].ToString();
                         break;
                     case "HTML":
                         objMailItem.DownloadPictures = true;
-                        objMailItem.BodyFormat = 2;
+                        objMailItem.BodyFormat = (int)rdoBodyFormat.olFormatHTML;
                         objMailItem.HTMLBody = p_objDataRow["Body"].ToString();
                         break;
                     case "PLAINTEXT":

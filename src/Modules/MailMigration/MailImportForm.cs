@@ -357,7 +357,7 @@ namespace PrinoVex.MailMigration
                         }
                         if (m_objDestFolder == null)
                         {
-                            m_objDestFolder = ((Redemption.IRDOFolders)((Redemption.IRDOFolder)((Redemption.IRDOPstStore)m_objDstRdoPstStr).IPMRootFolder).Folders).Add(strFolderToSearch, 6);
+                            m_objDestFolder = ((Redemption.IRDOFolders)((Redemption.IRDOFolder)((Redemption.IRDOPstStore)m_objDstRdoPstStr).IPMRootFolder).Folders).Add(strFolderToSearch, (int)Redemption.rdoDefaultFolders.olFolderInbox);
                         }
                         m_strToValue = "";
                         m_strCcValue = "";
@@ -373,7 +373,7 @@ namespace PrinoVex.MailMigration
                         objRdoItems = ((Redemption.IRDOFolder)m_objDestFolder).Items;
                         objMail = ((Redemption.IRDOItems)objRdoItems).Add(((Redemption.IRDOFolder)m_objDestFolder).DefaultItemType);
 
-                        ((Redemption.IRDOMail)objMail).Import(strFileName[i].ToString(), 3);
+                        ((Redemption.IRDOMail)objMail).Import(strFileName[i].ToString(), (int)Redemption.rdoSaveAsType.olMSG);
                         ((Redemption.IRDOMail)objMail).To = m_strToValue;
                         ((Redemption.IRDOMail)objMail).CC = m_strCcValue;
 
@@ -394,7 +394,7 @@ namespace PrinoVex.MailMigration
                             foreach (Redemption.RDOAttachment objAttach in ((Redemption.IRDOAttachments)((Redemption.IRDOMail)objMail).Attachments))
                             {
                                 iIndex++;
-                                ((Redemption.IRDOAttachments)objAttachments).Add(objAttach,1,iIndex,"");
+                                ((Redemption.IRDOAttachments)objAttachments).Add(objAttach,(int)Redemption.rdoAttachmentType.olByValue,iIndex,"");
                             }
                             ((Redemption.IRDOMail)objAttachedMail).Save();
                         }                        
@@ -545,7 +545,7 @@ namespace PrinoVex.MailMigration
                                             break;
                                         case 2:
                                             System.Runtime.InteropServices.ComTypes.IStream objStream;
-                                            objStorage.OpenStream(objStreamProp.pwcsName, System.IntPtr.Zero, 16, 0, out objStream);
+                                            objStorage.OpenStream(objStreamProp.pwcsName, System.IntPtr.Zero, (uint)STGM.SHARE_EXCLUSIVE, 0, out objStream);
                                             byte[] bytArr = new byte[objStreamProp.cbSize];
                                             objStream.Read(bytArr, bytArr.Length, System.IntPtr.Zero);
                                             switch (strName)

@@ -82,7 +82,7 @@ namespace PrinoVex.MailMigration
                 try
                 {
                     if (p_objDataRow["PublicAccess"].ToString() != "1")
-                    { objCalenderItem.Sensitivity = 2; } // private
+                    { objCalenderItem.Sensitivity = (int)Redemption.rdoSensitivity.olPrivate; }
 
                     if (p_objDataRow["Chair"].ToString() != "")
                     {

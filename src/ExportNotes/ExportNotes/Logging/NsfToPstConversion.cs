@@ -421,7 +421,7 @@ namespace PrinoVex.MailMigration
                         {
                             if (strArrAttachments[i].ToString() != p_objDataRow["ContactImage"].ToString())
                             {
-                                objAttachments.Add(strArrAttachments[i].ToString(), 1, i + 1, "");
+                                objAttachments.Add(strArrAttachments[i].ToString(), (int)Redemption.rdoAttachmentType.olByValue, i + 1, "");
                             }
                         }
                         catch (Exception e)

@@ -79,13 +79,13 @@ namespace PrinoVex.MailMigration
                 switch (p_objDataRow["Importance"].ToString())
                 {
                     case "1":
-                        item.Importance = 2;
+                        item.Importance = (int)Redemption.rdoImportance.olImportanceHigh;
                         break;
                     case "2":
-                        item.Importance = 1;
+                        item.Importance = (int)Redemption.rdoImportance.olImportanceNormal;
                         break;
                     case "3":
-                        item.Importance = 0;
+                        item.Importance = (int)Redemption.rdoImportance.olImportanceLow;
                         break;
                 }
 

@@ -78,7 +78,7 @@ namespace PrinoVex.MailMigration
                     {
                         try
                         {
-                            objAttachments.Add(f_arrLstOfAttachments[i].ToString(), 1, (i + 1), "");
+                            objAttachments.Add(f_arrLstOfAttachments[i].ToString(), (int)Redemption.rdoAttachmentType.olByValue, (i + 1), "");
                         }
                         catch (Exception ex)
                         {

@@ -658,7 +658,7 @@ namespace PrinoVex.MailMigration
                     {
                         try
                         {
-                            objAttachments.Add(f_arrLstOfAttachments[iAttn].ToString(), 1, iAttn + 1);
+                            objAttachments.Add(f_arrLstOfAttachments[iAttn].ToString(), (int)Redemption.rdoAttachmentType.olByValue, iAttn + 1);
                         }
                         catch (Exception excp)
                         {

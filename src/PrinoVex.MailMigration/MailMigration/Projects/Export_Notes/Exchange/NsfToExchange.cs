@@ -74,7 +74,7 @@ namespace PrinoVex.MailMigration
 
                 if (FlagStatus > 0)
                 {
-                    objMail.FlagStatus = 2;   //store what was the original status 0-not-flaged, 1-complete, 2-incomplete 
+                    objMail.FlagStatus = Convert.ToInt32(Redemption.rdoFlagStatus.olFlagMarked);   //store what was the original status 0-not-flaged, 1-complete, 2-incomplete 
                     switch (FlagStatus)
                     {
                         case 1: //COMPLETED
@@ -168,7 +168,7 @@ namespace PrinoVex.MailMigration
                         {
                             System.IO.Directory.CreateDirectory(strMsgFolder);
                         }
-                        objMail.SaveAs(System.IO.Path.Combine(strMsgFolder, (m_objDestFolder.Name + "_" + m_iMailCnt + ".msg")), 3);
+                        objMail.SaveAs(System.IO.Path.Combine(strMsgFolder, (m_objDestFolder.Name + "_" + m_iMailCnt + ".msg")), Convert.ToInt32(Redemption.rdoSaveAsType.olMSG));
                         m_objLogFile.Error("Saved the mail as MSG in the Destination Folder.");
                     }
                     catch (Exception ex)
