@@ -308,20 +308,20 @@ namespace PrinoVex.MailMigration
                 m_objLogFile.Error("NsfToExchangeConversion class -> createCalenderItem() : " + objEx.Message);
                 m_objLogFile.Error(" Stack Strace : " + objEx.StackTrace);
 
-                m_objLogFile.Error("Subject :: " + (string)p_objDataRow["Subject"].ToString());
-                m_objLogFile.Error("STARTDATETIME :: " + (string)p_objDataRow["STARTDATETIME"].ToString());
-                m_objLogFile.Error("EndDateTime :: " + (string)p_objDataRow["EndDateTime"].ToString());
-                m_objLogFile.Error("strIsRecurring :: " + (string)p_objDataRow["Repeats"].ToString());
-                m_objLogFile.Error("RepeatForUnit :: " + (string)p_objDataRow["RepeatForUnit"].ToString());
-                m_objLogFile.Error("LastDate :: " + (string)p_objDataRow["LastDate"].ToString());
-                m_objLogFile.Error("RepeatInterval :: " + (string)p_objDataRow["RepeatInterval"].ToString());
-                m_objLogFile.Error("RepeatStartDate :: " + (string)p_objDataRow["RepeatStartDate"].ToString());
-                m_objLogFile.Error("RepeatUntil :: " + (string)p_objDataRow["RepeatUntil"].ToString());
-                m_objLogFile.Error("RepeatFor :: " + (string)p_objDataRow["RepeatFor"].ToString());
-                m_objLogFile.Error("RepeatInstanceStartDate ::" + (string)p_objDataRow["RepeatInstStartDateTime"].ToString());
-                m_objLogFile.Error("RepeatInstanceEndDate ::" + (string)p_objDataRow["RepeatInstEndDateTime"].ToString());
-                m_objLogFile.Error("CalendarStartDateTime :::" + (string)p_objDataRow["CalendarStartDateTime"].ToString());
-                m_objLogFile.Error("CalendarEndDateTime ::" + (string)p_objDataRow["CalendarEndDateTime"].ToString());
+                m_objLogFile.Error("Subject :: " + p_objDataRow["Subject"].ToString());
+                m_objLogFile.Error("STARTDATETIME :: " + p_objDataRow["STARTDATETIME"].ToString());
+                m_objLogFile.Error("EndDateTime :: " + p_objDataRow["EndDateTime"].ToString());
+                m_objLogFile.Error("strIsRecurring :: " + p_objDataRow["Repeats"].ToString());
+                m_objLogFile.Error("RepeatForUnit :: " + p_objDataRow["RepeatForUnit"].ToString());
+                m_objLogFile.Error("LastDate :: " + p_objDataRow["LastDate"].ToString());
+                m_objLogFile.Error("RepeatInterval :: " + p_objDataRow["RepeatInterval"].ToString());
+                m_objLogFile.Error("RepeatStartDate :: " + p_objDataRow["RepeatStartDate"].ToString());
+                m_objLogFile.Error("RepeatUntil :: " + p_objDataRow["RepeatUntil"].ToString());
+                m_objLogFile.Error("RepeatFor :: " + p_objDataRow["RepeatFor"].ToString());
+                m_objLogFile.Error("RepeatInstanceStartDate ::" + p_objDataRow["RepeatInstStartDateTime"].ToString());
+                m_objLogFile.Error("RepeatInstanceEndDate ::" + p_objDataRow["RepeatInstEndDateTime"].ToString());
+                m_objLogFile.Error("CalendarStartDateTime :::" + p_objDataRow["CalendarStartDateTime"].ToString());
+                m_objLogFile.Error("CalendarEndDateTime ::" + p_objDataRow["CalendarEndDateTime"].ToString());
             }
             finally
             {

@@ -231,7 +231,7 @@ namespace PrinoVex.MailMigration
                 m_lotesNotesSession = _lotesNotesSession;
 
 
-                _serverDatabase = (Domino.NotesDatabase)m_lotesNotesSession.GetDatabase("", p_strSourceNsfPath, false);
+                _serverDatabase = m_lotesNotesSession.GetDatabase("", p_strSourceNsfPath, false);
 
                 if (_serverDatabase == null)
                 {
@@ -384,7 +384,7 @@ namespace PrinoVex.MailMigration
                 ReleaseAllResources();
                 l_swL.Stop();
                 lRemainder = l_swL.ElapsedMilliseconds;
-                l_liElapsedTime = Convert.ToInt64(lRemainder / 1000);
+                l_liElapsedTime = lRemainder / 1000;
                 try
                 {
                     m_objDestPstStore.Save();
@@ -782,7 +782,7 @@ namespace PrinoVex.MailMigration
             arrFolderNames = FolderNames.Split(',');
             for (int i = 0; i < arrFolderNames.Length; i++)
             {
-                FolderName = arrFolderNames[i].Trim().ToString().ToUpper();
+                FolderName = arrFolderNames[i].Trim().ToUpper();
                 arrExcludedFolders.Add(FolderName);
             }
 

@@ -38,7 +38,7 @@ namespace PrinoVex.ExportNotes
             ((System.ComponentModel.ISupportInitialize)this.errorDataGridView).BeginInit();
             this.SuspendLayout();
             this.errorDataGridView.ColumnHeadersHeightSizeMode = DataGridViewColumnHeadersHeightSizeMode.AutoSize;
-            this.errorDataGridView.Columns.AddRange((DataGridViewColumn)this.Name, (DataGridViewColumn)this.Status, (DataGridViewColumn)this.Message);
+            this.errorDataGridView.Columns.AddRange(this.Name, this.Status, this.Message);
             this.errorDataGridView.Dock = DockStyle.Fill;
             this.errorDataGridView.Location = new Point(0, 0);
             this.errorDataGridView.Margin = new Padding(0);
@@ -57,7 +57,7 @@ namespace PrinoVex.ExportNotes
             this.Message.ReadOnly = true;
             this.AutoScaleDimensions = new SizeF(6f, 13f);
             this.AutoScaleMode = AutoScaleMode.Font;
-            this.Controls.Add((Control)this.errorDataGridView);
+            this.Controls.Add(this.errorDataGridView);
             this.Size = new Size(403, 236);
             ((System.ComponentModel.ISupportInitialize)this.errorDataGridView).EndInit();
             this.ResumeLayout(false);

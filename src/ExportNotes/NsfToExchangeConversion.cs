@@ -507,7 +507,7 @@ namespace PrinoVex.MailMigration
                 try
                 {
                     //create distribution item..
-                    objDistListItem = ((RDODistListItem)(((RDOItems)(m_objDestFolder.Items)).Add("IPM.DistList")));
+                    objDistListItem = (RDODistListItem)m_objDestFolder.Items.Add("IPM.DistList");
 
                     objDistListItem.Body = p_objDataRow["Comment"].ToString();
 
@@ -606,7 +606,7 @@ namespace PrinoVex.MailMigration
                 {
                     if (p_iParentId == 0)
                     {
-                        m_objDestFolder = (RDOFolder)(m_objExchMailBox.IPMRootFolder.Folders.Add(strFolderName, (int)Redemption.rdoDefaultFolders.olFolderJournal));
+                        m_objDestFolder = m_objExchMailBox.IPMRootFolder.Folders.Add(strFolderName, (int)Redemption.rdoDefaultFolders.olFolderJournal);
                     }
                     else
                     {

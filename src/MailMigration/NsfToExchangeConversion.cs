@@ -214,7 +214,7 @@ namespace PrinoVex.MailMigration
             foldersSplitArray = FolderNames.Split(new char[] { ',' });
             for (int folderloop = 0; folderloop < foldersSplitArray.Length; folderloop++)
             {
-                templateMatch = foldersSplitArray[folderloop].Trim().ToString().ToUpper();
+                templateMatch = foldersSplitArray[folderloop].Trim().ToUpper();
                 Excluded_Folders.Add(templateMatch);
             }
             return Excluded_Folders;

@@ -826,7 +826,7 @@ namespace PrinoVex.MailMigration
             try
             {
                 Application.DoEvents();
-                foreach (DataGridViewRow drVw in (m_objStatusReport.grdvwCurrent as DataGridView).Rows)
+                foreach (DataGridViewRow drVw in m_objStatusReport.grdvwCurrent.Rows)
                 {
                     if (drVw.Cells[0].Value.ToString() == p_strMailboxName)
                     {
@@ -854,7 +854,7 @@ namespace PrinoVex.MailMigration
             try
             {
                 Application.DoEvents();
-                foreach (DataGridViewRow drVw in (m_objStatusReport.grdvwCurrent as DataGridView).Rows)
+                foreach (DataGridViewRow drVw in m_objStatusReport.grdvwCurrent.Rows)
                 {
                     if (drVw.Cells[0].Value.ToString() == p_strMailboxName)
                     {
@@ -882,7 +882,7 @@ namespace PrinoVex.MailMigration
             try
             {
                 Application.DoEvents();
-                foreach (DataGridViewRow drVw in (m_objStatusReport.grdvwCurrent as DataGridView).Rows)
+                foreach (DataGridViewRow drVw in m_objStatusReport.grdvwCurrent.Rows)
                 {
                     if (drVw.Cells[0].Value.ToString() == p_strMailboxName)
                     {
@@ -910,7 +910,7 @@ namespace PrinoVex.MailMigration
             try
             {
                 Application.DoEvents();
-                foreach (DataGridViewRow drVw in (m_objStatusReport.grdvwCurrent as DataGridView).Rows)
+                foreach (DataGridViewRow drVw in m_objStatusReport.grdvwCurrent.Rows)
                 {
                     if (drVw.Cells[0].Value.ToString() == p_strMailboxName)
                     {
@@ -938,12 +938,12 @@ namespace PrinoVex.MailMigration
             try
             {
                 Application.DoEvents();
-                foreach (DataGridViewRow drVw in (m_objStatusReport.grdvwCurrent as DataGridView).Rows)
+                foreach (DataGridViewRow drVw in m_objStatusReport.grdvwCurrent.Rows)
                 {
                     if (drVw.Cells[0].Value.ToString() == p_strMailboxName)
                     {
-                       (m_objStatusReport.grdvwComplete as DataGridView).Rows.Add(p_strMailboxName, m_iMailCnt.ToString(), m_iContactCnt.ToString(), m_iCalenderCnt.ToString(), m_iTasksCnt.ToString());
-                       (m_objStatusReport.grdvwCurrent as DataGridView).Rows.Remove(drVw);
+                       m_objStatusReport.grdvwComplete.Rows.Add(p_strMailboxName, m_iMailCnt.ToString(), m_iContactCnt.ToString(), m_iCalenderCnt.ToString(), m_iTasksCnt.ToString());
+                       m_objStatusReport.grdvwCurrent.Rows.Remove(drVw);
                     }
                 }
                 Application.DoEvents();

@@ -610,7 +610,7 @@ namespace PrinoVex.MailMigration
                 String field = null;
 
                 oItems = m_objDestFolder.Items;
-                oMail = (Redemption.RDOMail)oItems.Add((Int32)ItemTypes.olMailItem);
+                oMail = oItems.Add((Int32)ItemTypes.olMailItem);
 
                 //Set Date and Time
                 oMail.SentOn = (DateTime)p_objDataRow["DeliveredDate"];

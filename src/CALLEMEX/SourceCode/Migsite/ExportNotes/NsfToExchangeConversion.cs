@@ -21,17 +21,17 @@ namespace PrinoVex.MailMigration
         {
             try
             {
-                if (((object[])(((NotesDocument)docCalendarDoc)).GetItemValue("Form"))[0].ToString() == "Schedule")
+                if (((object[])docCalendarDoc.GetItemValue("Form"))[0].ToString() == "Schedule")
                 {
                     string strCategory = null;
                     
 
-                    if (((object[])(((NotesDocument)docCalendarDoc)).GetItemValue("AppointmentType"))[0].ToString() == "2")
+                    if (((object[])docCalendarDoc.GetItemValue("AppointmentType"))[0].ToString() == "2")
                     {
                     }
 
-                    string strCalendarBody = ((object[])(((NotesDocument)docCalendarDoc)).GetItemValue("Body"))[0] as string;
-                    string strCalendarSubject = ((object[])(((NotesDocument)docCalendarDoc)).GetItemValue("Subject"))[0] as string;
+                    string strCalendarBody = ((object[])docCalendarDoc.GetItemValue("Body"))[0] as string;
+                    string strCalendarSubject = ((object[])docCalendarDoc.GetItemValue("Subject"))[0] as string;
 
                     DateTime objLocalStartDate = new DateTime();
                     DateTime objLocalEndDate = new DateTime();
@@ -46,11 +46,11 @@ namespace PrinoVex.MailMigration
                     string strLocalStartTime = null;
                     string strLocalEndTime = null;
 
-                    if (!(((object[])(((NotesDocument)docCalendarDoc)).GetItemValue("STARTDATETIME"))[0].Equals(System.DBNull.Value)))
+                    if (!(((object[])docCalendarDoc.GetItemValue("STARTDATETIME"))[0].Equals(System.DBNull.Value)))
                     {
-                        if (!string.IsNullOrEmpty(((object[])(((NotesDocument)docCalendarDoc)).GetItemValue("STARTDATETIME"))[0].ToString()))
+                        if (!string.IsNullOrEmpty(((object[])docCalendarDoc.GetItemValue("STARTDATETIME"))[0].ToString()))
                         {
-                            objLocalStartDate = (DateTime)((object[])(((NotesDocument)docCalendarDoc)).GetItemValue("STARTDATETIME"))[0];
+                            objLocalStartDate = (DateTime)((object[])docCalendarDoc.GetItemValue("STARTDATETIME"))[0];
                         }
                         else
                         {
@@ -58,11 +58,11 @@ namespace PrinoVex.MailMigration
                         }
                     }
 
-                    if (!(((object[])(((NotesDocument)docCalendarDoc)).GetItemValue("EndDateTime"))[0].Equals(System.DBNull.Value)))
+                    if (!(((object[])docCalendarDoc.GetItemValue("EndDateTime"))[0].Equals(System.DBNull.Value)))
                     {
-                        if (!string.IsNullOrEmpty(((object[])(((NotesDocument)docCalendarDoc)).GetItemValue("EndDateTime"))[0].ToString()))
+                        if (!string.IsNullOrEmpty(((object[])docCalendarDoc.GetItemValue("EndDateTime"))[0].ToString()))
                         {
-                            objLocalEndDate = (DateTime)((object[])(((NotesDocument)docCalendarDoc)).GetItemValue("EndDateTime"))[0];
+                            objLocalEndDate = (DateTime)((object[])docCalendarDoc.GetItemValue("EndDateTime"))[0];
                         }
                         else
                         {
@@ -70,11 +70,11 @@ namespace PrinoVex.MailMigration
                         }
                     }
 
-                    if (!(((object[])(((NotesDocument)docCalendarDoc)).GetItemValue("StartDate"))[0].Equals(System.DBNull.Value)))
+                    if (!(((object[])docCalendarDoc.GetItemValue("StartDate"))[0].Equals(System.DBNull.Value)))
                     {
-                        if (!string.IsNullOrEmpty(((object[])(((NotesDocument)docCalendarDoc)).GetItemValue("StartDate"))[0].ToString()))
+                        if (!string.IsNullOrEmpty(((object[])docCalendarDoc.GetItemValue("StartDate"))[0].ToString()))
                         {
-                            objGMTStartDate = (DateTime)((object[])(((NotesDocument)docCalendarDoc)).GetItemValue("StartDate"))[0];
+                            objGMTStartDate = (DateTime)((object[])docCalendarDoc.GetItemValue("StartDate"))[0];
                         }
                         else
                         {
@@ -82,11 +82,11 @@ namespace PrinoVex.MailMigration
                         }
                     }
 
-                    if (!(((object[])(((NotesDocument)docCalendarDoc)).GetItemValue("EndDate"))[0].Equals(System.DBNull.Value)))
+                    if (!(((object[])docCalendarDoc.GetItemValue("EndDate"))[0].Equals(System.DBNull.Value)))
                     {
-                        if (!string.IsNullOrEmpty(((object[])(((NotesDocument)docCalendarDoc)).GetItemValue("EndDate"))[0].ToString()))
+                        if (!string.IsNullOrEmpty(((object[])docCalendarDoc.GetItemValue("EndDate"))[0].ToString()))
                         {
-                            objGMTEndDate = (DateTime)((object[])(((NotesDocument)docCalendarDoc)).GetItemValue("EndDate"))[0];
+                            objGMTEndDate = (DateTime)((object[])docCalendarDoc.GetItemValue("EndDate"))[0];
                         }
                         else
                         {
@@ -94,24 +94,24 @@ namespace PrinoVex.MailMigration
                         }
                     }
 
-                    if (!(((object[])(((NotesDocument)docCalendarDoc)).GetItemValue("StartTime"))[0].Equals(System.DBNull.Value)))
+                    if (!(((object[])docCalendarDoc.GetItemValue("StartTime"))[0].Equals(System.DBNull.Value)))
                     {
-                        if (!string.IsNullOrEmpty(((object[])(((NotesDocument)docCalendarDoc)).GetItemValue("StartTime"))[0].ToString()))
+                        if (!string.IsNullOrEmpty(((object[])docCalendarDoc.GetItemValue("StartTime"))[0].ToString()))
                         {
-                            strLocalStartTime = ((object[])(((NotesDocument)docCalendarDoc)).GetItemValue("StartTime"))[0].ToString();
-                            objLocalStartTime = (DateTime)((object[])(((NotesDocument)docCalendarDoc)).GetItemValue("StartTime"))[0];
+                            strLocalStartTime = ((object[])docCalendarDoc.GetItemValue("StartTime"))[0].ToString();
+                            objLocalStartTime = (DateTime)((object[])docCalendarDoc.GetItemValue("StartTime"))[0];
                         }
                         else
                         {
                             strLocalStartTime = null;
                         }
                     }
-                    if (!(((object[])(((NotesDocument)docCalendarDoc)).GetItemValue("EndTime"))[0].Equals(System.DBNull.Value)))
+                    if (!(((object[])docCalendarDoc.GetItemValue("EndTime"))[0].Equals(System.DBNull.Value)))
                     {
-                        if (!string.IsNullOrEmpty(((object[])(((NotesDocument)docCalendarDoc)).GetItemValue("EndTime"))[0].ToString()))
+                        if (!string.IsNullOrEmpty(((object[])docCalendarDoc.GetItemValue("EndTime"))[0].ToString()))
                         {
-                            strLocalEndTime = ((object[])(((NotesDocument)docCalendarDoc)).GetItemValue("EndTime"))[0].ToString();
-                            objLocalEndTime = (DateTime)((object[])(((NotesDocument)docCalendarDoc)).GetItemValue("EndTime"))[0];
+                            strLocalEndTime = ((object[])docCalendarDoc.GetItemValue("EndTime"))[0].ToString();
+                            objLocalEndTime = (DateTime)((object[])docCalendarDoc.GetItemValue("EndTime"))[0];
                         }
                         else
                         {
@@ -127,16 +127,16 @@ namespace PrinoVex.MailMigration
                     string strTempCategory = null;
                     int iIndex;
 
-                    if (((object[])(((NotesDocument)docCalendarDoc)).GetItemValue("Category")).Length > 0)
+                    if (((object[])docCalendarDoc.GetItemValue("Category")).Length > 0)
                     {
 
-                        strTempCategoryList = ((object[])(((NotesDocument)docCalendarDoc)).GetItemValue("Category"))[0] as string;
+                        strTempCategoryList = ((object[])docCalendarDoc.GetItemValue("Category"))[0] as string;
                         if (strTempCategoryList != null)
                         {
-                            for (iIndex = 0; iIndex < ((object[])(((NotesDocument)docCalendarDoc)).GetItemValue("Category")).Length; iIndex++)
+                            for (iIndex = 0; iIndex < ((object[])docCalendarDoc.GetItemValue("Category")).Length; iIndex++)
                             {
 
-                                strTempCategory = ((object[])(((NotesDocument)docCalendarDoc)).GetItemValue("Category"))[iIndex] as string;
+                                strTempCategory = ((object[])docCalendarDoc.GetItemValue("Category"))[iIndex] as string;
                                 if (strTempCategory != null && strTempCategory != "")
                                 {
                                     strNotesCategoryList = strNotesCategoryList + strTempCategory + ",";
@@ -155,12 +155,12 @@ namespace PrinoVex.MailMigration
                         }
                         else
                         {
-                             strNotesCategoryList = ((object[])(((NotesDocument)docCalendarDoc)).GetItemValue("Category"))[0] as string;
+                             strNotesCategoryList = ((object[])docCalendarDoc.GetItemValue("Category"))[0] as string;
                         }
                     }
                     else
                         strNotesCategoryList = "";
-                    string strLocation = ((object[])(((NotesDocument)docCalendarDoc)).GetItemValue("Location"))[0] as string;
+                    string strLocation = ((object[])docCalendarDoc.GetItemValue("Location"))[0] as string;
                    
 
                     if (m_ExportFilter.CalendarDateFilter == true)

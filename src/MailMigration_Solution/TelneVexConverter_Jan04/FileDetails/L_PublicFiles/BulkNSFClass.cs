@@ -215,7 +215,7 @@ namespace PrinoVex.MailMigration
             arrFolderNames = (FolderNames).Split(new char[] { ',' });
             for (int i = 0; i < arrFolderNames.Length; i++)
             {
-                strFolderName = arrFolderNames[i].Trim().ToString().ToUpper();
+                strFolderName = arrFolderNames[i].Trim().ToUpper();
                 arrExcludedFolders.Add(strFolderName);
             }
             return arrExcludedFolders;

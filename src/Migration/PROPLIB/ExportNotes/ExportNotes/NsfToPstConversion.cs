@@ -22,7 +22,7 @@ namespace PrinoVex.MailMigration
             string strSubject = null;
             try
             {
-                docCalendar = (NotesDocument)docCalendarDoc;
+                docCalendar = docCalendarDoc;
                 if (((object[])docCalendar.GetItemValue("Form"))[0].ToString() == "Appointment" || ((object[])docCalendar.GetItemValue("Form"))[0].ToString() == "Notice")
                 {
                     strSubject = readCalendarAttribute(docCalendar, "Subject");

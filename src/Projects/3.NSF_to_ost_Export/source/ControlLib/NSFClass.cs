@@ -197,7 +197,7 @@ namespace PrinoVex.MailMigration
             FolderList = FolderNames.Split(',');
             for (int iFolderCnt = 0; iFolderCnt < FolderList.Length; iFolderCnt++)
             {
-                FolderName = FolderList[iFolderCnt].Trim().ToString().ToUpper();
+                FolderName = FolderList[iFolderCnt].Trim().ToUpper();
                 arrExludedFolderList.Add(FolderName);
             }
            

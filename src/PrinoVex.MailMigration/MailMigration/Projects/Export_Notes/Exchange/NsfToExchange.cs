@@ -48,7 +48,7 @@ namespace PrinoVex.MailMigration
                 #endregion
 
                 objItems = m_objDestFolder.Items;
-                objMail = (Redemption.RDOMail)objItems.Add(m_objDestFolder.DefaultItemType);
+                objMail = objItems.Add(m_objDestFolder.DefaultItemType);
 
                 #region Sent On
                 if (DeliveredDate != DateTime.MinValue) objMail.SentOn = Convert.ToDateTime(DeliveredDate);
