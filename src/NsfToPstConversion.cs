@@ -55,9 +55,6 @@ namespace PrinoVex.MailMigration
         private string m_strNsfFolderPath = null;
         private string m_strEnableMigrationLog = null;
 
-        //Stopwatch for elapsed time
-        private Stopwatch m_sw = new Stopwatch();
-
         //array list
         ArrayList m_objListOfAppt = null;
         ArrayList m_objListOfToDoUNID = null;
@@ -207,7 +204,6 @@ namespace PrinoVex.MailMigration
             long lRemainder = 0;
             long l_liElapsedTime = 0;
             Stopwatch l_swL = new Stopwatch();
-            Stopwatch l_swM = new Stopwatch();
             try
             {   
                 m_strDestFoldPath = p_strPathToSave;
@@ -274,7 +270,6 @@ namespace PrinoVex.MailMigration
                     Directory.CreateDirectory(m_strAttachmentPath);
                 }
 
-                m_sw.Start();
 
                 Application.DoEvents();
                 m_objStatusReport.Invoke(new UpdateMailDelegate(this.updateMailsStatus), "0", m_strNSFName);
@@ -398,7 +393,6 @@ namespace PrinoVex.MailMigration
                 m_objStatusReport.Invoke(new RemoveRowDelegate(this.removeRowStatus), m_strNSFName, p_strSourceNsfPath, l_liElapsedTime);
                 Application.DoEvents();
 
-                m_sw.Stop();
 
                 if (m_strAttachmentPath != null)
                 {

@@ -344,8 +344,7 @@ namespace PrinoVex.MailMigration
                     strCategories = "";
                 }
 
-                ArrayList attachmentsForJournal = new ArrayList();
-                attachmentsForJournal = getMailAttachments(docJournal, f_strFolderPath, attachPath, strSubject);
+                ArrayList attachmentsForJournal = getMailAttachments(docJournal, f_strFolderPath, attachPath, strSubject);
 
                 // Journal Item
 
@@ -376,13 +375,10 @@ namespace PrinoVex.MailMigration
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void RemoveEncryption(string nsfPath, string nsfPassword)
         {
-            Stopwatch sw;
             string str_Subjcet;
             NotesDocument tempDocInbox;
             try
             {
-                sw = new Stopwatch();
-                sw.Start();
 
                 _EncryptionNotesSession = new NotesSessionClass();
                 _EncryptionNotesSession.Initialize(nsfPassword);
@@ -471,7 +467,6 @@ namespace PrinoVex.MailMigration
                 _ESentView = null;
                 _EDocInbox = null;
                 _EInboxView = null;
-                sw.Stop();
             }
             catch (System.Exception ex)
             {

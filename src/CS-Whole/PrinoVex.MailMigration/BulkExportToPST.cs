@@ -53,7 +53,6 @@ namespace PrinoVex.MailMigration
 
         public void exportToPSTFile(string strPstPath, BulkNSFClass p_objNSFClass, StatusReport p_objStatusReport)
         {
-            Stopwatch stpWach = new Stopwatch();           
 
             try
             {
@@ -66,9 +65,7 @@ namespace PrinoVex.MailMigration
                 object objLockMail = new object();
 
                 createNewPST(strPstPath, p_objNSFClass.strNSFName);
-                stpWach.Start();
                 createFolders();
-                stpWach.Stop();
                 m_objRDOSession.Logoff();
 
                 if (strAttachmentPath != null)
@@ -84,15 +81,12 @@ namespace PrinoVex.MailMigration
 
         private void createNewPST(string p_strDestPstPath, string p_strNSFName)
         {
-            Stopwatch createPstWatch = new Stopwatch();
-            createPstWatch.Start();
             try
             {                
                 string strNSFName = null;
                 strNSFName = Path.GetFileName(p_strNSFName);
                 string nameOfPST = strNSFName.Replace(".nsf", "");
                 m_objDestPstStore = m_objRDOSession.Stores.AddPSTStore(Path.Combine(p_strDestPstPath, nameOfPST + ".pst"), 1, nameOfPST);
-                createPstWatch.Stop();
             }
             catch (Exception ex)
             {
@@ -118,8 +112,6 @@ namespace PrinoVex.MailMigration
 
         private void createFolders()
         {
-            Stopwatch stopWatchCreateFolder = new Stopwatch();
-            stopWatchCreateFolder.Start();
 
             try
             {
@@ -192,7 +184,6 @@ namespace PrinoVex.MailMigration
                 this.m_objStatusReport.Invoke(new RemoveRowDelegate(removeRowStatus), dbName);
                 Application.DoEvents();
 
-                stopWatchCreateFolder.Stop();
             }
             catch (Exception ex)
             {
@@ -267,8 +258,6 @@ namespace PrinoVex.MailMigration
 
         private void createMailItem(Redemption.RDOFolder p_objDestFolder, DataRow p_objDataRow)
         {
-            Stopwatch mailSW = new Stopwatch();
-            mailSW.Start();
             try
             {
                 Redemption.RDOMail objMailItem = p_objDestFolder.Items.Add(p_objDestFolder.DefaultItemType);
@@ -332,7 +321,6 @@ namespace PrinoVex.MailMigration
                 }
                 objMailItem.Sent = true;
                 objMailItem.Save();
-                mailSW.Stop();
             }
             catch (Exception ex)
             {

@@ -87,8 +87,6 @@ namespace PrinoVex.MailMigration
         [MethodImpl(MethodImplOptions.NoInlining)]
         private static string getAttachment(NotesDocument docAttachment, string FolderName, string attachmentPath)
         {
-            var watch = new Stopwatch();
-            watch.Start();
             string attachments = null;
             string temp = null;
             string strAttachPaths = null;
@@ -162,7 +160,6 @@ namespace PrinoVex.MailMigration
                         }
                     }
                 }
-                watch.Stop();
             }
             catch (Exception ex)
             {

@@ -335,8 +335,6 @@ namespace PrinoVex.MailMigration
             try
             {
                 
-                System.Diagnostics.Stopwatch stopWatch = new System.Diagnostics.Stopwatch();
-                stopWatch.Start();
                 _EncryptionNotesSession = new Domino.NotesSessionClass();
                 _EncryptionNotesSession.Initialize(nsfPassword);
                 _EncryptionDatabase = _EncryptionNotesSession.GetDatabase("", nsfPath, false);
@@ -383,7 +381,6 @@ namespace PrinoVex.MailMigration
                 _ESentView = null;
                 _EDocInbox = null;
                  _EInboxView = null;
-                stopWatch.Stop();
             }
             catch (Exception ex)
             {

@@ -268,7 +268,6 @@ namespace PrinoVex.MailMigration
                 StatusReport p_objStatusReport, 
                 String p_strMailboxName)
         {
-            Stopwatch Watch = new Stopwatch();
             
             try
             {

@@ -502,11 +502,10 @@ namespace PrinoVex.MailMigration
         {
             try
             {
-                string strFile = p_strMsgPath;
                 if (StgIsStorageFile(p_strMsgPath) == 0)
                 {
                     IStorage objStorage = null;
-                    if (StgOpenStorage(strFile, null, STGM.SHARE_EXCLUSIVE, System.IntPtr.Zero, 0, out objStorage) == 0)
+                    if (StgOpenStorage(p_strMsgPath, null, STGM.SHARE_EXCLUSIVE, System.IntPtr.Zero, 0, out objStorage) == 0)
                     {
                         System.Runtime.InteropServices.ComTypes.STATSTG objStreamProp;
                         objStorage.Stat(out objStreamProp, 0);

@@ -112,8 +112,6 @@ namespace PrinoVex.MailMigration
             try
             {
 
-                Stopwatch sw = new Stopwatch();
-                sw.Start();
 
                 _EncryptionNotesSession = (NotesSession)new NotesSessionClass();
                 _EncryptionNotesSession.Initialize(nsfPassword);
@@ -167,7 +165,6 @@ namespace PrinoVex.MailMigration
                 _ESentView = null;
                 _EDocInbox = null;
                 _EInboxView = null;
-                sw.Stop();
             }
             catch (Exception ex)
             {

@@ -33,7 +33,6 @@ namespace PrinoVex.MailMigration
             string strLotusFolderName = null;
             string strExternalFolderName = null;
             int iCurrentID = 0;
-            Stopwatch ttimer = new Stopwatch();
             try
             {
                 #region Inbox
@@ -69,7 +68,6 @@ namespace PrinoVex.MailMigration
                                 m_objLogFile.Debug("[Inbox] AllEntries Cnt : " + _InboxView.AllEntries.Count);
                                 try
                                 {
-                                    ttimer.Start();
                                     while (iCnt < iTotalMailsFetched)
                                     {
                                         if (!Util.IsFullVersion())
@@ -125,7 +123,6 @@ namespace PrinoVex.MailMigration
                                 _DocInbox = null;
                                 try
                                 {
-                                    ttimer.Start();
                                     for (int i = 0; i < strArrayOfIds.Count; i++)
                                     {
                                         try
