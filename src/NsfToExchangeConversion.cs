@@ -1,398 +1,437 @@
 using System;
 using System.Collections.Generic;
-using Redemption;
+using System.IO;
+using System.Collections;
+using System.Diagnostics;
+using System.Windows.Forms;
 using System.Data;
+using Domino;
 using log4net;
-using log4net.Config;
-
+using Redemption;
+using swf = System.Windows.Forms;
+using ExportNotes;
+using System.IO.Compression;
+using System.Globalization;
 namespace PrinoVex.MailMigration
 {
     partial class NsfToExchangeConversion
     {
-     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        private void createCalenderItem(DataRow p_objDataRow)
-        {
-            Boolean blnRepeat = false;
-            string strRepeats = null;
-            string str = "0";
-            RDOAppointmentItem objAppointment = null;
-            RDORecurrencePattern objRecurr = null;
-            RDOItems objItems = null;
-            int Duration = 0;
+        private string m_strEmailID = null;
+        public string m_strAttachmentPath = null;
+        private string m_strNSFName = null;
+        private string m_strDestFoldPath = null;
+        public ExportFilterOptions m_ExportFilter;
+        public static ILog m_objLogFile = LogManager.GetLogger(typeof(NsfToExchangeConversion));
+        public static int m_siAttachCnt;
+        ArrayList m_objListOfAppt = null;
 
-            DateTime dtrecurrstart = (DateTime)p_objDataRow["StartTime"];  // TimeValue
-            DateTime dtrecurrend = (DateTime)p_objDataRow["EndTime"];      // TimeValue
+        private System.Data.DataTable MailTable = null;
+        private System.Data.DataTable ToDoTable = null;
+        private System.Data.DataTable CalendarTable = null;
+        private System.Data.DataTable ContactTable = null;
+        private System.Data.DataTable GroupTable = null;
+        private NotesDatabase _serverDatabase = null;
+        public NotesDocument _DocInbox = null;
+        public NotesDocument _DocSent = null;
+        public NotesDocument _DocDrafts = null;
+        public NotesDocument _DocTrash = null;
+        public NotesDocument _DocJunk = null;
+        public NotesView _InboxView = null;
+        public NotesView _SentView = null;
+        public NotesView _DraftsView = null;
+        public NotesView _TrashView = null;
+        public NotesView _JunkMailsView = null;
+        public NotesView _ToDoView = null;
+        public NotesDocument _DocToDo = null;
+        public NotesView _CalendarView = null;
+        public NotesDocument _DocCalendar = null;
+        public NotesView _ContactsView = null;
+        public NotesDocument _ContactsDoc = null;
+        public NotesView _JournalView = null;
+        public NotesDocument _JournalDoc = null;
+        public NotesDocument _FolderDoc = null;
+        public NotesView _FolderView = null;
+        public NotesDocument _EDocInbox = null;
+        public NotesDocument _EDocSent = null;
+        public NotesView _EInboxView = null;
+        public NotesView _ESentView = null;
+        public NotesView _GroupView = null;
+        public NotesDocument _GroupDoc = null;
+        public NotesDatabase _EncryptionDatabase = null;
+        public NotesSession _EncryptionNotesSession = null;
+        ArrayList m_arrExcludedFolders = null;
+        StatusReport m_objStatusReport = null;
+        private RDOSession m_objExchSession = null;
+        private RDOExchangeMailboxStore m_objExchMailBox = null;
+        private RDOFolder m_objDestFolder = null;
+        private RDOFolder m_objParentFolder = null;
+        private RDOFolder m_objCurrFolder = null;
+        private int m_iMailCnt = 0, m_iCalenderCnt = 0, m_iContactCnt = 0, m_iTasksCnt = 0, m_iJournalCnt = 0;
+        private int m_iOtherCalender = 0, m_iOtherTask = 0, m_iOtherJournal = 0, m_iOtherContact = 0;
+        private int m_iEncryptedCalendar = 0;
+        //Exchange Crenedtilas
+        private string m_strServerName = null;
+        private string m_strDomainName = null;
+        private string m_strExchUserName = null;
+        private string m_strExchPassword = null;
+        private bool m_bExchLogon = false;
+        public NsfToExchangeConversion(ExportFilterOptions ExportFilter)
+        {
+            m_ExportFilter = ExportFilter;
+        }
+
+        public void convertNsfToExchange(NotesSession _lotesNotesSession, string p_strSourceNsfPath, string p_strServerName, string p_strDomainName, string p_strMailboxName, StatusReport p_objStatusReport, string p_ExchUsrName, string p_ExchPwd)
+        {
             try
             {
-                objItems = m_objDestFolder.Items;
-              
-                objAppointment = (RDOAppointmentItem)objItems.Add(m_objDestFolder.DefaultItemType);
-
-                objAppointment.Body = p_objDataRow["Body"].ToString();
-
-                objAppointment.Subject = p_objDataRow["Subject"].ToString();
-
-                objAppointment.Categories = p_objDataRow["Categories"].ToString();
-                objAppointment.SenderName = p_objDataRow["From"].ToString();
-                objAppointment.To = p_objDataRow["SendTo"].ToString();
-
-                if (p_objDataRow["Repeats"].ToString() != "1")
+                m_strDestFoldPath = Application.StartupPath;
+                if (_lotesNotesSession == null)
                 {
-
-                    DateTime startdate = (DateTime)p_objDataRow["STARTDATETIME"];
-                    DateTime enddate = (DateTime)p_objDataRow["EndDateTime"];
-                    DateTime apptstart = new DateTime(startdate.Year, startdate.Month, startdate.Day, dtrecurrstart.Hour, dtrecurrstart.Minute, dtrecurrstart.Second);
-                    DateTime apptend = new DateTime(enddate.Year, enddate.Month, enddate.Day, dtrecurrend.Hour, dtrecurrend.Minute, dtrecurrend.Second);
-                    objAppointment.Start = apptstart;
-                    objAppointment.End = apptend;
+                    m_objLogFile.Error("The Server Session is null.");
+                    return;
                 }
-                objAppointment.Location = p_objDataRow["Location"].ToString();
-                objAppointment.Resources = p_objDataRow["Resources"].ToString();
-
-                str = p_objDataRow["AppointmentType"].ToString();
-
-                if (str == "2")
+                _serverDatabase = _lotesNotesSession.GetDatabase("", p_strSourceNsfPath, false);
+                if (_serverDatabase == null)
                 {
-
-                    objAppointment.Start = (DateTime)p_objDataRow["StartDate"];
-                    DateTime dtTempEnd = (DateTime)p_objDataRow["EndDate"];
-
-                    if (dtTempEnd != DateTime.MinValue)
-                    {
-                        dtTempEnd = dtTempEnd.AddDays(1);
-                    }
-                    objAppointment.End = dtTempEnd;
-                    objAppointment.AllDayEvent = true;
-
-                    if (p_objDataRow["ApptUNID"].ToString() != "")
-                    {
-                        m_objListOfAppt.Add(p_objDataRow["ApptUNID"].ToString());
-                    }
+                    m_objLogFile.Error("The Server Database object is null.");
+                    return;
                 }
-
-                objAppointment.BCC = p_objDataRow["AltFYINames"].ToString();
-                objAppointment.OptionalAttendees = p_objDataRow["AltOptionalNames"].ToString();
-                objAppointment.RequiredAttendees = p_objDataRow["AltRequiredNames"].ToString();
-
-
-                if (p_objDataRow["AlarmSet"].ToString() == "1")
+                m_strNSFName = Path.GetFileNameWithoutExtension(p_strSourceNsfPath);
+                m_strAttachmentPath = Path.Combine(Application.StartupPath, m_strNSFName);
+                string destinationMailboxPath = null;
+                m_strServerName = p_strServerName;
+                m_strDomainName = p_strDomainName;
+                m_objStatusReport = p_objStatusReport;
+                destinationMailboxPath = p_strMailboxName;
+                m_strExchUserName = p_ExchUsrName;
+                m_strExchPassword = p_ExchPwd;
+                logOnToExchMailBox(destinationMailboxPath);
+                if (m_bExchLogon)
                 {
-                    objAppointment.ReminderSet = true;
-                    int iAlarmOffset = 0;
-                    iAlarmOffset = (int)p_objDataRow["AlarmOffset"];
-                    if (iAlarmOffset < 0)
+                    if (!Directory.Exists(m_strAttachmentPath))
                     {
-                        int iReminderMinutes = Math.Abs(iAlarmOffset);
-                        objAppointment.ReminderMinutesBeforeStart = iReminderMinutes;
+                        Directory.CreateDirectory(m_strAttachmentPath);
+                    }
+                    Application.DoEvents();
+                    m_objStatusReport.Invoke(new UpdateMailDelegate(updateMailsStatus), new object[] { "Processing", p_strMailboxName });
+                    Application.DoEvents();
+                    if (m_ExportFilter.MailSelected)
+                    {
+                        getMailTable(_lotesNotesSession, m_strAttachmentPath);
+                    }
+                    Application.DoEvents();
+                    m_objStatusReport.Invoke(new UpdateContactDelegate(updateContactsStatus), new object[] { "Processing", p_strMailboxName });
+                    Application.DoEvents();
+                    if (m_ExportFilter.ContactSelected)
+                    {
+                        getContactTable(_lotesNotesSession);
+                        getGroupTable(_lotesNotesSession, _serverDatabase, p_strSourceNsfPath);
+                    }
+                    Application.DoEvents();
+                    m_objStatusReport.Invoke(new UpdateContactDelegate(updateContactsStatus), new object[] { "Completed", p_strMailboxName });
+                    Application.DoEvents();
+                    Application.DoEvents();
+                    m_objStatusReport.Invoke(new UpdateCalenderDelegate(updateCalenderStatus), new object[] { "Processing", p_strMailboxName });
+                    Application.DoEvents();
+                    if (m_ExportFilter.CalendarSelected)
+                    {
+                        m_objListOfAppt = new ArrayList();
+                        getCalenderTable(_lotesNotesSession, m_strAttachmentPath);
+                        getScheduleCalender(_lotesNotesSession);
+                    }
+                    Application.DoEvents();
+                    m_objStatusReport.Invoke(new UpdateCalenderDelegate(updateCalenderStatus), new object[] { "Completed", p_strMailboxName });
+                    Application.DoEvents();
+                    Application.DoEvents();
+                    m_objStatusReport.Invoke(new UpdateTasksDelegate(updateTasksStatus), new object[] { "Processing", p_strMailboxName });
+                    Application.DoEvents();
+                    if (m_ExportFilter.ToDoSelected)
+                    {
+                        getToDoTable(_lotesNotesSession, m_strAttachmentPath);
+                    }
+                    Application.DoEvents();
+                    m_objStatusReport.Invoke(new UpdateTasksDelegate(updateTasksStatus), new object[] { "Completed", p_strMailboxName });
+                    Application.DoEvents();
+                    Application.DoEvents();
+                    m_objStatusReport.Invoke(new UpdateJournalDelegate(updateJournalStatus), new object[] { "Processing", m_strNSFName });
+                    Application.DoEvents();
+                    if (m_ExportFilter.JournalSelected)
+                    {
+                        getJournalTable(_lotesNotesSession);
+                    }
+                    Application.DoEvents();
+                    m_objStatusReport.Invoke(new UpdateJournalDelegate(updateJournalStatus), new object[] { "Completed", m_strNSFName });
+                    Application.DoEvents();
+                    if (m_ExportFilter.MailSelected)
+                    {
+                        m_arrExcludedFolders = new ArrayList();
+                        if (m_ExportFilter.ExcludeFoldersSelected)
+                        {
+                            m_arrExcludedFolders = getExcludedFolders(m_ExportFilter.ExcludeFolders);
+                        }
+                        else
+                        {
+                            m_arrExcludedFolders.Add("arrayempty");
+                        }
+                        getOtherFolderTable(_lotesNotesSession, m_strAttachmentPath, m_arrExcludedFolders);
+                    }
+                    Application.DoEvents();
+                    m_objStatusReport.Invoke(new UpdateMailDelegate(updateMailsStatus), new object[] { "Completed", p_strMailboxName });
+                    Application.DoEvents();
+                    m_objExchSession.Logoff();
+                    if (m_strAttachmentPath != null)
+                    {
+                        try
+                        {
+                            if (Directory.Exists(m_strAttachmentPath))
+                            {
+                                Directory.Delete(m_strAttachmentPath, true);
+                            }
+                        }
+                        catch (Exception InnerExp)
+                        {
+                            m_objLogFile.Error("NsfToExchangeConversion class -> convertNsfToExchange()[Delete Attachment Folder] :: " + InnerExp.Message);
+                        }
+                    }
+
+                }
+                ReleaseAllResources();
+                Application.DoEvents();
+                m_objStatusReport.Invoke(new RemoveRowDelegate(removeRowStatus), new object[] { p_strMailboxName, p_strSourceNsfPath });
+                Application.DoEvents();
+            }
+            catch (Exception e)
+            {
+                m_objLogFile.Error("NsfToExchangeConversion class -> convertNsfToExchange() : " + e.Message);
+                m_objLogFile.Error("Stack Strace :: " + e.StackTrace);
+            }
+        }
+        private ArrayList getExcludedFolders(string FolderNames)
+        {
+            ArrayList Excluded_Folders = new ArrayList();
+            string[] foldersSplitArray = null;
+            string templateMatch = null;
+            foldersSplitArray = FolderNames.Split(new char[] { ',' });
+            for (int folderloop = 0; folderloop < foldersSplitArray.Length; folderloop++)
+            {
+                templateMatch = foldersSplitArray[folderloop].Trim().ToUpper();
+                Excluded_Folders.Add(templateMatch);
+            }
+            return Excluded_Folders;
+        }
+        private void ReleaseAllResources()
+        {
+            MailTable = null;
+            ToDoTable = null;
+            CalendarTable = null;
+            ContactTable = null;
+            GroupTable = null;
+            m_arrExcludedFolders = null;
+        }
+        #region --------getGroupTable--------
+        private void getGroupTable(NotesSession _NotesSession, NotesDatabase _Database, string File)
+        {
+            try
+            {
+                CreateGroupTable();
+                _GroupView = _Database.GetView("Groups");
+                if (_GroupView == null)
+                {
+                    _GroupDoc = null;
+                    return;
+                }
+                _GroupDoc = _GroupView.GetFirstDocument();
+                if (_GroupDoc == null)
+                {
+                    _GroupView = null;
+                    return;
+                }
+                while (_GroupDoc != null)
+                {
+                    try
+                    {
+                    string AvailableForDirSync = ((object[])_GroupDoc.GetItemValue("AvailableForDirSync"))[0] as string;
+                    string Categories = null;
+
+                    #region Catagories
+                    string Categorieslist = null;
+                    string Catagory = null;
+                    if (((object[])_GroupDoc.GetItemValue("Categories")).Length > 0)
+                    {
+                        Catagory = ((object[])_GroupDoc.GetItemValue("Categories"))[0] as string;
+                        if (Catagory != null)
+                        {
+                            for (int iCategorieslistIndex = 0; iCategorieslistIndex < ((object[])_GroupDoc.GetItemValue("Categories")).Length; iCategorieslistIndex++)
+                            {
+                                Categorieslist = ((object[])_GroupDoc.GetItemValue("Categories"))[iCategorieslistIndex] as string;
+                                if (Categorieslist != null && Categorieslist != "")
+                                { Categories = Categories + Categorieslist + ","; }
+                            }
+                            if (Categories != null && Categories != "")
+                            { Categories = Categories.Remove(Categories.Length - 1); }
+                            else
+                            { Categories = ""; }
+
+                        }
+                        else
+                        {
+                            Categories = ((object[])_GroupDoc.GetItemValue("Categories"))[0] as string;
+                        }
                     }
                     else
                     {
-                        int iReminderMinutes = Math.Abs(iAlarmOffset);
-                        objAppointment.ReminderMinutesBeforeStart = iReminderMinutes;
+                        Categories = "";
                     }
-                }
-                else
-                {
-                    objAppointment.ReminderSet = false;
-                }
-                strRepeats = p_objDataRow["Repeats"].ToString();
-                if (strRepeats == "1")
-                {
-                    objRecurr = objAppointment.GetRecurrencePattern();
-                    if (p_objDataRow["ApptUNID"].ToString() != "")
+                    #endregion
+                    string Comment = ((object[])_GroupDoc.GetItemValue("Comment"))[0] as string;
+                    string DisplayName = ((object[])_GroupDoc.GetItemValue("DisplayName"))[0] as string;
+                    string DocumentAccess = ((object[])_GroupDoc.GetItemValue("DocumentAccess"))[0] as string;
+                    string dspAdmin = ((object[])_GroupDoc.GetItemValue("dspAdmin"))[0] as string;
+                    string dspCategory = ((object[])_GroupDoc.GetItemValue("dspCategory"))[0] as string;
+                    string dspDesc = ((object[])_GroupDoc.GetItemValue("dspDesc"))[0] as string;
+                    string dspMembers = ((object[])_GroupDoc.GetItemValue("dspMembers"))[0] as string;
+                    string dspOwners = ((object[])_GroupDoc.GetItemValue("dspOwners"))[0] as string;
+                    string dspSync = ((object[])_GroupDoc.GetItemValue("dspSync"))[0] as string;
+                    string Form = ((object[])_GroupDoc.GetItemValue("Form"))[0] as string;
+                    string GroupTitle = ((object[])_GroupDoc.GetItemValue("GroupTitle"))[0] as string;
+                    string GroupType = ((object[])_GroupDoc.GetItemValue("GroupType"))[0] as string;
+                    string ISNEWDOC = ((object[])_GroupDoc.GetItemValue("ISNEWDOC"))[0] as string;
+                    string ListDescription = ((object[])_GroupDoc.GetItemValue("ListDescription"))[0] as string;
+                    string ListName = ((object[])_GroupDoc.GetItemValue("ListName"))[0] as string;
+                    ListName = ListName.Replace("CN=", "");
+                    ListName = ListName.Replace("O=", "");
+                    string ListAdmin = ((object[])_GroupDoc.GetItemValue("ListAdmin"))[0] as string;
+
+                    #region Members
+                    string Members = null;
+                    string Memberslist = null;
+                    string Memberslistcontact = null;
+                    if (((object[])_GroupDoc.GetItemValue("Members")).Length > 0)
                     {
-                        m_objListOfAppt.Add(p_objDataRow["ApptUNID"].ToString());
-
-                    }
-                    switch (p_objDataRow["RepeatForUnit"].ToString())
-                    {
-                        case "D":
-                            objRecurr.RecurrenceType = rdoRecurrenceType.olRecursDaily;
-
-                            //check for blank values
-                            if (!string.IsNullOrEmpty((string)p_objDataRow["RepeatInterval"]))
-                            {
-                                objRecurr.Interval = Convert.ToInt32((string)p_objDataRow["RepeatInterval"]);
-                            }
-
-                            blnRepeat = true;
-                            break;
-                        case "W":
-                            objRecurr.RecurrenceType = rdoRecurrenceType.olRecursWeekly;
-
-                            //check for blank values
-                            if (!string.IsNullOrEmpty((string)p_objDataRow["RepeatInterval"]))
-                            {
-                                objRecurr.Interval = Convert.ToInt32((string)p_objDataRow["RepeatInterval"]);
-                            }
-
-                            string Apptday = p_objDataRow["RepeatAdjust"].ToString();
-                            if (Apptday != "")
-                            {
-                                objRecurr.DayOfWeekMask = Convert.ToInt32(Apptday);
-                            }
-
-                            blnRepeat = true;
-                            break;
-                        case "M":
-                            switch (p_objDataRow["RepeatUnit"].ToString())
-                            {
-                                case "MD":
-                                    objRecurr.RecurrenceType = rdoRecurrenceType.olRecursMonthly;
-
-                                    //check for blank values
-                                    if (!string.IsNullOrEmpty((string)p_objDataRow["RepeatInterval"]))
-                                    {
-                                        objRecurr.Interval = Convert.ToInt32((string)p_objDataRow["RepeatInterval"]);
-                                    }
-                                    objRecurr.DayOfMonth = Convert.ToInt32((string)p_objDataRow["RepeatAdjust"]);
-                                    blnRepeat = true;
-                                    break;
-                                case "MP":
-                                    objRecurr.RecurrenceType = rdoRecurrenceType.olRecursMonthNth;
-
-                                    //check for blank values
-                                    if (!string.IsNullOrEmpty((string)p_objDataRow["RepeatInterval"]))
-                                    {
-                                        objRecurr.Interval = Convert.ToInt32((string)p_objDataRow["RepeatInterval"]);
-                                    }
-                                    string strday = p_objDataRow["RepeatAdjust"].ToString();
-                                    string[] part = strday.Split('.');
-                                    string instCount = part[0];
-                                    string day = part[1];
-                                    objRecurr.Instance = Convert.ToInt32(instCount);
-                                    day = day.Replace("0", "");
-                                    switch (day)
-                                    {
-                                        case "1":
-                                            objRecurr.DayOfWeekMask = (int)rdoDaysOfWeek.olSunday;
-                                            break;
-                                        case "2":
-                                            objRecurr.DayOfWeekMask = (int)rdoDaysOfWeek.olMonday;
-                                            break;
-                                        case "3":
-                                            objRecurr.DayOfWeekMask = (int)rdoDaysOfWeek.olTuesday;
-                                            break;
-                                        case "4":
-                                            objRecurr.DayOfWeekMask = (int)rdoDaysOfWeek.olWednesday;
-                                            break;
-                                        case "5":
-                                            objRecurr.DayOfWeekMask = (int)rdoDaysOfWeek.olThursday;
-                                            break;
-                                        case "6":
-                                            objRecurr.DayOfWeekMask = (int)rdoDaysOfWeek.olFriday;
-                                            break;
-                                        case "7":
-                                            objRecurr.DayOfWeekMask = (int)rdoDaysOfWeek.olSaturday;
-                                            break;
-                                    }
-                                    blnRepeat = true;
-                                    break;
-                            }
-                            blnRepeat = true;
-                            break;
-                        case "Y":
-                            objRecurr.RecurrenceType = rdoRecurrenceType.olRecursYearly;
-
-                            //check for blank values
-                            if (!string.IsNullOrEmpty((string)p_objDataRow["RepeatInterval"]))
-                            {
-                                objRecurr.Interval = Convert.ToInt32((string)p_objDataRow["RepeatInterval"]);
-                            }
-                            blnRepeat = true;
-                            break;
-                    }
-
-                    if (blnRepeat)
-                    {
-
-                        DateTime RecurrenceStartDate = DateTime.MinValue;
-                        DateTime RecurrenceEndDate = DateTime.MinValue;
-                        DateTime CalEntryStartDate = DateTime.MinValue;                                             
-
-                        try
+                        Memberslist = ((object[])_GroupDoc.GetItemValue("Members"))[0] as string;
+                        if (Memberslist != null)
                         {
-							if (DateTime.MinValue == (DateTime)p_objDataRow["RepeatStartDate"])
-							{
-                                if (DateTime.MinValue == (DateTime)p_objDataRow["RepeatInstStartDateTime"])
-								{
-									objRecurr.PatternStartDate = (DateTime)p_objDataRow["CalendarStartDateTime"];
-								}
-								else
-								{
-									objRecurr.PatternStartDate = (DateTime)p_objDataRow["RepeatInstStartDateTime"];								
-                                }
-                                
-							}
-							else
-							{
-								DateTime startDate = (DateTime)p_objDataRow["RepeatStartDate"];
-								
-								RecurrenceStartDate = new DateTime(startDate.Year,
-								startDate.Month, startDate.Day, dtrecurrstart.Hour,
-								dtrecurrstart.Minute, dtrecurrstart.Second);
-								objRecurr.PatternStartDate = RecurrenceStartDate;
-							}
-                        }
-                        catch (Exception objEx)
-                        {
-                        }
-
-                        try
-                        {
-                            if (DateTime.MinValue != (DateTime)p_objDataRow["RepeatUntil"] && p_objDataRow["RepeatForUnit"].ToString() == "W")
+                            for (int iMemberslistIndex = 0; iMemberslistIndex < ((object[])_GroupDoc.GetItemValue("Members")).Length; iMemberslistIndex++)
                             {
-                                DateTime recurrenceDate = (DateTime)p_objDataRow["RepeatUntil"];
-                                RecurrenceEndDate = new DateTime(recurrenceDate.Year, recurrenceDate.Month, recurrenceDate.Day, dtrecurrend.Hour, dtrecurrend.Minute, dtrecurrend.Second);
-
-                                CalEntryStartDate = new DateTime(RecurrenceStartDate.Year, RecurrenceStartDate.Month, RecurrenceStartDate.Day, dtrecurrend.Hour, dtrecurrend.Minute, dtrecurrend.Second);
-                                calculateTimeDuration(new DateTime(CalEntryStartDate.Year, CalEntryStartDate.Month, CalEntryStartDate.Day, dtrecurrstart.Hour, dtrecurrstart.Minute, dtrecurrstart.Second), CalEntryStartDate, out Duration);
-                                objRecurr.Duration = Duration;
-
-
-                                objRecurr.PatternEndDate = RecurrenceEndDate;
-                            }
-                            else if (DateTime.MinValue == (DateTime)p_objDataRow["LastDate"])
-                            {
-                                if (DateTime.MinValue == (DateTime)p_objDataRow["RepeatInstEndDateTime"])
+                                Memberslistcontact = ((object[])_GroupDoc.GetItemValue("Members"))[iMemberslistIndex] as string;
+                                if (Memberslistcontact != null && Memberslistcontact != "")
                                 {
-                                    objRecurr.PatternEndDate = (DateTime)p_objDataRow["CalendarEndDateTime"];
-                                }
-                                else
-                                {
-                                    DateTime enddt = (DateTime)p_objDataRow["RepeatInstEndDateTime"];
-                                    dtrecurrend = (DateTime)p_objDataRow["EndTime"];
-                                    RecurrenceEndDate = new DateTime(enddt.Year, enddt.Month, enddt.Day, dtrecurrend.Hour, dtrecurrend.Minute, dtrecurrend.Second);
-                                    CalEntryStartDate = new DateTime(RecurrenceStartDate.Year, RecurrenceStartDate.Month, RecurrenceStartDate.Day, dtrecurrend.Hour, dtrecurrend.Minute, dtrecurrend.Second);
-                                    calculateTimeDuration(new DateTime(CalEntryStartDate.Year, CalEntryStartDate.Month, CalEntryStartDate.Day, dtrecurrstart.Hour, dtrecurrstart.Minute, dtrecurrstart.Second), CalEntryStartDate, out Duration);
-                                    objRecurr.Duration = Duration;
-                                    objRecurr.PatternEndDate = RecurrenceEndDate;
+                                    string[] strSplitMemberslist = Memberslistcontact.Split(new char[] { '/' });
+                                    string strMemberslist = strSplitMemberslist[0];
+                                    strMemberslist = strMemberslist.Replace("CN=", "");
+                                    Members = Members + strMemberslist + ";";
                                 }
                             }
+                            if (Members != null && Members != "")
+                            { Members = Members.Remove(Members.Length - 1); }
                             else
-                            {
-                                DateTime enddt = (DateTime)p_objDataRow["LastDate"];
-                                RecurrenceEndDate = new DateTime(enddt.Year, enddt.Month, enddt.Day, dtrecurrend.Hour, dtrecurrend.Minute, dtrecurrend.Second);
-                                CalEntryStartDate = new DateTime(RecurrenceStartDate.Year, RecurrenceStartDate.Month, RecurrenceStartDate.Day, dtrecurrend.Hour, dtrecurrend.Minute, dtrecurrend.Second);
-                                calculateTimeDuration(new DateTime(CalEntryStartDate.Year, CalEntryStartDate.Month, CalEntryStartDate.Day, dtrecurrstart.Hour, dtrecurrstart.Minute, dtrecurrstart.Second), CalEntryStartDate, out Duration);
-                                objRecurr.Duration = Duration;
-                                objRecurr.PatternEndDate = RecurrenceEndDate;
-                            }
-
-
+                            { Members = ""; }
                         }
-                        catch (Exception objEx)
+                        else
                         {
-
+                            Members = ((object[])_GroupDoc.GetItemValue("Members"))[0] as string;
                         }
                     }
-                }
-
-                if (p_objDataRow["Attachments"].ToString() != "")
-                {
-                    string[] files = getAttachmentPaths(p_objDataRow["Attachments"].ToString());
-
-                    for (int cnt = 0; cnt < files.Length; cnt++)
+                    else
                     {
-                        objAppointment.Attachments.Add(files[cnt], (int)Redemption.rdoAttachmentType.olByValue,
-                        (cnt + 1), "");
+                        Members = "";
                     }
-                }
+                    #endregion
+                    string MNOTE = ((object[])_GroupDoc.GetItemValue("MNOTE"))[0] as string;
+                    string SavedUpdate = ((object[])_GroupDoc.GetItemValue("SavedUpdate"))[0] as string;
+                    string Type = ((object[])_GroupDoc.GetItemValue("Type"))[0] as string;
 
-                objAppointment.Save();
-                m_iCalenderCnt++;
+                    GroupTable.Rows.Add(0, "Contacts", "Contacts", AvailableForDirSync, Categories, Comment, DisplayName, DocumentAccess,
+                                        dspAdmin, dspCategory, dspDesc, dspMembers, dspOwners, dspSync, Form, GroupTitle, GroupType, ISNEWDOC, ListDescription,
+                                        ListName, ListAdmin, Members, MNOTE, SavedUpdate, Type, "False");
+
+                    var row = GroupTable.Rows[0];
+                    if (row != null)
+                    {
+                        this.createDistributionItem(row);
+                        GroupTable.Rows.Remove(row);
+                    }
+                    }
+                    catch (Exception ex)
+                    {
+                        m_objLogFile.Error("NsfToExchangeConversion class -> getGroupTable()[Group Document] : " + ex.Message);
+                        GroupTable.Rows.Clear();
+                    }
+                    _GroupDoc = _GroupView.GetNextDocument(_GroupDoc);
+                }
+                _GroupDoc = null;
+                _GroupView = null;
+
+
             }
-            catch (Exception objEx)
+            catch (Exception e)
             {
                 m_objLogFile.Error("-------------" + m_strNSFName + "---------------");
-                m_objLogFile.Error("NsfToExchangeConversion class -> createCalenderItem() : " + objEx.Message);
-                m_objLogFile.Error(" Stack Strace : " + objEx.StackTrace);
-
-                m_objLogFile.Error("Subject :: " + p_objDataRow["Subject"].ToString());
-                m_objLogFile.Error("STARTDATETIME :: " + p_objDataRow["STARTDATETIME"].ToString());
-                m_objLogFile.Error("EndDateTime :: " + p_objDataRow["EndDateTime"].ToString());
-                m_objLogFile.Error("strIsRecurring :: " + p_objDataRow["Repeats"].ToString());
-                m_objLogFile.Error("RepeatForUnit :: " + p_objDataRow["RepeatForUnit"].ToString());
-                m_objLogFile.Error("LastDate :: " + p_objDataRow["LastDate"].ToString());
-                m_objLogFile.Error("RepeatInterval :: " + p_objDataRow["RepeatInterval"].ToString());
-                m_objLogFile.Error("RepeatStartDate :: " + p_objDataRow["RepeatStartDate"].ToString());
-                m_objLogFile.Error("RepeatUntil :: " + p_objDataRow["RepeatUntil"].ToString());
-                m_objLogFile.Error("RepeatFor :: " + p_objDataRow["RepeatFor"].ToString());
-                m_objLogFile.Error("RepeatInstanceStartDate ::" + p_objDataRow["RepeatInstStartDateTime"].ToString());
-                m_objLogFile.Error("RepeatInstanceEndDate ::" + p_objDataRow["RepeatInstEndDateTime"].ToString());
-                m_objLogFile.Error("CalendarStartDateTime :::" + p_objDataRow["CalendarStartDateTime"].ToString());
-                m_objLogFile.Error("CalendarEndDateTime ::" + p_objDataRow["CalendarEndDateTime"].ToString());
+                m_objLogFile.Error("NsfToExchangeConversion class -> getGroupTable() : " + e.Message);
+                m_objLogFile.Error(" Stack Strace :: " + e.StackTrace);
             }
-            finally
-            {
-                if (objAppointment != null)
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(objAppointment);
-                objAppointment = null;
-                if (objItems != null)
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(objItems);
-                objItems = null;
-            }
-
-
         }
-         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        private void calculateTimeDuration(DateTime StartDate, DateTime EndDate, out int Duration)
-        {
-            Duration = 0;
-            try
-            {
-                TimeSpan diff = EndDate.Subtract(StartDate);
-                Duration = Convert.ToInt32(diff.TotalMinutes);
-
-                if (Duration < 0)
-                {
-                    Duration = Math.Abs(Duration);
-                    Duration = (24 * 60) - Duration;
-                }
-
-            }
-            catch (Exception ex)
-            {
-                m_objLogFile.Error("NsfToExchangeConversion class -> calculateTimeDuration() : " + ex.Message);
-                m_objLogFile.Error(" Stack Strace : " + ex.StackTrace);
-            }
 
 
-        }
-        /*************************************************************************
-		Function Name   : createContactTypeFolders
-		Parameters      : p_iParentId , p_strFolderName , p_strFolderPath
-		Return Type     : void
-		Description     : Creates Contacts Folders
-		**************************************************************************/
-         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        private void createContactTypeFolders(int p_iParentId, string p_strFolderName, string p_strFolderPath)
+        private void CreateGroupTable()
         {
             try
             {
-                string p_strNewFodername = p_strFolderName;
-                m_objDestFolder = createFolders(m_objExchMailBox.IPMRootFolder, p_strNewFodername, (int)rdoDefaultFolders.olFolderContacts);
+                GroupTable = new System.Data.DataTable();
+                GroupTable.Columns.Add("Parent_Id", typeof(System.Int32));
+                GroupTable.Columns.Add("Folder_Name", typeof(System.String));
+                GroupTable.Columns.Add("Folder_Path", typeof(System.String));
+                GroupTable.Columns.Add("AvailableForDirSync", typeof(System.String));
+                GroupTable.Columns.Add("Categories", typeof(System.String));
+                GroupTable.Columns.Add("Comment", typeof(System.String));
+                GroupTable.Columns.Add("DisplayName", typeof(System.String));
+                GroupTable.Columns.Add("DocumentAccess", typeof(System.String));
+                GroupTable.Columns.Add("dspAdmin", typeof(System.String));
+                GroupTable.Columns.Add("dspCategory", typeof(System.String));
+                GroupTable.Columns.Add("dspDesc", typeof(System.String));
+                GroupTable.Columns.Add("dspMembers", typeof(System.String));
+                GroupTable.Columns.Add("dspOwners", typeof(System.String));
+                GroupTable.Columns.Add("dspSync", typeof(System.String));
+                GroupTable.Columns.Add("Form", typeof(System.String));
+                GroupTable.Columns.Add("GroupTitle", typeof(System.String));
+                GroupTable.Columns.Add("GroupType", typeof(System.String));
+                GroupTable.Columns.Add("ISNEWDOC", typeof(System.String));
+                GroupTable.Columns.Add("ListDescription", typeof(System.String));
+                GroupTable.Columns.Add("ListName", typeof(System.String));
+                GroupTable.Columns.Add("ListAdmin", typeof(System.String));
+                GroupTable.Columns.Add("Members", typeof(System.String));
+                GroupTable.Columns.Add("MNOTE", typeof(System.String));
+                GroupTable.Columns.Add("SavedUpdate", typeof(System.String));
+                GroupTable.Columns.Add("Type", typeof(System.String));
+                GroupTable.Columns.Add("Empty", typeof(System.String));
+            }
+            catch (Exception e)
+            {
+                m_objLogFile.Error("NsfToExchangeConversion  -> createGroupTable() :  On " + e.StackTrace + e.Message);
+            }
+        }
+        #endregion
 
-                if (m_objDestFolder == null)
+        #region --------Save Calendar Mail-------------
+
+        private void insertCalendarData(NotesView calendarView, NotesDocument docCalendarDoc, string attachmentPath)
+        {
+            try
+            {
+                int count = 0;
+                while (docCalendarDoc != null)
                 {
-                    if (p_iParentId == 0)
-                    {
-                        m_objDestFolder = m_objExchMailBox.IPMRootFolder.Folders.Add(p_strNewFodername, (int)rdoDefaultFolders.olFolderContacts);
-                    }
-                    else if (p_iParentId > 0)
-                    {
-                        string p_strFolderPaths = null;
-                        //need to find out the parent folder object for which the folder is created
-                        m_objParentFolder = null;
-                        p_strFolderPaths = p_strFolderPath;
-                        m_objDestFolder = createFolders(m_objExchMailBox.IPMRootFolder, p_strFolderPaths, (int)rdoDefaultFolders.olFolderContacts);                     
-                    }
+                    count++;
+                    docCalendarDoc = calendarView.GetNextDocument(docCalendarDoc);
                 }
             }
-            catch (Exception ex)
+            catch (Exception e)
             {
-                m_objLogFile.Error("NsfToExchangeConversion class -> createContactTypeFolders() :  On " + ex.StackTrace + ex.Message);
+                m_objLogFile.Error("NsfToExchangeConversion class -> insertCalendarData() :  On " + e.StackTrace + e.Message);
             }
-        }        
+        }
+        #endregion
+
     }
+
 }
