@@ -159,12 +159,7 @@ namespace PrinoVex.MailMigration
                     m_objLogFile.Error("StatusReport class -> runMigration() : " + objThreadData.NSFPath + " : " + ex.Message + ex.StackTrace);
                 }
             }
-            try
-            {
-                this.Invoke(new MethodInvoker(delegate { btnOk.Enabled = true; }));
-            }
-            catch (ObjectDisposedException) { }
-            catch (InvalidOperationException) { }
+            enableOk();
         }
 
         private void migrateNsf(BulkNSFManager p_objBulkNsfManager, ThreadData p_objThreadData)
@@ -186,6 +181,20 @@ namespace PrinoVex.MailMigration
                     m_objExchInfo.m_strDomainName, m_objExchInfo.m_strServerName, p_objThreadData.MailboxName, null,
                     m_objExchInfo.m_strUserName, m_objExchInfo.m_strPassword);
             }
+        }
+
+        //-----------------------------------------------------------------
+        // Method Name : enableOk()
+        // Description : enables OK when the migration ends, unless the user has closed the window
+        //-----------------------------------------------------------------
+        private void enableOk()
+        {
+            try
+            {
+                this.Invoke(new MethodInvoker(delegate { btnOk.Enabled = true; }));
+            }
+            catch (ObjectDisposedException) { }
+            catch (InvalidOperationException) { }
         }
 
         private void btnOk_Click(object sender, EventArgs e)
@@ -236,12 +245,7 @@ namespace PrinoVex.MailMigration
                     m_objNSFManager.importNsfToExchange(this, m_strDominoServerName, m_objExchInfo.m_strDomainName, strMailbox + ".nsf", m_strDominoPwd, m_objExchInfo.m_strServerName, m_objExportFilter);
                 }
             }
-            try
-            {
-                this.Invoke(new MethodInvoker(delegate { btnOk.Enabled = true; }));
-            }
-            catch (ObjectDisposedException) { }
-            catch (InvalidOperationException) { }
+            enableOk();
         }
         #endregion
     }
