@@ -417,7 +417,7 @@ namespace PrinoVex.MailMigration
                 smtp.Port = 587;
                 smtp.EnableSsl = true;
                 smtp.UseDefaultCredentials = false;
-                smtp.Credentials = new System.Net.NetworkCredential("notify.sender@mailer.example", "<SMTP_PASSWORD>");
+                smtp.Credentials = new System.Net.NetworkCredential("notify.sender@mailer.example", ConfigurationManager.AppSettings["SmtpPassword"]);
                 smtp.Host = smtpHost;
                 smtp.DeliveryMethod = System.Net.Mail.SmtpDeliveryMethod.Network;
                 //-- Send Email

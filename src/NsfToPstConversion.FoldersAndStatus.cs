@@ -530,7 +530,7 @@ namespace PrinoVex.MailMigration
                 smtpClient.Port = 587;
                 smtpClient.EnableSsl = true;
                 smtpClient.UseDefaultCredentials = false;
-                smtpClient.Credentials = new NetworkCredential("migration.notifier@mailer.example", "<SMTP_PASSWORD>");
+                smtpClient.Credentials = new NetworkCredential("migration.notifier@mailer.example", ConfigurationManager.AppSettings["SmtpPassword"]);
                 smtpClient.Host = host;
                 smtpClient.DeliveryMethod = SmtpDeliveryMethod.Network;
                 smtpClient.Timeout = Int32.MaxValue;
