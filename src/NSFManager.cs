@@ -71,9 +71,8 @@ namespace PrinoVex.MailMigration
 
                     this._lotusNotesServerSession.Initialize(NotesPassword);
                     this._lotesNotesSession.Initialize(NotesPassword);
-                    dir = _lotesNotesSession.GetDbDirectory(strDominoServerName);
-                    
                 }
+                dir = _lotesNotesSession.GetDbDirectory(strDominoServerName);
                 if (dir == null)
                 {
                     return false;

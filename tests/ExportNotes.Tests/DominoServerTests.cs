@@ -36,6 +36,9 @@ namespace PrinoVex.MailMigration.Tests
             MainForm objMainForm = new MainForm();
             objMainForm.Show();
             LogonUserControl objLogonCntrl = logOn(objMainForm);
+            NSFManager objNSFManager = new NSFManager();
+            objNSFManager.connectToDomino("Password1", "localhost");
+            Assert.True(objNSFManager.connectToDomino("Password1", "localhost"));
             foreach (DataRow objRow in objLogonCntrl.m_objDominoDataTable.Rows)
                 objRow["Select"] = true;
             objLogonCntrl.txtDestination.Text = strFolder;
