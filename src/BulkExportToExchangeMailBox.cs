@@ -555,7 +555,7 @@ namespace PrinoVex.MailMigration
                                 strParentFolderName = getParentFolderName(strFolderPath);
                                 getParentFolderInstance(m_objExchMailBox.IPMRootFolder, strParentFolderName, (int)ItemTypes.olMailItem);
 
-                                m_objDestFolder = m_objParentFolder.Folders.Add(strFolderName, rdoDefaultFolders.olFolderInbox);
+                                m_objDestFolder = (m_objParentFolder ?? m_objExchMailBox.IPMRootFolder).Folders.Add(strFolderName, rdoDefaultFolders.olFolderInbox);
                                 m_objFolderList.Add(strFolderName);
                             }
                         }
@@ -760,7 +760,7 @@ namespace PrinoVex.MailMigration
                                 strParentFolderName = getParentFolderName(strFolderPath);
                                 getParentFolderInstance(m_objExchMailBox.IPMRootFolder, strParentFolderName, (int)ItemTypes.olContactItem);
 
-                                m_objDestFolder = m_objParentFolder.Folders.Add(strFolderName, rdoDefaultFolders.olFolderContacts);
+                                m_objDestFolder = (m_objParentFolder ?? m_objExchMailBox.IPMRootFolder).Folders.Add(strFolderName, rdoDefaultFolders.olFolderContacts);
                                 m_objFolderList.Add(strFolderName);
                             }
                         }
@@ -1009,7 +1009,7 @@ namespace PrinoVex.MailMigration
                                 strParentFolderName = getParentFolderName(strFolderPath);
                                 getParentFolderInstance(m_objExchMailBox.IPMRootFolder, strParentFolderName, (int)ItemTypes.olAppointmentItem);
 
-                                m_objDestFolder = m_objParentFolder.Folders.Add(strFolderName, rdoDefaultFolders.olFolderCalendar);
+                                m_objDestFolder = (m_objParentFolder ?? m_objExchMailBox.IPMRootFolder).Folders.Add(strFolderName, rdoDefaultFolders.olFolderCalendar);
                                 m_objFolderList.Add(strFolderName);
                             }
                         }
@@ -1219,7 +1219,7 @@ namespace PrinoVex.MailMigration
                                 strParentFolderName = getParentFolderName(strFolderPath);
                                 getParentFolderInstance(m_objExchMailBox.IPMRootFolder, strParentFolderName, (int)ItemTypes.olTaskItem);
 
-                                m_objDestFolder = m_objParentFolder.Folders.Add(strFolderName, rdoDefaultFolders.olFolderTasks);
+                                m_objDestFolder = (m_objParentFolder ?? m_objExchMailBox.IPMRootFolder).Folders.Add(strFolderName, rdoDefaultFolders.olFolderTasks);
                                 m_objFolderList.Add(strFolderName);
                             }
                         }

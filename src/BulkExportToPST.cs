@@ -227,7 +227,7 @@ namespace PrinoVex.MailMigration
                                 }
                                 strParentFolderName = getParentFolderName(strFolderPath);
                                 getParentFolderInstance(m_objDestPstStore.IPMRootFolder, strParentFolderName, 0);
-                                destFol = m_objParentFolder.Folders.Add(strDestFolderName, rdoDefaultFolders.olFolderInbox);
+                                destFol = (m_objParentFolder ?? m_objDestPstStore.IPMRootFolder).Folders.Add(strDestFolderName, rdoDefaultFolders.olFolderInbox);
                                 m_objFolderList.Add(strDestFolderName);
                             }
                         }
@@ -356,7 +356,7 @@ namespace PrinoVex.MailMigration
                                 strFolderPath = drItems["Folder_Path"].ToString();
                                 strParentFolderName = getParentFolderName(strFolderPath);                                
                                 getParentFolderInstance(m_objDestPstStore.IPMRootFolder, strParentFolderName, 2);                                
-                                destFol = m_objParentFolder.Folders.Add(strDestFolderName, rdoDefaultFolders.olFolderContacts);
+                                destFol = (m_objParentFolder ?? m_objDestPstStore.IPMRootFolder).Folders.Add(strDestFolderName, rdoDefaultFolders.olFolderContacts);
                                 m_objFolderList.Add(strDestFolderName);
                             }
                         }
@@ -519,7 +519,7 @@ namespace PrinoVex.MailMigration
                                 strFolderPath = drItems["Folder_Path"].ToString();
                                 strParentFolderName = getParentFolderName(strFolderPath);
                                 getParentFolderInstance(m_objDestPstStore.IPMRootFolder, strParentFolderName, 1);                                
-                                destFol = m_objParentFolder.Folders.Add(strDestFolderName, rdoDefaultFolders.olFolderCalendar);
+                                destFol = (m_objParentFolder ?? m_objDestPstStore.IPMRootFolder).Folders.Add(strDestFolderName, rdoDefaultFolders.olFolderCalendar);
                                 m_objFolderList.Add(strDestFolderName);
                             }
                         }
@@ -677,7 +677,7 @@ namespace PrinoVex.MailMigration
                                 }
                                 strParentFolderName = getParentFolderName(strFolderPath);
                                 getParentFolderInstance(m_objDestPstStore.IPMRootFolder, strParentFolderName, 3);
-                                destFol = m_objParentFolder.Folders.Add(strDestFolderName, rdoDefaultFolders.olFolderTasks);
+                                destFol = (m_objParentFolder ?? m_objDestPstStore.IPMRootFolder).Folders.Add(strDestFolderName, rdoDefaultFolders.olFolderTasks);
                                 m_objFolderList.Add(strDestFolderName);
                             }
                         }

@@ -55,6 +55,8 @@ namespace PrinoVex.MailMigration.Tests
                     Assert.NotEmpty(TestData.Items(objPst, strFolderName));
             }
             Assert.Contains(TestData.Items(TestData.ReadStore(Path.Combine(strFolder, "aberg.pst")), "Contact"), i => TestData.Prop(i, "Email1Address") == "anna.berg@example.com");
+            // bholm's folder Archive\2023 has no folder Archive above it: its mail goes into a folder 2023 at the top.
+            Assert.NotEmpty(TestData.Items(TestData.ReadStore(Path.Combine(strFolder, "bholm.pst")), "2023"));
         }
 
         // ... -> one mailbox chosen -> Exchange values checked -> the StatusReport that Convert opens, run to its end.
