@@ -91,6 +91,7 @@ namespace PrinoVex.MailMigration
                 strDomainName = p_strDomainName.Replace(".com", "");
                 strDomainPath = "LDAP://" + p_strDomainName + "/CN=Users,DC="+strDomainName+",DC=com";
                 objEntry_D = new DirectoryEntry(strDomainPath, p_strUsrName, p_strPwd, AuthenticationTypes.Secure);
+                objEntry_D.RefreshCache();
             }
             catch (Exception excep)
             {

@@ -40,6 +40,7 @@ namespace PrinoVex.MailMigration.Tests
             Assert.Equal("NO_ERROR", objValidation.connectToExchange("localhost", "localhost", "Mailbox Store (LOCALHOST)", "CN=Administrator,CN=Users,DC=localhost,DC=com", "Password1"));
             Assert.StartsWith("CN=Mailbox Store (LOCALHOST),", objValidation.m_strHomeMDBPath);
             Assert.Equal("LOG_ON_FAILURE", new CheckExchangeValidation().connectToExchange("localhost", "localhost", "Mailbox Store (LOCALHOST)", "CN=Administrator,CN=Users,DC=localhost,DC=com", "wrong"));
+            Assert.Equal("DOMAIN_NAME_INVALID", new CheckExchangeValidation().connectToExchange("localhost", "nosuchdomain", "Mailbox Store (LOCALHOST)", "CN=Administrator,CN=Users,DC=localhost,DC=com", "Password1"));
         }
 
         // File list with mailbox "john" -> Next -> Exchange values -> the StatusReport that Convert opens, run to its end.
