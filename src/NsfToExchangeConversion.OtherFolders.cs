@@ -33,10 +33,10 @@ namespace PrinoVex.MailMigration
             _arrRow[65] = DateTime.MinValue;
             _arrRow[66] = DateTime.MinValue;
             _arrRow[138] = DateTime.MinValue;
-            _arrRow[149] = 0;
-            _arrRow[154] = DateTime.MinValue;
-            _arrRow[156] = DateTime.MinValue;
-            _arrRow[170] = "True";
+            _arrRow[150] = 0;
+            _arrRow[155] = DateTime.MinValue;
+            _arrRow[157] = DateTime.MinValue;
+            _arrRow[171] = "True";
 
             CalendarTable.Rows.Add(_arrRow);
         }

@@ -171,20 +171,20 @@ namespace PrinoVex.MailMigration
         {
             System.Data.DataRowCollection objCalendarRows = CalendarTable.Rows;
 
-            object[] rowValues = new object[172];
+            object[] rowValues = new object[82];
             rowValues[0] = 0;
             rowValues[1] = FolderName;
             rowValues[2] = FolderName;
-            rowValues[31] = default(DateTime);
-            rowValues[32] = default(DateTime);
-            rowValues[64] = default(DateTime);
-            rowValues[65] = default(DateTime);
-            rowValues[66] = default(DateTime);
-            rowValues[138] = default(DateTime);
-            rowValues[149] = default(Int32);
-            rowValues[154] = default(DateTime);
-            rowValues[156] = default(DateTime);
-            rowValues[170] = "True";
+            rowValues[25] = default(DateTime);
+            rowValues[26] = default(DateTime);
+            rowValues[40] = default(DateTime);
+            rowValues[41] = default(DateTime);
+            rowValues[42] = default(DateTime);
+            rowValues[53] = default(DateTime);
+            rowValues[63] = default(Int32);
+            rowValues[68] = default(DateTime);
+            rowValues[70] = default(DateTime);
+            rowValues[73] = "True";
             objCalendarRows.Add(rowValues);
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
