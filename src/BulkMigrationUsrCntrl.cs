@@ -724,6 +724,7 @@ namespace PrinoVex.MailMigration
             }
 
             System.Runtime.Serialization.Formatters.Binary.BinaryFormatter bformatter = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
+            bformatter.Binder = new StateFileBinder();
             obj = (SerializeBulkMigrationClass)bformatter.Deserialize(stream);
             stream.Close();
 

@@ -257,7 +257,7 @@ namespace PrinoVex.MailMigration
                 SerializeFilterObject objFilter;
                 using (Stream objStream = File.Open(strPath, FileMode.Open))
                 {
-                    objFilter = (SerializeFilterObject)new BinaryFormatter().Deserialize(objStream);
+                    objFilter = (SerializeFilterObject)new BinaryFormatter { Binder = new StateFileBinder() }.Deserialize(objStream);
                 }
                 if (objFilter.strMigrationOptionSel != m_strOptionSelected)
                     return;

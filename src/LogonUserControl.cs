@@ -160,7 +160,7 @@ namespace PrinoVex.MailMigration
                 SerializeDominoDataClass objDominoData;
                 using (Stream objStream = File.Open(strPath, FileMode.Open))
                 {
-                    objDominoData = (SerializeDominoDataClass)new BinaryFormatter().Deserialize(objStream);
+                    objDominoData = (SerializeDominoDataClass)new BinaryFormatter { Binder = new StateFileBinder() }.Deserialize(objStream);
                 }
                 txtDominoServer.Text = objDominoData.strDominoServerName;
                 txtDominoPassword.Text = objDominoData.strDominoPwd;
