@@ -32,7 +32,7 @@ namespace PrinoVex.MailMigration
             {                  
                 info.AddValue("SelectedMailboxCount", i_SelMailboxCnt);
                 info.AddValue("DominoServerName", strDominoServerName);
-                info.AddValue("DominoPassword", strDominoPwd);
+                info.AddValue("DominoPassword", StatePassword.protect(strDominoPwd));
                 info.AddValue("IsDemoVersion", b_isDemoVer);
                 info.AddValue("LstOfSelMailbox", objArrMailbox);                
                 info.AddValue("TreeNodeCollection", objNodeColletion);
@@ -51,7 +51,7 @@ namespace PrinoVex.MailMigration
             {           
                 i_SelMailboxCnt = (int)info.GetValue("SelectedMailboxCount", typeof(int));
                 strDominoServerName = (string)info.GetValue("DominoServerName", typeof(string));
-                strDominoPwd = (string)info.GetValue("DominoPassword", typeof(string));
+                strDominoPwd = StatePassword.unprotect((string)info.GetValue("DominoPassword", typeof(string)));
                 b_isDemoVer=(Boolean)info.GetValue("IsDemoVersion",typeof(Boolean));
                 objArrMailbox = (ArrayList)info.GetValue("LstOfSelMailbox", typeof(ArrayList));
                 objNodeColletion = (TreeNode[])info.GetValue("TreeNodeCollection", typeof(TreeNode[]));

@@ -82,7 +82,7 @@ namespace PrinoVex.MailMigration
                 info.AddValue("RemoveEncryption", this.b_RemoveEncryption);
                 
                 info.AddValue("DominoServerName", this.strDominoServerName);
-                info.AddValue("DominoPassword", this.strDominoPassword);
+                info.AddValue("DominoPassword", StatePassword.protect(this.strDominoPassword));
 
                 info.AddValue("FileCounter", this.i_FileCounter);                
             }
@@ -126,7 +126,7 @@ namespace PrinoVex.MailMigration
                 b_RemoveEncryption = (bool)info.GetValue("RemoveEncryption", typeof(bool));
 
                 strDominoServerName = (string)info.GetValue("DominoServerName", typeof(string));
-                strDominoPassword = (string)info.GetValue("DominoPassword", typeof(string));
+                strDominoPassword = StatePassword.unprotect((string)info.GetValue("DominoPassword", typeof(string)));
 
                 i_FileCounter = (int)info.GetValue("FileCounter", typeof(int));                
             }

@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.IO;
+using System.Runtime.Serialization.Formatters.Binary;
+using System.Text;
 using System.Xml.Linq;
 using Xunit;
 
@@ -26,6 +28,29 @@ namespace PrinoVex.MailMigration.Tests
                 objMailboxes.Add(objRow["Mailbox"].ToString());
             Assert.Equal(new string[] { "aberg", "bholm" }, objMailboxes);
             return objLogonCntrl;
+        }
+
+        // ... -> Previous -> Next: the entries come back from the state files, which hold no password in the clear.
+        [Fact]
+        public void StateFilesHoldNoPasswordInTheClear()
+        {
+            MainForm objMainForm = new MainForm();
+            objMainForm.Show();
+            logOn(objMainForm).btnPrevious.PerformClick();
+            Assert.DoesNotContain("Password1", File.ReadAllText(Path.Combine(System.Windows.Forms.Application.StartupPath, LogonUserControl.m_strDominoDataFile)));
+            TestData.Click(objMainForm.pnlMainBody.Controls[0], "btnNext");
+            LogonUserControl objLogonCntrl = (LogonUserControl)objMainForm.pnlMainBody.Controls[0];
+            Assert.Equal("Password1", objLogonCntrl.txtDominoPassword.Text);
+            Assert.Equal(2, objLogonCntrl.m_objDominoDataTable.Rows.Count);
+            objMainForm.Close();
+
+            SerializeFilterObject objFilter = new SerializeFilterObject();
+            objFilter.strDominoPassword = "Secret42";
+            MemoryStream objStream = new MemoryStream();
+            new BinaryFormatter().Serialize(objStream, objFilter);
+            Assert.DoesNotContain("Secret42", Encoding.UTF8.GetString(objStream.ToArray()));
+            objStream.Position = 0;
+            Assert.Equal("Secret42", ((SerializeFilterObject)new BinaryFormatter { Binder = new StateFileBinder() }.Deserialize(objStream)).strDominoPassword);
         }
 
         // ... -> two mailboxes chosen -> the StatusReport that Convert opens, run to its end: one PST each.
