@@ -10,6 +10,10 @@ namespace PrinoVex.MailMigration
     /// </summary>
     static class StatePassword
     {
+        //-----------------------------------------------------------------
+        // Method Name : protect()
+        // Return Type : the password protected for the Windows user, as base64
+        //-----------------------------------------------------------------
         internal static string protect(string p_strPassword)
         {
             if (p_strPassword == null)
@@ -23,10 +27,10 @@ namespace PrinoVex.MailMigration
         //-----------------------------------------------------------------
         internal static string unprotect(string p_strStored)
         {
+            if (p_strStored == null)
+                return null;
             try
             {
-                if (p_strStored == null)
-                    return null;
                 return Encoding.UTF8.GetString(ProtectedData.Unprotect(Convert.FromBase64String(p_strStored), null, DataProtectionScope.CurrentUser));
             }
             catch (FormatException)
